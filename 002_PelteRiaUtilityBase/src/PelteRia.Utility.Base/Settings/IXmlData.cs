@@ -1,0 +1,9 @@
+namespace PelteRia.Utility.Base.Settings
+{
+    public interface IXmlData<T>
+    {
+        T FromStringXml(string xmlText);
+
+        string ToStringXml();
+    }
+}

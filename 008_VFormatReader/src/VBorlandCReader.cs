@@ -1,0 +1,36 @@
+using System.Runtime.InteropServices;
+using Vector.MCD.LinkMapReader;
+using System.Runtime.ExceptionServices;
+
+namespace Vector.MCD.LinkMapReader
+{
+    abstract class VBorlandCReader : VFormatReader
+    {
+        public VBorlandCReader()
+            : base()
+        {
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        protected abstract bool Is32Bit();
+
+        [HandleProcessCorruptedStateExceptions]
+        protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+        {
+            if (disposing)
+            {
+                try
+                {
+                }
+                finally
+                {
+                    base.Dispose(true);
+                }
+            }
+            else
+            {
+                base.Dispose(false);
+            }
+        }
+    }
+}

@@ -1,0 +1,36 @@
+using System.Runtime.ExceptionServices;
+using System.Runtime.InteropServices;
+
+internal class VKeil8051Reader : VFormatReader
+{
+	public VKeil8051Reader()
+	{
+	}
+
+	private void Cleanup()
+	{
+	}
+
+	[return: MarshalAs(UnmanagedType.U1)]
+	public override bool HasTypeInfo()
+	{
+		return true;
+	}
+
+	[HandleProcessCorruptedStateExceptions]
+	protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+	{
+		if (disposing)
+		{
+			try
+			{
+				return;
+			}
+			finally
+			{
+				base.Dispose(true);
+			}
+		}
+		base.Dispose(false);
+	}
+}

@@ -1,0 +1,37 @@
+using System.Runtime.ExceptionServices;
+using System.Runtime.InteropServices;
+
+internal class VNECCC78KReader : VFormatReader
+{
+	public VNECCC78KReader()
+	{
+	}
+
+	private void Cleanup()
+	{
+	}
+
+	[return: MarshalAs(UnmanagedType.U1)]
+	public override bool HasTypeInfo()
+	{
+		return true;
+	}
+
+	[HandleProcessCorruptedStateExceptions]
+	protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+	{
+		if (disposing)
+		{
+			try
+			{
+				Cleanup();
+				return;
+			}
+			finally
+			{
+				base.Dispose(true);
+			}
+		}
+		base.Dispose(false);
+	}
+}

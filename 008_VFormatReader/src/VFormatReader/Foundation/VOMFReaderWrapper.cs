@@ -1,0 +1,48 @@
+using System.Runtime.ExceptionServices;
+using System.Runtime.InteropServices;
+
+internal class VOMFReaderWrapper : VFormatReader
+{
+	private int mOmfType;
+
+	private int mMaxArrayIndex;
+
+	public VOMFReaderWrapper(int omfType)
+	{
+		mOmfType = omfType;
+		mMaxArrayIndex = 16;
+	}
+
+	private void Cleanup()
+	{
+	}
+
+	[return: MarshalAs(UnmanagedType.U1)]
+	public override bool HasTypeInfo()
+	{
+		return true;
+	}
+
+	public override int GetMaxArrayExpansionCount()
+	{
+		return mMaxArrayIndex;
+	}
+
+	[HandleProcessCorruptedStateExceptions]
+	protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+	{
+		if (disposing)
+		{
+			try
+			{
+				Cleanup();
+				return;
+			}
+			finally
+			{
+				base.Dispose(true);
+			}
+		}
+		base.Dispose(false);
+	}
+}

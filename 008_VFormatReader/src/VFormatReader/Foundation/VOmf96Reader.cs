@@ -1,0 +1,36 @@
+using System.Runtime.ExceptionServices;
+using System.Runtime.InteropServices;
+
+internal class VOmf96Reader : VFormatReader
+{
+	public VOmf96Reader()
+	{
+	}
+
+	private void Cleanup()
+	{
+	}
+
+	[return: MarshalAs(UnmanagedType.U1)]
+	public override bool HasTypeInfo()
+	{
+		return false;
+	}
+
+	[HandleProcessCorruptedStateExceptions]
+	protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+	{
+		if (disposing)
+		{
+			try
+			{
+				return;
+			}
+			finally
+			{
+				base.Dispose(true);
+			}
+		}
+		base.Dispose(false);
+	}
+}

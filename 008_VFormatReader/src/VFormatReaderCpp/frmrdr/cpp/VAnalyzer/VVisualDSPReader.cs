@@ -1,0 +1,33 @@
+using System.Runtime.ExceptionServices;
+using System.Runtime.InteropServices;
+
+internal class VVisualDSPReader : VVisualDSPReaderBase
+{
+	private void Cleanup()
+	{
+	}
+
+	[return: MarshalAs(UnmanagedType.U1)]
+	public override bool HasTypeInfo()
+	{
+		return false;
+	}
+
+	[HandleProcessCorruptedStateExceptions]
+	protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+	{
+		if (disposing)
+		{
+			try
+			{
+				Cleanup();
+				return;
+			}
+			finally
+			{
+				base.Dispose(true);
+			}
+		}
+		base.Dispose(false);
+	}
+}

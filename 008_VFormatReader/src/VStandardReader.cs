@@ -1,0 +1,41 @@
+using System.Runtime.InteropServices;
+using Vector.MCD.LinkMapReader;
+using System.Runtime.ExceptionServices;
+
+namespace Vector.MCD.LinkMapReader
+{
+    class VStandardReader : VFormatReader
+    {
+
+        public VStandardReader()
+            : base()
+        {
+        }
+
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public override bool HasTypeInfo()
+        {
+            return true;
+        }
+
+        [HandleProcessCorruptedStateExceptions]
+        protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+        {
+            if (disposing)
+            {
+                try
+                {
+                }
+                finally
+                {
+                    base.Dispose(true);
+                }
+            }
+            else
+            {
+                base.Dispose(false);
+            }
+        }
+    }
+}

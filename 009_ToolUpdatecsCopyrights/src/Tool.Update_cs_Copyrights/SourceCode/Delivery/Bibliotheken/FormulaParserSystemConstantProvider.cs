@@ -1,0 +1,4 @@
+namespace PelteRia.Utility.FormulaParser.Interface
+{
+    public delegate string SystemConstantProvider(string name);
+}

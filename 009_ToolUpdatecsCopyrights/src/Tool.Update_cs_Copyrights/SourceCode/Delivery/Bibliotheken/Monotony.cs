@@ -1,0 +1,9 @@
+namespace PelteRia.Utility.FormulaParser.Internal
+{
+    internal enum Monotony
+    {
+        Unknown,
+        Increasing,
+        Decreasing
+    }
+}

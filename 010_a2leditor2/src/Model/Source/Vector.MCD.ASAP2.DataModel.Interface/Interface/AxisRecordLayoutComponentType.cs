@@ -1,0 +1,13 @@
+namespace Vector.MCD.ASAP2.DataModel.Interface
+{
+	public enum AxisRecordLayoutComponentType
+	{
+		AxisPoints,
+		NoAxisPoints,
+		SourceAddr,
+		RipAddr,
+		ShiftOperator,
+		DistanceOperator,
+		OffsetOperator
+	}
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace Vector.MCD.ASAP2.DataModel.Interface
+{
+  public interface IIfDataValue : IIfDataInstance
+  {
+    ValueType Value { get; set; }
+  }
+}

@@ -1,0 +1,41 @@
+namespace Vector.MCD.ASAP2.Reader.Interface
+{
+    public enum ErrorCode
+    {
+        Ok,
+        IllegalUseVersion,
+        UnknownASAP2Version,
+        CannotOpenFile,
+        SyntaxError,
+        IncludePathDiffers,
+        DeprecatedKeyword,
+        InvalidIdentifier,
+        UnexpectedEOF,
+        InvalidString,
+        AmlOnlyInModule,
+        CreatingDummyModule,
+        AmlElementNotFound,
+        MultipleUseOfKeyword,
+        InvalidCalibrationHandle,
+        MultipleCalibrationMethod,
+        InconsistentTable,
+        DuplicateIdentifier,
+        AttributeNotAllowed,
+        InvalidParameterValue,
+        AmbiguousInformation,
+        MultipleAddrEpk,
+        WrongAxisCount,
+        KeywordAsSymbol,
+        SymbolAsString,
+        InvalidValue,
+        IfDataSyntaxError,
+        InconsistentRecordLayout,
+        MissingSpecificAttribute,
+        RemovedDuplicateIfDataCanapeExt,
+        InternalError,
+        EndlessIncludeLoop,
+        OnlyFragmentsAllowed,
+        MissingDefaultModule,
+        UnzipFile
+    }
+}

@@ -45,7 +45,7 @@ namespace Vector.MCD.ASAP2.DataModel.Internal
         public IAmlDefinition CreateChild(AmlNodeType type, string tag, string name, string description, bool block, bool repeatable, bool repeatTag, ushort count)
         {
             AmlDefinition node = null;
-            if ((type == AmlNodeType.Struct) || (type == AmlNodeType.Req) || (type == AmlNodeType.TaggedStruct))
+            if ((type == AmlNodeType.Struct) || (type == AmlNodeType.TaggedUnion) || (type == AmlNodeType.TaggedStruct))
             {
                 node = new AmlComposition(type, tag, name, description, block, repeatable, repeatTag, count);
             }

@@ -100,8 +100,8 @@ namespace Vector.MCD.ASAP2.DataModel.Internal
         {
             switch (Type)
             {
-                case AmlNodeType.DaqEvent:
-                case AmlNodeType.StimEvent:
+                case AmlNodeType.Int64:
+                case AmlNodeType.UInt64:
                     return 170;
                 default:
                     return 140;

@@ -108,7 +108,7 @@ namespace Vector.MCD.ASAP2.DataModel.Internal
                 {
                     case Monotony.NotMon:
                     case Monotony.Monotonous:
-                    case Monotony.StrictlyMonotonous:
+                    case Monotony.StrictMon:
                         result = Defines.VersionNumberAsap160;
                         break;
                 }

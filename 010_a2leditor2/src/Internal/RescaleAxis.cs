@@ -110,7 +110,7 @@ namespace Vector.MCD.ASAP2.DataModel.Internal
     internal override void ReplaceVariableReference(Variable oldVariable, Variable newVariable, bool keepReferenceName)
     {
       base.ReplaceVariableReference(oldVariable, newVariable, keepReferenceName);
-      Module.ReplaceVariableReference(oldVariable, newVariable, mRescaleAxis, keepReferenceName);
+      Internal.Module.ReplaceVariableReference(oldVariable, newVariable, mRescaleAxis, keepReferenceName);
     }
 
     internal override void ResetAllReferences()

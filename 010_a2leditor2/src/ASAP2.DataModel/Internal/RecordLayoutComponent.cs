@@ -15,7 +15,7 @@ namespace Vector.MCD.ASAP2.DataModel.Internal
         return 170;
 
       var datatype = DataType;
-      if (datatype == DataType.Int64 || datatype == DataType.UInt64)
+      if (datatype == DataType.SInt64 || datatype == DataType.UInt64)
         return 160;
 
       switch (ComponentType)

@@ -34,9 +34,9 @@ namespace Vector.MCD.ASAP2.DataModel.Internal
         {
             ushort retVal = base.GetMinimalASAP2Version();
 
-            if (Comment?.Length > 255 && retVal < ASAP2Version.V171)
+            if (Comment?.Length > 255 && retVal < Defines.VersionNumberAsap171)
             {
-                retVal = ASAP2Version.V171;
+                retVal = Defines.VersionNumberAsap171;
             }
 
             return retVal;

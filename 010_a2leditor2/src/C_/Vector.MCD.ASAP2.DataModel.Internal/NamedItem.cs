@@ -85,7 +85,7 @@ namespace Vector.MCD.ASAP2.DataModel.Internal
         public virtual ushort GetMinimalASAP2Version()
         {
             // Items with long names only fit in ASAP2 1.6.
-            return (mName.Length > 255) ? ASAP2Version.V160 : ASAP2Version.V140;
+            return (mName.Length > 255) ? Defines.VersionNumberAsap160 : Defines.VersionNumberAsap140;
         }
     }
 }

@@ -126,11 +126,11 @@ namespace Vector.MCD.ASAP2.DataModel.Internal
         {
             ushort retVal = base.GetMinimalASAP2Version();
 
-            if (retVal < ASAP2Version.V160)
+            if (retVal < Defines.VersionNumberAsap160)
             {
                 if (GroupNames.Any(variableRef => variableRef.Name?.Length > 255))
                 {
-                    retVal = ASAP2Version.V160;
+                    retVal = Defines.VersionNumberAsap160;
                 }
             }
 

@@ -108,11 +108,11 @@ namespace Vector.MCD.ASAP2.DataModel.Internal
         public override ushort GetMinimalASAP2Version()
         {
             ushort minimumVersion = base.GetMinimalASAP2Version();
-            if (minimumVersion < Version.AVersion170)
+            if (minimumVersion < Defines.VersionNumberAsap170)
             {
                 if (Encoding != Encoding.Default)
                 {
-                    minimumVersion = Version.AVersion170;
+                    minimumVersion = Defines.VersionNumberAsap170;
                 }
             }
 

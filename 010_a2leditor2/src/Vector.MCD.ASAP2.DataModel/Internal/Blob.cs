@@ -172,7 +172,7 @@ namespace Vector.MCD.ASAP2.DataModel.Internal
 
         public override ushort GetMinimalASAP2Version()
         {
-            return System.Math.Max(base.GetMinimalASAP2Version(), Version.AVersion170);
+            return System.Math.Max(base.GetMinimalASAP2Version(), Defines.VersionNumberAsap170);
         }
 
         #endregion

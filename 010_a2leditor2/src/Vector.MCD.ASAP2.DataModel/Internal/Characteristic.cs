@@ -282,7 +282,7 @@ namespace Vector.MCD.ASAP2.DataModel.Internal
                 
 
                 CharacteristicTypedef characteristicTypedef = (CharacteristicTypedef)Typedef;
-                IMeasurementTypedef measurementTypedef = newMeasurement.Typedef;                
+                IMeasurementTypedef measurementTypedef = (IMeasurementTypedef)newMeasurement.Typedef;                
 
                 // set properties in base class
                 newMeasurement.Address = mAddress;
@@ -387,10 +387,10 @@ namespace Vector.MCD.ASAP2.DataModel.Internal
             if (mIsDependent != otherChar.mIsDependent)
                 return false;
 
-            if (!Vector.MCD.ASAP2.DataModel.Comparison.AreEqual(VirtualFormula, otherChar.VirtualFormula))
+            if (!Comparison.AreEqual(VirtualFormula, otherChar.VirtualFormula))
                 return false;
 
-            if (!Vector.MCD.ASAP2.DataModel.Comparison.AreEqual(DependentFormula, otherChar.DependentFormula))
+            if (!Comparison.AreEqual(DependentFormula, otherChar.DependentFormula))
                 return false;
             
             if (Access != otherChar.Access)
@@ -399,14 +399,14 @@ namespace Vector.MCD.ASAP2.DataModel.Internal
             if (mVirtualInputs.Count != otherChar.mVirtualInputs.Count)
                 return false;
             // are all input names identical?
-            if (mVirtualInputs.Where((t, i) => !Vector.MCD.ASAP2.DataModel.Comparison.AreEqual(t.Name, otherChar.mVirtualInputs[i].Name)).Any())
+            if (mVirtualInputs.Where((t, i) => !Comparison.AreEqual(t.Name, otherChar.mVirtualInputs[i].Name)).Any())
             {                
                 return false;
             }
 
             if (mDependentInputs.Count != otherChar.mDependentInputs.Count)
                 return false;
-            if (mDependentInputs.Where((t, i) => !Vector.MCD.ASAP2.DataModel.Comparison.AreEqual(t.Name, otherChar.mDependentInputs[i].Name)).Any())
+            if (mDependentInputs.Where((t, i) => !Comparison.AreEqual(t.Name, otherChar.mDependentInputs[i].Name)).Any())
             {               
                 return false;
             }
@@ -510,12 +510,12 @@ namespace Vector.MCD.ASAP2.DataModel.Internal
                 }
             }
             // versions below 1.6 : during merge, wate if names > 255
-            if (minimumVersion < Version.AVersion160)
+            if (minimumVersion < Defines.VersionNumberAsap160)
             {
                 if (DependentInputNames.Any(r => r.Name != null && r.Name.Length > 255)
                     || VirtualInputNames.Any(r => r.Name != null && r.Name.Length > 255))
                 {
-                    minimumVersion = Version.AVersion160;
+                    minimumVersion = Defines.VersionNumberAsap160;
                 }
             }
 
@@ -611,8 +611,8 @@ namespace Vector.MCD.ASAP2.DataModel.Internal
             // inherited part
             base.ReplaceVariableReference(oldVariable, newVariable, keepReferenceName);
 
-            Module.ReplaceVariableReference(oldVariable, newVariable, mVirtualInputs, keepReferenceName);
-            Module.ReplaceVariableReference(oldVariable, newVariable, mDependentInputs, keepReferenceName);
+            Internal.Module.ReplaceVariableReference(oldVariable, newVariable, mVirtualInputs, keepReferenceName);
+            Internal.Module.ReplaceVariableReference(oldVariable, newVariable, mDependentInputs, keepReferenceName);
 
             // replace within referenced typedef
             ((Typedef)this.Typedef).ReplaceVariableReference(oldVariable, newVariable, keepReferenceName);

@@ -149,7 +149,7 @@ namespace Vector.MCD.ASAP2.DataModel.Internal
         internal override void ReplaceVariableReference(Variable oldVariable, Variable newVariable, bool keepReferenceName)
         {
             base.ReplaceVariableReference(oldVariable, newVariable, keepReferenceName);
-            Module.ReplaceVariableReference(oldVariable, newVariable, this.mMapReferences, keepReferenceName);
+            Internal.Module.ReplaceVariableReference(oldVariable, newVariable, this.mMapReferences, keepReferenceName);
         }
 
         /// <summary>

@@ -359,8 +359,8 @@ namespace Vector.MCD.ASAP2.DataModel.Internal
 				{
 					folder.Item = function;
 					NotificationHandler.AddModifiedItem(this, ItemModificationType.SolveReferences);
-					ReferenceType refType = ((MCType == MCType.Measurement) ? ReferenceType.VARIABLE : ReferenceType.CHARACTERISTIC);
-					((IFolder)function).AddVariable(mName, refType, generateWarning: true);
+					ReferenceType refType = ((MCType == MCType.Measurement) ? ReferenceType.LocMeasurement : ReferenceType.DefCharacteristic);
+					((IFolder)function).AddVariable(mName, refType, true);
 				}
 			}
 			GetSymbolLinkFromIfDataObject();
@@ -815,7 +815,7 @@ namespace Vector.MCD.ASAP2.DataModel.Internal
 			};
 			if (Typedef is Typedef typedef)
 			{
-				typedef.ExtendNameListByComponents(ref res, processLocalStructs: false);
+				typedef.ExtendNameListByComponents(ref res, false);
 			}
 			return res;
 		}

@@ -119,7 +119,7 @@ namespace Vector.MCD.ASAP2.DataModel.Internal
         {
             base.ReplaceVariableReference(oldVariable, newVariable, keepReferenceName);
 
-            Module.ReplaceVariableReference(oldVariable, newVariable, mCurveAxis, keepReferenceName);
+            Internal.Module.ReplaceVariableReference(oldVariable, newVariable, mCurveAxis, keepReferenceName);
         }
 
         internal override void ResetAllReferences()

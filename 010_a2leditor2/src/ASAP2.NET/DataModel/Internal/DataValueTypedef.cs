@@ -218,7 +218,7 @@ namespace Vector.MCD.ASAP2.DataModel.Internal
             {
                 var byteOrder = LocalByteOrder;
 
-                if ((byteOrder == ByteOrder.MChi) || (byteOrder == ByteOrder.MClo))
+                if ((byteOrder == ByteOrder.MsbFirstMswLast) || (byteOrder == ByteOrder.MsbLastMswFirst))
                 {
                     version = 170;
                 }

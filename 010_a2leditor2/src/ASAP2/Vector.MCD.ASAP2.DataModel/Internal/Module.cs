@@ -965,7 +965,7 @@ namespace Vector.MCD.ASAP2.DataModel.Internal
       if (minimalVersion < 170)
       {
         var byteOrder = this.ByteOrder;
-        if (byteOrder == ByteOrder.LsbFirstBitMsbMsb || byteOrder == ByteOrder.MsbFirstBitLsbLsb)
+        if (byteOrder == ByteOrder.MsbFirstMswLast || byteOrder == ByteOrder.MsbLastMswFirst)
         {
           minimalVersion = 170;
         }

@@ -207,7 +207,7 @@ namespace Vector.MCD.ASAP2.DataModel.Internal
 			// base replacements
 			base.ReplaceVariableReference(oldVariable, newVariable, keepReferenceName);
 			// item specific replacements
-			Module.ReplaceVariableReference(oldVariable, newVariable, mComparisonQuantity, keepReferenceName);
+			Internal.Module.ReplaceVariableReference(oldVariable, newVariable, mComparisonQuantity, keepReferenceName);
 		}
 
 		/// <summary>

@@ -132,7 +132,7 @@ namespace Vector.MCD.ASAP2.DataModel.Internal
         #region Internal methods
         internal void ResetAllReferences()
         {
-            mTypedefRef.ResetItem();
+            mTypedefRef.ResetItem(true);
         }
 
         internal override void GetItemsReferencedByMe(HashSet<INamedItem> items)

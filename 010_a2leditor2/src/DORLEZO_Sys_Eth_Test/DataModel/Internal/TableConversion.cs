@@ -128,7 +128,7 @@ namespace Vector.MCD.ASAP2.DataModel.Internal
         internal override void ResetAllReferences()
         {
             base.ResetAllReferences();
-            mTableRef.ResetItem();
+            mTableRef.ResetItem(true);
         }
 
         internal override void GetItemsReferencedByMe(HashSet<INamedItem> items)

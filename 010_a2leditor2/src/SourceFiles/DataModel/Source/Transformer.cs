@@ -263,13 +263,13 @@ namespace Vector.MCD.ASAP2.DataModel.Internal
 
         public override UInt16 GetMinimalASAP2Version()
         {
-            var minimalVersion = Math.Max(base.GetMinimalASAP2Version(), ASAP2Version.Version._1_7_0);
+            var minimalVersion = Math.Max(base.GetMinimalASAP2Version(), Defines.VersionNumberAsap170);
 
-            if (minimalVersion < ASAP2Version.Version._1_7_1)
+            if (minimalVersion < Defines.VersionNumberAsap171)
             {
                 if (Version?.Length > 255 || Executable32Bit?.Length > 255 || Executable64Bit?.Length > 255)
                 {
-                    minimalVersion = ASAP2Version.Version._1_7_1;
+                    minimalVersion = Defines.VersionNumberAsap171;
                 }
             }
 
@@ -294,7 +294,7 @@ namespace Vector.MCD.ASAP2.DataModel.Internal
 
         internal void ReplaceVariableReference(Variable oldVariable, Variable newVariable, bool keepReferenceName)
         {
-            Module.ReplaceVariableReference(oldVariable, newVariable, mVariables, keepReferenceName);
+            Internal.Module.ReplaceVariableReference(oldVariable, newVariable, mVariables, keepReferenceName);
         }
 
         internal override void ResetAllReferences()

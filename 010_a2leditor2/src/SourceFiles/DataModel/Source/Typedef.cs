@@ -76,13 +76,13 @@ namespace Vector.MCD.ASAP2.DataModel.Internal
         {
             var minimalVersion = base.GetMinimalASAP2Version();
 
-            if (minimalVersion < ASAP2Version.Version._1_7_0)
+            if (minimalVersion < Defines.VersionNumberAsap170)
             {
                 if (HasName())
                 {
                     if (!(this is AxisDescription))
                     {
-                        minimalVersion = ASAP2Version.Version._1_7_0;
+                        minimalVersion = Defines.VersionNumberAsap170;
                     }
                 }
             }

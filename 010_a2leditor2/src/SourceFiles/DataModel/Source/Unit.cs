@@ -50,11 +50,11 @@ namespace Vector.MCD.ASAP2.DataModel.Internal
         {
             var minimalVersion = base.GetMinimalASAP2Version();
 
-            if (minimalVersion < ASAP2Version.Version._1_7_1)
+            if (minimalVersion < Defines.VersionNumberAsap171)
             {
                 if (DisplayText?.Length > 255)
                 {
-                    minimalVersion = ASAP2Version.Version._1_7_1;
+                    minimalVersion = Defines.VersionNumberAsap171;
                 }
             }
 

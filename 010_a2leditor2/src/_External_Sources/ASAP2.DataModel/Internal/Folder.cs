@@ -216,19 +216,19 @@ namespace Vector.MCD.ASAP2.DataModel.Internal
         {
             ushort minimalVersion = base.GetMinimalASAP2Version();
 
-            if (minimalVersion < VersionNumbers.V160)
+            if (minimalVersion < Defines.VersionNumberAsap160)
             {
                 if (VariableNames.Any(variableRef => variableRef.Name?.Length > 255))
                 {
-                    minimalVersion = VersionNumbers.V160;
+                    minimalVersion = Defines.VersionNumberAsap160;
                 }
                 if (SubFolderNames.Any(folerRef => folerRef.Name?.Length > 255))
                 {
-                    minimalVersion = VersionNumbers.V160;
+                    minimalVersion = Defines.VersionNumberAsap160;
                 }
             }
 
-            if (minimalVersion < VersionNumbers.V171)
+            if (minimalVersion < Defines.VersionNumberAsap171)
             {
                 minimalVersion = Math.Max(minimalVersion, mAnnotations.GetMinimalAsap2Version());
             }
@@ -380,7 +380,7 @@ namespace Vector.MCD.ASAP2.DataModel.Internal
         public void RemoveFromParent(IFolder parentFolder)
         {
             mParentFolders.Remove(parentFolder);
-            Module.ReplaceFolderReferenceInList(this, null, ((Folder)parentFolder).mSubFolders);
+            Internal.Module.ReplaceFolderReferenceInList(this, null, ((Folder)parentFolder).mSubFolders);
         }
 
         public void RestoreParentFolder(IFolder parentFolder)
@@ -438,14 +438,14 @@ namespace Vector.MCD.ASAP2.DataModel.Internal
                         string type = string.Empty;
                         switch (variableRef.ReferenceType)
                         {
-                            case ReferenceType.Characteristic:
+                            case ReferenceType.RefCharacteristic:
                             case ReferenceType.DefCharacteristic:
                             {
                                 var = mModule.FindReferencedVariable(variableRef.Name, false, t => t.MCType == MCType.Calibration);
                                 type = Resources.kStrCharacteristic;
                                 break;
                             }
-                            case ReferenceType.Measurement:
+                            case ReferenceType.RefMeasurement:
                             case ReferenceType.InMeasurement:
                             case ReferenceType.OutMeasurement:
                             case ReferenceType.LocMeasurement:
@@ -651,7 +651,7 @@ namespace Vector.MCD.ASAP2.DataModel.Internal
 
         internal void ReplaceFolderReferences(Folder oldFolder, Folder newFolder)
         {
-            Module.ReplaceFolderReferenceInList(oldFolder, newFolder, mSubFolders);
+            Internal.Module.ReplaceFolderReferenceInList(oldFolder, newFolder, mSubFolders);
             if (mParentFolders.Contains(oldFolder))
             {
                 mParentFolders.Remove(oldFolder);

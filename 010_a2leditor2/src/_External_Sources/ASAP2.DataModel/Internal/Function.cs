@@ -26,16 +26,16 @@ namespace Vector.MCD.ASAP2.DataModel.Internal
         {
             ushort minimalVersion = base.GetMinimalASAP2Version();
 
-            if (minimalVersion < VersionNumbers.V171)
+            if (minimalVersion < Defines.VersionNumberAsap171)
             {
                 if (HasComponentInfo)
                 {
-                    minimalVersion = VersionNumbers.V171;
+                    minimalVersion = Defines.VersionNumberAsap171;
                 }
 
                 if (Version?.Length > 255)
                 {
-                    minimalVersion = VersionNumbers.V171;
+                    minimalVersion = Defines.VersionNumberAsap171;
                 }
             }
             return minimalVersion;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 
 using Vector.MCD.ASAP2.DataModel.Interface;
-using Vector.MCD.ASAP2.DataModel.Internal.Utility;
 using Vector.MCD.ASAP2.DataModel.Properties;
 
 namespace Vector.MCD.ASAP2.DataModel.Internal

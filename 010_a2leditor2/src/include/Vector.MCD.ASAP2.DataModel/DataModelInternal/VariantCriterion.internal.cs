@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 
 using Vector.MCD.ASAP2.DataModel.Interface;
-using Vector.MCD.ASAP2.DataModel.Internal.Utility;
 using Vector.MCD.ASAP2.DataModel.Properties;
 
 namespace Vector.MCD.ASAP2.DataModel.Internal
@@ -376,7 +375,7 @@ namespace Vector.MCD.ASAP2.DataModel.Internal
 
     internal void ReplaceVariableReference (Variable oldVariable, Variable newVariable, bool keepReferenceName)
     {
-      Module.ReplaceVariableReference (oldVariable, newVariable, mSelector, keepReferenceName);
+      Internal.Module.ReplaceVariableReference (oldVariable, newVariable, mSelector, keepReferenceName);
     }
 
     #region Internal Members

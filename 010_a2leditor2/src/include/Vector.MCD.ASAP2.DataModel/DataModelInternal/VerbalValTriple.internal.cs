@@ -1,5 +1,4 @@
 using Vector.MCD.ASAP2.DataModel.Interface;
-using Vector.MCD.ASAP2.DataModel.Internal.Utility;
 
 namespace Vector.MCD.ASAP2.DataModel.Internal
 {

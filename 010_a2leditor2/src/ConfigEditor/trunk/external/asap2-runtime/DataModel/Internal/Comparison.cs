@@ -12,7 +12,7 @@ namespace Vector.MCD.ASAP2.DataModel.Internal
         /// </summary>
         /// <param name="a">The string a.</param>
         /// <param name="b">The string b.</param>
-        public static bool AreEqual(string a, string b)
+        public static bool AreEqual(this string a, string b)
         {
             if (string.IsNullOrEmpty(a))
             {

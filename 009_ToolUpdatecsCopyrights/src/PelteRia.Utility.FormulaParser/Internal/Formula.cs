@@ -87,7 +87,7 @@ namespace PelteRia.Utility.FormulaParser.Internal
             {
                 string message = string.Format(Resources.kStrErrorInConversion,
                     Name, e.Message);
-                mInformationCallback.OnError((ushort)ErrorCode.ERR_TEXT_CONVERSION_FAILURE,
+                mInformationCallback.OnError((ushort)ErrorCode.ErrorDuringCalculation,
                     Name, message);
                 return "";
             }
@@ -106,7 +106,7 @@ namespace PelteRia.Utility.FormulaParser.Internal
                 {
                     string message = string.Format(Resources.kStrErrorInConversion,
                         Name, Resources.kStrNotCompiled);
-                    mInformationCallback.OnError((ushort)ErrorCode.ERR_TEXT_CONVERSION_FAILURE,
+                    mInformationCallback.OnError((ushort)ErrorCode.ErrorDuringCalculation,
                         Name, message);
                 }
                 return value;
@@ -124,7 +124,7 @@ namespace PelteRia.Utility.FormulaParser.Internal
             {
                 string message = string.Format(Resources.kStrErrorInConversion,
                     Name, e.Message);
-                mInformationCallback.OnError((ushort)ErrorCode.ERR_TEXT_CONVERSION_FAILURE,
+                mInformationCallback.OnError((ushort)ErrorCode.ErrorDuringCalculation,
                     Name, message);
             }
             return value;
@@ -371,7 +371,7 @@ namespace PelteRia.Utility.FormulaParser.Internal
         private void ReportErrorInCalculation(String reason)
         {
             string message = string.Format(Resources.kStrErrorInCalculation, Name, reason);
-            mInformationCallback.OnError((ushort)ErrorCode.ERR_TEXT_CONVERSION_FAILURE,
+            mInformationCallback.OnError((ushort)ErrorCode.ErrorDuringCalculation,
                 Name, message);
         }
     }

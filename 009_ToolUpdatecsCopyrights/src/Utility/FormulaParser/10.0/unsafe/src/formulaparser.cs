@@ -657,41 +657,41 @@ namespace PelteRia.Utility.FormulaParser.Internal
 
             if ((c == '>') && (nc == '='))
             {
-                return (int)Tokens.T_GREATER_EQUAL;
+                return (int)Tokens.T_GE;
             }
 
             if ((c == '<') && (nc == '='))
             {
-                return (int)Tokens.T_LESS_EQUAL;
+                return (int)Tokens.T_LE;
             }
 
             if ((c == '=') && (nc == '='))
             {
-                return (int)Tokens.T_EQUAL;
+                return (int)Tokens.T_EQ;
             }
 
             if ((c == '!') && (nc == '='))
             {
-                return (int)Tokens.T_NOT_EQUAL;
+                return (int)Tokens.T_NE;
             }
 
             if ((c == '&') && (nc == '&'))
             {
-                return (int)Tokens.T_LOGIC_AND;
+                return (int)Tokens.T_AND;
             }
 
             if ((c == '|') && (nc == '|'))
             {
-                return (int)Tokens.T_LOGIC_OR;
+                return (int)Tokens.T_OR;
             }
             yyungetc(ord);
 
             switch (c)
             {
                 case '>':
-                    return (int)Tokens.T_GREATER;
+                    return (int)Tokens.T_GT;
                 case '<':
-                    return (int)Tokens.T_LESS;
+                    return (int)Tokens.T_LT;
                 case '|':
                     return (int)Tokens.T_BIT_OR;
                 case '&':
@@ -699,31 +699,31 @@ namespace PelteRia.Utility.FormulaParser.Internal
                 case '~':
                     return (int)Tokens.T_BIT_NOT;
                 case '!':
-                    return (int)Tokens.T_LOGIC_NOT;
+                    return (int)Tokens.T_NOT;
                 case '*':
-                    return (int)Tokens.T_MULTIPLY;
+                    return (int)Tokens.T_MUL;
                 case '%':
-                    return (int)Tokens.T_MODULO;
+                    return (int)Tokens.T_MOD;
                 case '/':
-                    return (int)Tokens.T_DIVIDE;
+                    return (int)Tokens.T_DIV;
                 case '-':
-                    return (int)Tokens.T_MINUS;
+                    return (int)Tokens.T_SUB;
                 case '+':
-                    return (int)Tokens.T_PLUS;
+                    return (int)Tokens.T_ADD;
                 case '?':
-                    return (int)Tokens.T_QUESTION_MARK;
+                    return (int)Tokens.T_QUESTIONMARK;
                 case ':':
                     return (int)Tokens.T_COLON;
                 case '(':
-                    return (int)Tokens.T_LPAREN;
+                    return (int)Tokens.T_LEFT_PARENTHESIS;
                 case ')':
-                    return (int)Tokens.T_RPAREN;
+                    return (int)Tokens.T_RIGHT_PARENTHESIS;
                 case ',':
                     return (int)Tokens.T_COMMA;
                 case '[':
-                    return (int)Tokens.T_LBRACKET;
+                    return (int)Tokens.T_LEFT_BRACKET;
                 case ']':
-                    return (int)Tokens.T_RBRACKET;
+                    return (int)Tokens.T_RIGHT_BRACKET;
                 case '^':
                     if (this.mAsap2Version >= 160)
                     {
@@ -731,7 +731,7 @@ namespace PelteRia.Utility.FormulaParser.Internal
                     }
                     else
                     {
-                        return (int)Tokens.T_POWER;
+                        return (int)Tokens.T_POW;
                     }
 
                 default:
@@ -782,7 +782,7 @@ namespace PelteRia.Utility.FormulaParser.Internal
                     /** only 'X' or 'x' -->means 'X0'.
                      * because pointer literal 'X0' exceed 'X' in the grammar. */
                     this.yylval = new NodeTypeIntValue(0);
-                    return (int)Tokens.T_PTR_LIT;
+                    return (int)Tokens.T_INPUT_PARAMETER;
                 }
                 else
                 {
@@ -799,12 +799,12 @@ namespace PelteRia.Utility.FormulaParser.Internal
                     if (index <= 1)
                     {
                         this.yylval = new NodeTypeIntValue(0);
-                        return (int)Tokens.T_PTR_LIT;
+                        return (int)Tokens.T_INPUT_PARAMETER;
                     }
                     else
                     {
                         this.yylval = new NodeTypeIntValue(index - 1);
-                        return (int)Tokens.T_PTR_LIT;
+                        return (int)Tokens.T_INPUT_PARAMETER;
                     }
                 }
             }
@@ -814,7 +814,7 @@ namespace PelteRia.Utility.FormulaParser.Internal
             /** Weder eine Schlüsselwort, noch eine Point oder Tabelle, noch ein Ausdruck.
              *  Also ist es eine Variable oder Konstante. Es ist nicht möglich, den Inhalt
              *  zu evaluieren. Der Rest passiert im Parser. */
-            return (int)Tokens.T_VAR_CONST;
+            return (int)Tokens.T_SYMBOL;
         }
 
 
@@ -825,7 +825,7 @@ namespace PelteRia.Utility.FormulaParser.Internal
             if (this.mInformationCallback != null)
             {
                 string syntaxErrorMessage = string.Format(Resources.kStrSyntaxErrorInFormula, mFormulaName, message);
-                this.mInformationCallback.OnError((int)Status.AsapSyntaxError, mFormulaName, syntaxErrorMessage);
+                this.mInformationCallback.OnError((int)ErrorCode.SyntaxError, mFormulaName, syntaxErrorMessage);
             }
         }
         #endregion

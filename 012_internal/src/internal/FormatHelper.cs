@@ -10,11 +10,11 @@ namespace Vector.MCD.ASAP2.Writer.Internal
         /// </summary>
         internal static readonly Dictionary<AddressType, string> AddressTypeString = new Dictionary<AddressType, string>
         {
-            {AddressType.AbsolutAddress, "DIRECT"},
-            {AddressType.PointerOnByteAddress, "PBYTE"},
-            {AddressType.PointerOnWordAddress, "PWORD"},
-            {AddressType.PointerOnLongAddress, "PLONG"},
-            {AddressType.PointerOnLongLongAddress, "PLONGLONG"}
+            {AddressType.Direct, "DIRECT"},
+            {AddressType.BytePointer, "PBYTE"},
+            {AddressType.WordPointer, "PWORD"},
+            {AddressType.LongPointer, "PLONG"},
+            {AddressType.Int64Pointer, "PLONGLONG"}
         };
 
         /// <summary>
@@ -22,14 +22,14 @@ namespace Vector.MCD.ASAP2.Writer.Internal
         /// </summary>
         internal static readonly Dictionary<IndexMode, string> IndexModeString = new Dictionary<IndexMode, string>
         {
-            {IndexMode.kUndefined, "" },
-            {IndexMode.kColumnDir, "COLUMN_DIR" },
-            {IndexMode.kRowDir, "ROW_DIR" },
-            {IndexMode.kAlternateWithX, "ALTERNATE_WITH_X" },
-            {IndexMode.kAlternateWithY, "ALTERNATE_WITH_Y" },
-            {IndexMode.kAlternateCurves,"ALTERNATE_CURVES" },
-            {IndexMode.kIndexIncr, "INDEX_INCR" },
-            {IndexMode.kIndexDecr, "INDEX_DECR" }
+            {IndexMode.Unknown, "" },
+            {IndexMode.ColumnDir, "COLUMN_DIR" },
+            {IndexMode.RowDir, "ROW_DIR" },
+            {IndexMode.AlternateX, "ALTERNATE_WITH_X" },
+            {IndexMode.AlternateY, "ALTERNATE_WITH_Y" },
+            {IndexMode.AlternateCurves,"ALTERNATE_CURVES" },
+            {IndexMode.Increasing, "INDEX_INCR" },
+            {IndexMode.Decreasing, "INDEX_DECR" }
         };
 
         /// <summary>
@@ -68,7 +68,7 @@ namespace Vector.MCD.ASAP2.Writer.Internal
         {
             switch (type)
             {
-                case ConversionType.kIdentical:
+                case ConversionType.Identity:
                     {
                         if (!forceRational)
                         {
@@ -76,7 +76,7 @@ namespace Vector.MCD.ASAP2.Writer.Internal
                         }
                         return "RAT_FUNC";
                     }
-                case ConversionType.kLinear:
+                case ConversionType.Linear:
                     {
                         if (!forceRational)
                         {
@@ -85,9 +85,9 @@ namespace Vector.MCD.ASAP2.Writer.Internal
                         // fall back to rational function
                         return "RAT_FUNC";
                     }
-                case ConversionType.kRatFunc:
+                case ConversionType.Rational:
                     return "RAT_FUNC";
-                case ConversionType.kTabInterp:
+                case ConversionType.NumericTable:
                     {
                         if (!interpolation)
                         {
@@ -95,9 +95,9 @@ namespace Vector.MCD.ASAP2.Writer.Internal
                         }
                         return "TAB_INTP";
                     }
-                case ConversionType.kTabVerb:
+                case ConversionType.VerbalTable:
                     return "TAB_VERB";
-                case ConversionType.kFormula:
+                case ConversionType.Formula:
                     return "FORM";
             }
 
@@ -124,12 +124,12 @@ namespace Vector.MCD.ASAP2.Writer.Internal
         /// </summary>
         private static readonly Dictionary<DataType, string> mDataSizeString = new Dictionary<DataType, string>
         {
-            {DataType.kUSigned8, "BYTE"},
-            {DataType.kSigned8, "BYTE"},
-            {DataType.kUSigned16, "WORD"},
-            {DataType.kSigned16, "WORD"},
-            {DataType.kUSigned32, "LONG"},
-            {DataType.kSigned32, "LONG"}
+            {DataType.UByte, "BYTE"},
+            {DataType.SByte, "BYTE"},
+            {DataType.UWord, "WORD"},
+            {DataType.SWord, "WORD"},
+            {DataType.ULong, "LONG"},
+            {DataType.SLong, "LONG"}
         };
 
 
@@ -138,14 +138,14 @@ namespace Vector.MCD.ASAP2.Writer.Internal
         /// </summary>
         private static readonly Dictionary<VariableType, string> mCharacteristicTypeString = new Dictionary<VariableType, string> 
         {
-            {VariableType.kValue, "VALUE"},
-            {VariableType.kVal_Blk, "VAL_BLK"},
-            {VariableType.kAscii, "ASCII"},
-            {VariableType.kCurve, "CURVE"},
-            {VariableType.kMap, "MAP"},
-            {VariableType.kCuboid, "CUBOID"},
-            {VariableType.kCube_4, "CUBE_4"},
-            {VariableType.kCube_5, "CUBE_5"}
+            {VariableType.Parameter, "VALUE"},
+            {VariableType.ValueBlock, "VAL_BLK"},
+            {VariableType.Ascii, "ASCII"},
+            {VariableType.Curve, "CURVE"},
+            {VariableType.Map, "MAP"},
+            {VariableType.Cuboid, "CUBOID"},
+            {VariableType.Cube4, "CUBE_4"},
+            {VariableType.Cube5, "CUBE_5"}
         };
 
         /// <summary>
@@ -153,10 +153,10 @@ namespace Vector.MCD.ASAP2.Writer.Internal
         /// </summary>
         internal static readonly Dictionary<Encoding, string> EncodingString = new Dictionary<Encoding, string> 
         {
-            {Encoding.kUndefined, ""},
-            {Encoding.kUtf8, "UTF8"},
-            {Encoding.kUtf16, "UTF16"},
-            {Encoding.kUtf32, "UTF32"}
+            {Encoding.Default, ""},
+            {Encoding.Utf8, "UTF8"},
+            {Encoding.Utf16, "UTF16"},
+            {Encoding.Utf32, "UTF32"}
         };
 
         /// <summary>
@@ -164,11 +164,11 @@ namespace Vector.MCD.ASAP2.Writer.Internal
         /// </summary>
         internal static readonly Dictionary<ByteOrder, string> ByteOrderString = new Dictionary<ByteOrder, string> 
         {
-            {ByteOrder.kByteOrderUndefined, ""},
-            {ByteOrder.kByteOrderIntel, "MSB_LAST"},
-            {ByteOrder.kByteOrderMotorola, "MSB_FIRST"},
-            {ByteOrder.kByteOrderMsbMswMsw, "MSB_FIRST_MSW_LAST"},
-            {ByteOrder.kByteOrderMswLsbMsb, "MSB_LAST_MSW_FIRST"},
+            {ByteOrder.Default, ""},
+            {ByteOrder.Intel, "MSB_LAST"},
+            {ByteOrder.Motorola, "MSB_FIRST"},
+            {ByteOrder.MsbFirstMswLast, "MSB_FIRST_MSW_LAST"},
+            {ByteOrder.MsbLastMswFirst, "MSB_LAST_MSW_FIRST"},
         };
 
         /// <summary>
@@ -176,15 +176,15 @@ namespace Vector.MCD.ASAP2.Writer.Internal
         /// </summary>
         internal static readonly Dictionary<ProgramType, string> ProgramTypeString = new Dictionary<ProgramType, string>
         {
-            {ProgramType.kReserved, "RESERVED"},
-            {ProgramType.kCalib_Vars, "CALIBRATION_VARIABLES"},
-            {ProgramType.kCode, "CODE"},
-            {ProgramType.kData, "DATA"},
-            {ProgramType.kExclude_Flash, "EXCLUDE_FROM_FLASH"},
-            {ProgramType.kOffline_Data, "OFFLINE_DATA"},
-            {ProgramType.kRes_Sw, "RESERVED"},
-            {ProgramType.kSeRam, "SERAM"},
-            {ProgramType.kVars, "VARIABLES"},
+            {ProgramType.Unknown, "RESERVED"},
+            {ProgramType.CalibrationVariables, "CALIBRATION_VARIABLES"},
+            {ProgramType.Code, "CODE"},
+            {ProgramType.Data, "DATA"},
+            {ProgramType.ExcludeFromFlash, "EXCLUDE_FROM_FLASH"},
+            {ProgramType.OfflineData, "OFFLINE_DATA"},
+            {ProgramType.Reserved, "RESERVED"},
+            {ProgramType.Seram, "SERAM"},
+            {ProgramType.Variables, "VARIABLES"},
         };
 
         /// <summary>
@@ -192,14 +192,14 @@ namespace Vector.MCD.ASAP2.Writer.Internal
         /// </summary>
         internal static readonly Dictionary<MemoryType, string> MemoryTypeString = new Dictionary<MemoryType, string>
         {
-            {MemoryType.kFlash, "FLASH"},
-            {MemoryType.kEEPROM, "EEPROM"},
-            {MemoryType.kEPROM, "EPROM"},
-            {MemoryType.kFLASH, "FLASH"},
-            {MemoryType.kRAM, "RAM"},
-            {MemoryType.kROM, "ROM"},
-            {MemoryType.kREGISTER, "REGISTER"},
-            {MemoryType.kNotInECU,"NOT_IN_ECU"},
+            {MemoryType.Unknown, "FLASH"},
+            {MemoryType.EEprom, "EEPROM"},
+            {MemoryType.Eprom, "EPROM"},
+            {MemoryType.Flash, "FLASH"},
+            {MemoryType.Ram, "RAM"},
+            {MemoryType.Rom, "ROM"},
+            {MemoryType.Register, "REGISTER"},
+            {MemoryType.NotInEcu,"NOT_IN_ECU"},
         };
 
         /// <summary>
@@ -207,9 +207,9 @@ namespace Vector.MCD.ASAP2.Writer.Internal
         /// </summary>
         internal static readonly Dictionary<MemoryLocation, string> MemoryLocationString = new Dictionary<MemoryLocation, string>
         {
-            {MemoryLocation.kHex, "INTERN"},
-            {MemoryLocation.kIntern, "INTERN"},
-            {MemoryLocation.kExtern, "EXTERN"},
+            {MemoryLocation.Unknown, "INTERN"},
+            {MemoryLocation.Intern, "INTERN"},
+            {MemoryLocation.Extern, "EXTERN"},
         };
 
         /// <summary>
@@ -217,11 +217,11 @@ namespace Vector.MCD.ASAP2.Writer.Internal
         /// </summary>
         internal static readonly Dictionary<CalibrationAccess, string> CalibrationAccessString = new Dictionary<CalibrationAccess, string>
         {
-            {CalibrationAccess.NotDefined, ""},
-            {CalibrationAccess.Calibration, "CALIBRATION_ACCESS CALIBRATION"},
-            {CalibrationAccess.NoCalibration, "CALIBRATION_ACCESS NO_CALIBRATION"},
-            {CalibrationAccess.NotInMCDSystem, "CALIBRATION_ACCESS NOT_IN_MCD_SYSTEM"},
-            {CalibrationAccess.OfflineCalibration, "CALIBRATION_ACCESS OFFLINE_CALIBRATION"},
+            {CalibrationAccess.Unknown, ""},
+            {CalibrationAccess.Full, "CALIBRATION_ACCESS CALIBRATION"},
+            {CalibrationAccess.None, "CALIBRATION_ACCESS NO_CALIBRATION"},
+            {CalibrationAccess.NotInMcd, "CALIBRATION_ACCESS NOT_IN_MCD_SYSTEM"},
+            {CalibrationAccess.Offline, "CALIBRATION_ACCESS OFFLINE_CALIBRATION"},
             {CalibrationAccess.ReadOnly, "READ_ONLY"},
         };
         
@@ -230,12 +230,12 @@ namespace Vector.MCD.ASAP2.Writer.Internal
         /// </summary>
         internal static readonly Dictionary<AxisType, string> AxisTypeString = new Dictionary<AxisType, string>
         {
-            {AxisType.kNotDefined, ""},
-            {AxisType.kFix_Axis, "FIX_AXIS"},
-            {AxisType.kStd_Axis, "STD_AXIS"},
-            {AxisType.kCom_Axis, "COM_AXIS"},
-            {AxisType.kRes_Axis, "RES_AXIS" },
-            {AxisType.kCurve_Axis, "CURVE_AXIS" }
+            {AxisType.Unknown, ""},
+            {AxisType.FixAxis, "FIX_AXIS"},
+            {AxisType.StandardAxis, "STD_AXIS"},
+            {AxisType.CommonAxis, "COM_AXIS"},
+            {AxisType.RescaleAxis, "RES_AXIS" },
+            {AxisType.CurveAxis, "CURVE_AXIS" }
         };
 
         /// <summary>
@@ -243,14 +243,14 @@ namespace Vector.MCD.ASAP2.Writer.Internal
         /// </summary>
         internal static readonly Dictionary<Monotony, string> MonotonyString = new Dictionary<Monotony, string>
         {
-            {Monotony.kNot, ""},
-            {Monotony.kMon_incr, "MON_INCREASE"},
-            {Monotony.kMon_decr, "MON_DECREASE"},
-            {Monotony.kStrict_incr, "STRICT_INCREASE"},
-            {Monotony.kStrict_decr, "STRICT_DECREASE"},
-            {Monotony.kMonoton, "MONOTONOUS"},
-            {Monotony.kStrict_Mon, "STRICT_MON"},
-            {Monotony.knot_Mon, "NOT_MON"},
+            {Monotony.Unknown, ""},
+            {Monotony.Increasing, "MON_INCREASE"},
+            {Monotony.Decreasing, "MON_DECREASE"},
+            {Monotony.StrictIncreasing, "STRICT_INCREASE"},
+            {Monotony.StrictDecreasing, "STRICT_DECREASE"},
+            {Monotony.Monotonous, "MONOTONOUS"},
+            {Monotony.StrictMon, "STRICT_MON"},
+            {Monotony.NotMon, "NOT_MON"},
         };
 
         /// <summary>
@@ -258,9 +258,9 @@ namespace Vector.MCD.ASAP2.Writer.Internal
         /// </summary>
         internal static readonly Dictionary<TransformerTrigger, string> TransformerTriggerString = new Dictionary<TransformerTrigger, string>
         {
-            {TransformerTrigger.kNotDefined, ""},
-            {TransformerTrigger.kOnUserRequest, "ON_USER_REQUEST"},
-            {TransformerTrigger.kOnChange, "ON_CHANGE"}
+            {TransformerTrigger.Unknown, ""},
+            {TransformerTrigger.OnUserRequest, "ON_USER_REQUEST"},
+            {TransformerTrigger.OnChange, "ON_CHANGE"}
         };
 
         /// <summary>

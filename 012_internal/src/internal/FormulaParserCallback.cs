@@ -25,7 +25,7 @@ namespace Vector.MCD.ASAP2.Writer.Internal
         /// <param name="message">Message</param>
         public void OnError(int error, string name, string message)
         {
-            mInformationHandler.OnMessage(new EventMessage((uint)FormulaFactory.ComponentId, (uint)error, ErrorType.kError, null, message));
+            mInformationHandler.OnMessage(new EventMessage(FormulaFactory.ComponentId, (uint)error, ErrorType.Error, null, message));
         }
 
         /// <summary>

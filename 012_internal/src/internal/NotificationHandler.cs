@@ -2,6 +2,7 @@ using System;
 using System.Threading;
 using Vector.MCD.ASAP2.DataModel.Interface;
 using Vector.MCD.ASAP2.Writer.Interface;
+using ErrorCode = Vector.MCD.ASAP2.Writer.Interface.ErrorCode;
 
 namespace Vector.MCD.ASAP2.Writer.Internal
 {
@@ -34,7 +35,7 @@ namespace Vector.MCD.ASAP2.Writer.Internal
         /// <param name="ex">Exception</param>
         internal void ErrorMessage(ErrorCode errorCode, INamedBaseItem item, string message, Exception ex = null)
         {
-            InformationHandler.OnMessage(new EventMessage((uint)WriterFactory.ComponentId, (uint)errorCode, ErrorType.kError, item, message) { Exception = ex });
+            InformationHandler.OnMessage(new EventMessage(WriterFactory.ComponentId, (uint)errorCode, ErrorType.Error, item, message) { Exception = ex });
         }
 
         /// <summary>
@@ -45,7 +46,7 @@ namespace Vector.MCD.ASAP2.Writer.Internal
         /// <param name="message">Error message</param>
         internal void InformationMessage(ErrorCode errorCode, INamedBaseItem item, string message)
         {
-            InformationHandler.OnMessage(new EventMessage((uint)WriterFactory.ComponentId, (uint)errorCode, ErrorType.kInformation, item, message));
+            InformationHandler.OnMessage(new EventMessage(WriterFactory.ComponentId, (uint)errorCode, ErrorType.Information, item, message));
         }
 
         /// <summary>
@@ -85,7 +86,7 @@ namespace Vector.MCD.ASAP2.Writer.Internal
         /// <param name="message">Error message</param>
         internal void WarningMessage(ErrorCode errorCode, INamedBaseItem item, string message)
         {
-            InformationHandler.OnMessage(new EventMessage((uint)WriterFactory.ComponentId, (uint)errorCode, ErrorType.kWarning, item, message));
+            InformationHandler.OnMessage(new EventMessage(WriterFactory.ComponentId, (uint)errorCode, ErrorType.Warning, item, message));
         }
     }
 }

@@ -3,6 +3,7 @@ using System.IO;
 using Vector.MCD.ASAP2.DataModel.Interface;
 using Vector.MCD.ASAP2.Writer.Interface;
 using Vector.MCD.ASAP2.Writer.Properties;
+using ErrorCode = Vector.MCD.ASAP2.Writer.Interface.ErrorCode;
 
 namespace Vector.MCD.ASAP2.Writer.Internal
 {

@@ -4,6 +4,7 @@ namespace Vector.MCD.ASAP2.Writer.Internal
     using System.Linq;
     using Vector.MCD.ASAP2.DataModel.Interface;
     using Vector.MCD.ASAP2.Writer.Interface;
+    using ErrorCode = Vector.MCD.ASAP2.Writer.Interface.ErrorCode;
 
     /// <summary>
     /// This class provides methods for verifying if a given part is valid for the current writer settings.
@@ -159,7 +160,7 @@ namespace Vector.MCD.ASAP2.Writer.Internal
                 return false;
             }
 
-            if (Settings.ASAP2Version < 170 && typedef.AddressType != AddressType.None)
+            if (Settings.ASAP2Version < 170 && typedef.AddressType != AddressType.Direct)
             {
                 string message = string.Format(Properties.Resources.kStrKeywordInvalidForASAP2Version,
                     measure.ObjectTypeName, measure.Name, "ADDRESS_TYPE", "1.70", "");
@@ -273,7 +274,7 @@ namespace Vector.MCD.ASAP2.Writer.Internal
         /// <returns> true, if the memory segment can be written; otherwise false. </returns>
         internal bool CanWriteMemorySegment(IMemorySegment segment)
         {
-            if (Settings.ASAP2Version < 170 && segment.MemoryType == MemoryType.Value)
+            if (Settings.ASAP2Version < 170 && segment.MemoryType == MemoryType.NotInEcu)
             {
                 if (Settings.SuppressVersionWarnings != WriterSettings.Suppression.all)
                 {
@@ -295,7 +296,7 @@ namespace Vector.MCD.ASAP2.Writer.Internal
         /// <returns> true, if the data type can be written; otherwise false. </returns>
         private bool CanWriteDataType(DataType dataType, INamedBaseItem item)
         {
-            if (Settings.ASAP2Version < 160 && (dataType == DataType.fSlong || dataType == DataType.fULong))
+            if (Settings.ASAP2Version < 160 && (dataType == DataType.SInt64 || dataType == DataType.UInt64))
             {
                 if (Settings.SuppressVersionWarnings != WriterSettings.Suppression.all)
                 {
@@ -306,7 +307,7 @@ namespace Vector.MCD.ASAP2.Writer.Internal
                 return false;
             }
 
-            if (Settings.ASAP2Version < 171 && dataType == DataType.UBlob)
+            if (Settings.ASAP2Version < 171 && dataType == DataType.Float16)
             {
                 if (Settings.SuppressVersionWarnings != WriterSettings.Suppression.all)
                 {
@@ -328,7 +329,7 @@ namespace Vector.MCD.ASAP2.Writer.Internal
         /// <returns> true, if the byte order can be written; otherwise false. </returns>
         internal bool CanWriteByteOrder(ByteOrder byteOrder, INamedBaseItem item)
         {
-            if (Settings.ASAP2Version < 170 && (byteOrder == ByteOrder.MsbFirst_MsWordFirst || byteOrder == ByteOrder.MsbLast_MsWordFirst))
+            if (Settings.ASAP2Version < 170 && (byteOrder == ByteOrder.MsbFirstMswLast || byteOrder == ByteOrder.MsbLastMswFirst))
             {
                 if (Settings.SuppressVersionWarnings != WriterSettings.Suppression.all)
                 {
@@ -370,7 +371,7 @@ namespace Vector.MCD.ASAP2.Writer.Internal
         {
             if (Settings.ASAP2Version < 160)
             {
-                if (conversion.ConversionType == ConversionType.TabNoInterp || conversion.ConversionType == ConversionType.RatFunc)
+                if (conversion.ConversionType == ConversionType.Identity || conversion.ConversionType == ConversionType.Linear)
                 {
                     string tag = Properties.Resources.kStrConversionType;
                     return PrintWarningAsap2Version(conversion, tag, "1.60", Properties.Resources.kStrUseTypeRatFuncInstead);
@@ -390,7 +391,7 @@ namespace Vector.MCD.ASAP2.Writer.Internal
         {
             if (Settings.ASAP2Version < 160)
             {
-                if (component.DataType == DataType.fSlong || component.DataType == DataType.fULong)
+                if (component.DataType == DataType.SInt64 || component.DataType == DataType.UInt64)
                 {
                     return PrintWarningAsap2Version(item, component.ComponentTypeString, "1.60", Properties.Resources.kStrInt64NotSupported);
                 }
@@ -398,30 +399,24 @@ namespace Vector.MCD.ASAP2.Writer.Internal
                 RecordLayoutComponentType componentType = component.ComponentType;
                 switch (componentType)
                 {
-                    case RecordLayoutComponentType.AxisPts4:
-                    case RecordLayoutComponentType.AxisPts5:
-                    case RecordLayoutComponentType.AxisRescale4:
-                    case RecordLayoutComponentType.AxisRescale5:
-                    case RecordLayoutComponentType.DistOp4:
-                    case RecordLayoutComponentType.DistOp5:
-                    case RecordLayoutComponentType.FixNoAxisPts4:
-                    case RecordLayoutComponentType.FixNoAxisPts5:
-                    case RecordLayoutComponentType.NoAxisPts4:
-                    case RecordLayoutComponentType.NoAxisPts5:
-                    case RecordLayoutComponentType.NoRescale4:
-                    case RecordLayoutComponentType.NoRescale5:
-                    case RecordLayoutComponentType.Offset4:
-                    case RecordLayoutComponentType.Offset5:
+                    case RecordLayoutComponentType.AxisPoints4:
+                    case RecordLayoutComponentType.AxisPoints5:
+                    case RecordLayoutComponentType.DistanceOperator4:
+                    case RecordLayoutComponentType.DistanceOperator5:
+                    case RecordLayoutComponentType.NoAxisPoints4:
+                    case RecordLayoutComponentType.NoAxisPoints5:
+                    case RecordLayoutComponentType.OffsetOperator4:
+                    case RecordLayoutComponentType.OffsetOperator5:
                         return PrintWarningAsap2Version(item, component.ComponentTypeString, "1.60");
                 }
             }
 
-            if (Settings.ASAP2Version < 170 && component.AddressType == AddressType.PlongLpoint)
+            if (Settings.ASAP2Version < 170 && component.AddressType == AddressType.Int64Pointer)
             {
                 return PrintWarningAsap2Version(item, component.ComponentTypeString, "1.70", Properties.Resources.kStrPlongLongNotSupported);
             }
 
-            if (Settings.ASAP2Version < 171 && component.DataType == DataType.UBlob)
+            if (Settings.ASAP2Version < 171 && component.DataType == DataType.Float16)
             {
                 return PrintWarningAsap2Version(item, component.ComponentTypeString, "1.71", Properties.Resources.kStrFloat16NotSupported);
             }

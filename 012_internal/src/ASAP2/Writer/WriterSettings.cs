@@ -6,6 +6,16 @@ namespace Vector.MCD.ASAP2.Writer.Interface
 {
    public class WriterSettings
    {
+      /// <summary>
+      /// Levels of SuppressVersionWarnings: none reports every object and keyword that the ASAP2 version
+      /// cannot hold, all reports nothing; a level between them reports only the objects that are left out.
+      /// </summary>
+      public static class Suppression
+      {
+         public const int none = 0;
+         public const int all = 2;
+      }
+
       public WriterSettings()
       {
          ASAP2Version = 170;

@@ -242,7 +242,7 @@ namespace Vector.MCD.ASAP2.Writer.Internal
             {
                 WriteNameRefList(sw,
                                  cuboid.MapReferenceNames,
-                                 ReferenceType.ReferenceTypeCharacteristic,
+                                 ReferenceType.RefCharacteristic,
                                  "MAP_LIST",
                                  false);
             }
@@ -257,7 +257,7 @@ namespace Vector.MCD.ASAP2.Writer.Internal
             {
                 sw.Write("      NUMBER ");
                 sw.WriteLine((int)ascii.Length);
-                if ((ascii.Encoding != Encoding.Unknown)
+                if ((ascii.Encoding != Encoding.Default)
                     && mVersionCheck.CanWriteKeyword("ENCODING",
                                                      170,
                                                      characteristic))
@@ -381,7 +381,7 @@ namespace Vector.MCD.ASAP2.Writer.Internal
                                                                 CultureInfo.InvariantCulture));
                         }
                     }
-                    else if (conversion.ConversionType == ConversionType.Identical)
+                    else if (conversion.ConversionType == ConversionType.Identity)
                     {
                         if (writeAsCompuVtab)
                         {
@@ -483,7 +483,7 @@ namespace Vector.MCD.ASAP2.Writer.Internal
             sw.WriteLine(" 0x{0:X}", frame.Rate);
             WriteNameRefList(sw,
                              frame.VariableNames,
-                             ReferenceType.ReferenceTypeMeasurement,
+                             ReferenceType.RefMeasurement,
                              "FRAME_MEASUREMENT",
                              mSettings.OmitInvalidReferencesInFolders,
                              false);
@@ -500,32 +500,32 @@ namespace Vector.MCD.ASAP2.Writer.Internal
             sw.WriteLine(MaskString(function.Comment));
             WriteNameRefList(sw,
                              function.VariableNames,
-                             ReferenceType.ReferenceTypeCharacteristic,
+                             ReferenceType.RefCharacteristic,
                              "REF_CHARACTERISTIC",
                              mSettings.OmitInvalidReferencesInFolders);
             WriteNameRefList(sw,
                              function.VariableNames,
-                             ReferenceType.ReferenceTypeDefCharacteristic,
+                             ReferenceType.DefCharacteristic,
                              "DEF_CHARACTERISTIC",
                              mSettings.OmitInvalidReferencesInFolders);
             WriteNameRefList(sw,
                              function.VariableNames,
-                             ReferenceType.ReferenceTypeInputMeasurement,
+                             ReferenceType.InMeasurement,
                              "IN_MEASUREMENT",
                              mSettings.OmitInvalidReferencesInFolders);
             WriteNameRefList(sw,
                              function.VariableNames,
-                             ReferenceType.ReferenceTypeOutputMeasurement,
+                             ReferenceType.OutMeasurement,
                              "OUT_MEASUREMENT",
                              mSettings.OmitInvalidReferencesInFolders);
             WriteNameRefList(sw,
                              function.VariableNames,
-                             ReferenceType.ReferenceTypeLocalMeasurement,
+                             ReferenceType.LocMeasurement,
                              "LOC_MEASUREMENT",
                              mSettings.OmitInvalidReferencesInFolders);
             WriteNameRefList(sw,
                              function.SubFolderNames,
-                             ReferenceType.ReferenceTypeSubFunction,
+                             ReferenceType.SubFunction,
                              "SUB_FUNCTION",
                              mSettings.OmitInvalidReferencesInFolders);
             WriteAnnotations(sw, function.Annotations, 6);
@@ -571,22 +571,22 @@ namespace Vector.MCD.ASAP2.Writer.Internal
             WriteAnnotations(sw, group.Annotations, 6);
             WriteNameRefList(sw,
                              group.VariableNames,
-                             ReferenceType.ReferenceTypeCharacteristic,
+                             ReferenceType.RefCharacteristic,
                              "REF_CHARACTERISTIC",
                              mSettings.OmitInvalidReferencesInFolders);
             WriteNameRefList(sw,
                              group.VariableNames,
-                             ReferenceType.ReferenceTypeMeasurement,
+                             ReferenceType.RefMeasurement,
                              "REF_MEASUREMENT",
                              mSettings.OmitInvalidReferencesInFolders);
             WriteNameRefList(sw,
                              group.SubFolderNames,
-                             ReferenceType.ReferenceTypeGroup,
+                             ReferenceType.SubGroup,
                              "SUB_GROUP",
                              mSettings.OmitInvalidReferencesInFolders);
             WriteNameRefList(sw,
                              group.SubFolderNames,
-                             ReferenceType.ReferenceTypeSubFunction,
+                             ReferenceType.SubFunction,
                              "FUNCTION_LIST",
                              mSettings.OmitInvalidReferencesInFolders);
             WriteIfData(sw, group.IfDataObjects, 6);
@@ -774,10 +774,10 @@ namespace Vector.MCD.ASAP2.Writer.Internal
             {
                 sw.Write("    /begin MOD_COMMON ");
                 sw.WriteLine(MaskString(module.ModCommonComment));
-                WriteDeposit(sw, module.Deposit, Deposit.Unknown, 6);
+                WriteDeposit(sw, module.Deposit, Deposit.Default, 6);
                 if (mVersionCheck.CanWriteByteOrder(module.ByteOrder, module))
                 {
-                    WriteByteOrder(sw, module.ByteOrder, ByteOrder.MsbLast, 6);
+                    WriteByteOrder(sw, module.ByteOrder, ByteOrder.Intel, 6);
                 }
                 if (module.DataSize > 0)
                 {
@@ -1045,52 +1045,37 @@ namespace Vector.MCD.ASAP2.Writer.Internal
                         sw.WriteLine(FormatHelper.AddressTypeString[component.AddressType]);
                         break;
                     case RecordLayoutComponentType.Identification:
-                    case RecordLayoutComponentType.NoAxisPtsX:
-                    case RecordLayoutComponentType.NoAxisPtsY:
-                    case RecordLayoutComponentType.NoAxisPtsZ:
-                    case RecordLayoutComponentType.NoAxisPts4:
-                    case RecordLayoutComponentType.NoAxisPts5:
-                    case RecordLayoutComponentType.NoRescaleX:
-                    case RecordLayoutComponentType.NoRescaleY:
-                    case RecordLayoutComponentType.SrcAddrX:
+                    case RecordLayoutComponentType.NoAxisPointsX:
+                    case RecordLayoutComponentType.NoAxisPointsY:
+                    case RecordLayoutComponentType.NoAxisPointsZ:
+                    case RecordLayoutComponentType.NoAxisPoints4:
+                    case RecordLayoutComponentType.NoAxisPoints5:
+                    case RecordLayoutComponentType.NumberRescale:
+                    case RecordLayoutComponentType.SourceAddrX:
                     case RecordLayoutComponentType.RipAddrW:
                     case RecordLayoutComponentType.RipAddrX:
                     case RecordLayoutComponentType.RipAddrY:
                     case RecordLayoutComponentType.RipAddrZ:
-                    case RecordLayoutComponentType.Offset:
-                    case RecordLayoutComponentType.Shift_Op:
-                    case RecordLayoutComponentType.DistOp_Unit:
-                    case RecordLayoutComponentType.DistOp_X:
-                    case RecordLayoutComponentType.DistOp_Y:
-                    case RecordLayoutComponentType.DistOp_Z:
-                    case RecordLayoutComponentType.NoOfInterpolationIntervals:
-                    case RecordLayoutComponentType.ReservedStdLayout24:
-                    case RecordLayoutComponentType.ReservedStdLayout37:
-                    case RecordLayoutComponentType.ReservedStd:
-                    case RecordLayoutComponentType.ReservedStdTriggerDaq:
-                    case RecordLayoutComponentType.ReservedOemType:
-                    case RecordLayoutComponentType.NoOfRulesDim:
-                    case RecordLayoutComponentType.AxisPtsXRef:
-                    case RecordLayoutComponentType.AxisPtsYRef:
-                    case RecordLayoutComponentType.AxisPtsZRef:
-                    case RecordLayoutComponentType.AxisRescaleRef:
-                    case RecordLayoutComponentType.CurveAxisRef:
-                    case RecordLayoutComponentType.PointerToCalibMethodHandleList:
-                    case RecordLayoutComponentType.Addr_Epk:
+                    case RecordLayoutComponentType.OffsetOperatorX:
+                    case RecordLayoutComponentType.ShiftOperatorX:
+                    case RecordLayoutComponentType.DistanceOperatorX:
+                    case RecordLayoutComponentType.DistanceOperatorY:
+                    case RecordLayoutComponentType.DistanceOperatorZ:
+                    default:
                         sw.WriteLine(type);
                         break;
-                    case RecordLayoutComponentType.AxisPts_X:
-                    case RecordLayoutComponentType.AxisPts_Y:
-                    case RecordLayoutComponentType.AxisPts_Z:
-                    case RecordLayoutComponentType.AxisPts_4:
-                    case RecordLayoutComponentType.AxisPts_5:
+                    case RecordLayoutComponentType.AxisPointsX:
+                    case RecordLayoutComponentType.AxisPointsY:
+                    case RecordLayoutComponentType.AxisPointsZ:
+                    case RecordLayoutComponentType.AxisPoints4:
+                    case RecordLayoutComponentType.AxisPoints5:
                         sw.Write(type);
                         sw.Write(" ");
                         sw.Write(FormatHelper.IndexModeString[component.IndexMode]);
                         sw.Write(" ");
                         sw.WriteLine(FormatHelper.AddressTypeString[component.AddressType]);
                         break;
-                    case RecordLayoutComponentType.AxisRescaleX:
+                    case RecordLayoutComponentType.AxisRescale:
                         sw.Write(type);
                         sw.Write(" ");
                         sw.Write((int)component.MaxNumber);
@@ -1240,12 +1225,12 @@ namespace Vector.MCD.ASAP2.Writer.Internal
                              : transformer.InverseTransformer);
             WriteNameRefList(sw,
                              transformer.InputVariableNames,
-                             ReferenceType.ReferenceTypeInputTransformObject,
+                             ReferenceType.InputObject,
                              "TRANSFORMER_IN_OBJECTS",
                              false);
             WriteNameRefList(sw,
                              transformer.OutputVariableNames,
-                             ReferenceType.ReferenceTypeOutputTransformObject,
+                             ReferenceType.OutputObject,
                              "TRANSFORMER_OUT_OBJECTS",
                              false);
             sw.WriteLine("    /end TRANSFORMER");
@@ -1364,7 +1349,7 @@ namespace Vector.MCD.ASAP2.Writer.Internal
             }
             WriteNameRefList(sw,
                              userRights.GroupNames,
-                             ReferenceType.ReferenceTypeGroup,
+                             ReferenceType.SubGroup,
                              "REF_GROUP",
                              mSettings.OmitInvalidReferencesInFolders);
             sw.WriteLine("    /end USER_RIGHTS");
@@ -1467,7 +1452,7 @@ namespace Vector.MCD.ASAP2.Writer.Internal
             sw.WriteLine();
             if (!string.IsNullOrEmpty(criterion.SelectorName))
             {
-                if (criterion.SelectorType == ReferenceType.ReferenceTypeMeasurement)
+                if (criterion.SelectorType == ReferenceType.RefMeasurement)
                 {
                     sw.Write("        ");
                     sw.Write("VAR_MEASUREMENT");
@@ -1680,37 +1665,37 @@ namespace Vector.MCD.ASAP2.Writer.Internal
             }
             switch (amlDefinition.Type)
             {
-                case AmlNodeType.AmlNodeTypeChar:
+                case AmlNodeType.Char:
                     sw.Write("char");
                     break;
-                case AmlNodeType.AmlNodeTypeUchar:
+                case AmlNodeType.UChar:
                     sw.Write("uchar");
                     break;
-                case AmlNodeType.AmlNodeTypeUint:
+                case AmlNodeType.UInt:
                     sw.Write("uint");
                     break;
-                case AmlNodeType.AmlNodeTypeInt:
+                case AmlNodeType.Int:
                     sw.Write("int");
                     break;
-                case AmlNodeType.AmlNodeTypeUlong:
+                case AmlNodeType.ULong:
                     sw.Write("ulong");
                     break;
-                case AmlNodeType.AmlNodeTypeLong:
+                case AmlNodeType.Long:
                     sw.Write("long");
                     break;
-                case AmlNodeType.AmlNodeTypeUlonglong:
+                case AmlNodeType.UInt64:
                     sw.Write("uint64");
                     break;
-                case AmlNodeType.AmlNodeTypeLonglong:
+                case AmlNodeType.Int64:
                     sw.Write("int64");
                     break;
-                case AmlNodeType.AmlNodeTypeFloat:
+                case AmlNodeType.Float:
                     sw.Write("float");
                     break;
-                case AmlNodeType.AmlNodeTypeDouble:
+                case AmlNodeType.Double:
                     sw.Write("double");
                     break;
-                case AmlNodeType.AmlNodeTypeStruct:
+                case AmlNodeType.Struct:
                 {
                     if (declaredElements.Any(name => amlDefinition.Name.Equals(name)))
                     {
@@ -1775,7 +1760,7 @@ namespace Vector.MCD.ASAP2.Writer.Internal
                     }
                     break;
                 }
-                case AmlNodeType.AmlNodeTypeTaggedStruct:
+                case AmlNodeType.TaggedStruct:
                 {
                     if (declaredElements.Any(name => amlDefinition.Name.Equals(name)))
                     {
@@ -1814,7 +1799,7 @@ namespace Vector.MCD.ASAP2.Writer.Internal
                     }
                     break;
                 }
-                case AmlNodeType.AmlNodeTypeTaggedUnion:
+                case AmlNodeType.TaggedUnion:
                 {
                     if (declaredElements.Any(name => amlDefinition.Name.Equals(name)))
                     {
@@ -1859,7 +1844,7 @@ namespace Vector.MCD.ASAP2.Writer.Internal
                     }
                     break;
                 }
-                case AmlNodeType.AmlNodeTypeEnum:
+                case AmlNodeType.Enum:
                 {
                     if (declaredElements.Any(name => amlDefinition.Name.Equals(name)))
                     {
@@ -1939,7 +1924,7 @@ namespace Vector.MCD.ASAP2.Writer.Internal
             {
                 switch (amlDefinition.Type)
                 {
-                    case AmlNodeType.AmlNodeTypeStruct:
+                    case AmlNodeType.Struct:
                         {
                             if (amlDefinition.HasName)
                             {
@@ -1949,7 +1934,7 @@ namespace Vector.MCD.ASAP2.Writer.Internal
                             }
                             break;
                         }
-                    case AmlNodeType.AmlNodeTypeTaggedStruct:
+                    case AmlNodeType.TaggedStruct:
                         {
                             if (amlDefinition.HasName)
                             {
@@ -1959,7 +1944,7 @@ namespace Vector.MCD.ASAP2.Writer.Internal
                             }
                             break;
                         }
-                    case AmlNodeType.AmlNodeTypeTaggedUnion:
+                    case AmlNodeType.TaggedUnion:
                         {
                             if (amlDefinition.HasName && !amlDefinition.Name.Equals("if_data"))
                             {
@@ -1969,7 +1954,7 @@ namespace Vector.MCD.ASAP2.Writer.Internal
                             }
                             break;
                         }
-                    case AmlNodeType.AmlNodeTypeEnum:
+                    case AmlNodeType.Enum:
                         {
                             if (amlDefinition.HasName)
                             {
@@ -2042,12 +2027,12 @@ namespace Vector.MCD.ASAP2.Writer.Internal
                                                   CultureInfo.InvariantCulture));
             WriteAnnotations(sw, axis.Annotations, 8);
             WriteAxisPtsRef(sw, axis);
-            if ((axisType != AxisType.FixAxis) && (axisType != AxisType.ResAxis))
+            if ((axisType != AxisType.FixAxis) && (axisType != AxisType.RescaleAxis))
             {
                 WriteByteOrder(sw, axis.LocalByteOrder, module.ByteOrder, 8);
             }
             WriteCurveAxisRef(sw, axis);
-            if ((axisType != AxisType.FixAxis) && (axisType != AxisType.ResAxis))
+            if ((axisType != AxisType.FixAxis) && (axisType != AxisType.RescaleAxis))
             {
                 WriteDeposit(sw, axis.Deposit, module.Deposit, 8);
             }
@@ -2058,7 +2043,7 @@ namespace Vector.MCD.ASAP2.Writer.Internal
                 sw.WriteLine(axis.MaxGrad.ToString(mDoubleSpecifier,
                                                    CultureInfo.InvariantCulture));
             }
-            if (axisType != AxisType.ResAxis)
+            if (axisType != AxisType.RescaleAxis)
             {
                 WriteMonotony(sw, axis.Monotony, 8, item);
             }
@@ -2075,7 +2060,7 @@ namespace Vector.MCD.ASAP2.Writer.Internal
 
         private void WriteAxisPtsRef(StreamWriter sw, IAxisDescription axis)
         {
-            if ((axis.AxisType == AxisType.ResAxis) || (axis.AxisType == AxisType.ComAxis))
+            if ((axis.AxisType == AxisType.RescaleAxis) || (axis.AxisType == AxisType.CommonAxis))
             {
                 var refAxis = (IRefAxis)axis;
                 if (refAxis.HasAxisReference)
@@ -2140,10 +2125,10 @@ namespace Vector.MCD.ASAP2.Writer.Internal
         {
             if (mSettings.OptimizeByteOrder && (localByteOrder == defaultByteOrder))
             {
-                localByteOrder = ByteOrder.Unknown;
+                localByteOrder = ByteOrder.Default;
             }
 
-            if (localByteOrder != ByteOrder.Unknown)
+            if (localByteOrder != ByteOrder.Default)
             {
                 string indent = string.Empty.PadLeft(insertLevel);
                 sw.Write(indent);
@@ -2211,7 +2196,7 @@ namespace Vector.MCD.ASAP2.Writer.Internal
 
         private void WriteDeposit(StreamWriter sw, Deposit deposit, Deposit defaultValue, int insertLevel)
         {
-            if (deposit != Deposit.Unknown)
+            if (deposit != Deposit.Default)
             {
                 if (!mSettings.OptimizeDeposit || (deposit != defaultValue))
                 {
@@ -2335,7 +2320,7 @@ namespace Vector.MCD.ASAP2.Writer.Internal
         {
             if (!dimensions.Any()) return;
 
-            if ((indexMode != IndexMode.IndexInc)
+            if ((indexMode != IndexMode.Unknown)
                 && mVersionCheck.CanWriteKeyword("LAYOUT", minimalVersion, item))
             {
                 string indent = string.Empty.PadLeft(insertLevel);
@@ -2649,7 +2634,7 @@ namespace Vector.MCD.ASAP2.Writer.Internal
             {
                 sw.Write("      NUMBER ");
                 sw.WriteLine((int)ascii.Length);
-                if (ascii.Encoding != Encoding.Unknown)
+                if (ascii.Encoding != Encoding.Default)
                 {
                     sw.Write("      ENCODING ");
                     sw.WriteLine(FormatHelper.EncodingString[ascii.Encoding]);

@@ -31,9 +31,9 @@ namespace Vector.MCD.ASAP2.Writer.Internal
       {
          switch (amlDefinition.Type)
          {
-            case AmlNodeType.Structure:
-            case AmlNodeType.Sequence:
-            case AmlNodeType.Container:
+            case AmlNodeType.Struct:
+            case AmlNodeType.TaggedStruct:
+            case AmlNodeType.TaggedUnion:
                if(amlDefinition is IAmlComposition)
                {
                   foreach (IAmlDefinition amlChildDef in (amlDefinition as IAmlComposition).Children)
@@ -43,8 +43,8 @@ namespace Vector.MCD.ASAP2.Writer.Internal
                   }
                }
                break;
-            case AmlNodeType.INT64:
-            case AmlNodeType.UINT64:
+            case AmlNodeType.Int64:
+            case AmlNodeType.UInt64:
                return true;
          }
 

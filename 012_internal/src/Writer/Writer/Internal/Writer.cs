@@ -9,6 +9,7 @@ namespace Vector.MCD.ASAP2.Writer.Internal
 
 	using Vector.MCD.ASAP2.DataModel.Interface;
 	using Vector.MCD.ASAP2.Writer.Interface;
+	using ErrorCode = Vector.MCD.ASAP2.Writer.Interface.ErrorCode;
 	#endregion
 
 	/// <summary>
@@ -191,26 +192,26 @@ namespace Vector.MCD.ASAP2.Writer.Internal
 
 			switch (variable.VariableType)
 			{
-				case VariableType.MEASUREMENT:
+				case VariableType.Measurement:
 					mFormatWriter.WriteMeasurement(sw, variable as IMeasurement, module);
 					break;
 
-				case VariableType.CHARACTERISTIC:
-				case VariableType.CURVE:
-				case VariableType.MAP:
-				case VariableType.CUBOID:
-				case VariableType.CUBE_4:
-				case VariableType.CUBE_5:
-				case VariableType.VAL_BLK:
-				case VariableType.VECTOR:
+				case VariableType.Parameter:
+				case VariableType.Curve:
+				case VariableType.Map:
+				case VariableType.Cuboid:
+				case VariableType.Cube4:
+				case VariableType.Cube5:
+				case VariableType.ValueBlock:
+				case VariableType.Ascii:
 					mFormatWriter.WriteCharacteristic(sw, variable as ICharacteristic, module);
 					break;
 
-				case VariableType.AXIS_PTS:
+				case VariableType.Axis:
 					mFormatWriter.WriteAxisPts(sw, variable as IAxisPts, module);
 					break;
 
-				case VariableType.BLOB:
+				case VariableType.Blob:
 					mFormatWriter.WriteBlob(sw, variable as IBlob, module);
 					break;
 			}
@@ -526,7 +527,7 @@ namespace Vector.MCD.ASAP2.Writer.Internal
 				// get object lists to write objects afterwards:
 				var total = GetObjectLists(module);
 				int current;
-				mNotificationHandler.InitProgress(total, out current, Properties.Resources.kStrWritingFile);
+				mNotificationHandler.InitProgress(total, out current, string.Format(Properties.Resources.kStrWritingFile, pathReference));
 
 				// writing objects - make sure to have correct order, because dependents don't check in write module
 				foreach (var item in mTypeDefinitions)
@@ -556,16 +557,16 @@ namespace Vector.MCD.ASAP2.Writer.Internal
 						var sWriter = GetDestinationFile(item.PartialDatabaseIndex, sw);
 						switch (item.TableType)
 						{
-							case TableType.NUMERIC:
-							case TableType.GROUPED_NUMERIC:
+							case TableType.NumericWithInterpolation:
+							case TableType.NumericWithoutInterpolation:
 								mFormatWriter.WriteNumericConversionTable(sWriter, item as INumericTable);
 								break;
 
-							case TableType.VERBAL_TABLE:
+							case TableType.Verbal:
 								mFormatWriter.WriteVerbalConversionTable(sWriter, item as IVerbalTable);
 								break;
 
-							case TableType.VERBAL_RANGE_TABLE:
+							case TableType.VerbalRange:
 								mFormatWriter.WriteVerbalConversionTableRange(sWriter, item as IVerbalRangeTable);
 								break;
 						}

@@ -1,0 +1,9 @@
+namespace Vector.MCD.LinkMap.DataModel
+{
+    /// <summary>
+    /// A namespace scope.
+    /// </summary>
+    public interface INamespace : IScope
+    {
+    }
+}

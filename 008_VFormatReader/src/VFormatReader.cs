@@ -26,6 +26,27 @@ namespace Vector.MCD.LinkMapReader
             return 0;
         }
 
+        /// <summary>
+        /// Writes the indices of an array element as [i][j]... into the buffer, NUL-terminated and cut to its length.
+        /// </summary>
+        public virtual unsafe void ComposeArrayIndex(sbyte* indexString, int indexStringLength, int cntOfDimensions, uint* reserved, uint* indexArray)
+        {
+            string text = "";
+            for (int i = 0; i < cntOfDimensions; i++)
+            {
+                text += "[" + indexArray[i] + "]";
+            }
+            int length = Math.Min(text.Length, indexStringLength - 1);
+            for (int i = 0; i < length; i++)
+            {
+                indexString[i] = (sbyte)text[i];
+            }
+            if (indexStringLength > 0)
+            {
+                indexString[length] = 0;
+            }
+        }
+
         [return: MarshalAs(UnmanagedType.U1)]
         public virtual bool HasTypeInfo()
         {

@@ -767,7 +767,7 @@ namespace Vector.MCD.LinkMap.DataModel.Symbols {
         public UnknownEntryType GetUnknownEntryType(ulong sizeOfUnknownType, ulong objIdParentScope) {
             foreach (KeyValuePair<ulong, UnknownEntryType> iter in mUnknownEntryTypes) {
                 UnknownEntryType uet = iter.Value;
-                if (uet.Size == sizeOfUnknownType && uet.UniqueId == objIdParentScope)
+                if (uet.Size == sizeOfUnknownType && uet.Scope.UniqueId == objIdParentScope)
                     return uet;
             }
             return null;

@@ -141,43 +141,43 @@ namespace Vector.MCD.LinkMap.SymbolsProvider.TestSupport
                 }
                 switch (baseEntryType.BasicType)
                 {
-                    case BasicTypes.Invalid:
+                    case BasicTypes.BtNoType:
                         return false;
-                    case BasicTypes.NoType:
+                    case BasicTypes.BtVoid:
                         return false;
-                    case BasicTypes.Int8:
+                    case BasicTypes.BtByte:
                         return true;
-                    case BasicTypes.Int16:
+                    case BasicTypes.BtShort:
                         return true;
-                    case BasicTypes.Int32:
+                    case BasicTypes.BtInt32:
                         return true;
-                    case BasicTypes.Int64:
+                    case BasicTypes.BtInt64:
                         return true;
-                    case BasicTypes.Longlong:
+                    case BasicTypes.BtLong:
                         return true;
-                    case BasicTypes.Uint8:
+                    case BasicTypes.BtUByte:
                         return true;
-                    case BasicTypes.Uint16:
+                    case BasicTypes.BtUShort:
                         return true;
-                    case BasicTypes.Uint32:
+                    case BasicTypes.BtUInt32:
                         return true;
-                    case BasicTypes.Uint64:
+                    case BasicTypes.BtUInt64:
                         return true;
-                    case BasicTypes.Ulonglong:
+                    case BasicTypes.BtULong:
                         return true;
-                    case BasicTypes.Float:
+                    case BasicTypes.BtFloat32:
                         return true;
-                    case BasicTypes.Double:
+                    case BasicTypes.BtDouble:
                         return true;
-                    case BasicTypes.Longdouble:
+                    case BasicTypes.BtFloat16:
                         return true;
-                    case BasicTypes.Bool:
+                    case BasicTypes.BtBool:
                         return true;
-                    case BasicTypes.Char8_16_32:
+                    case BasicTypes.BtChar:
                         return true;
-                    case BasicTypes.WChar32:
+                    case BasicTypes.BtWChar:
                         return true;
-                    case BasicTypes.WChar16:
+                    case BasicTypes.BtUChar:
                         return true;
                     default:
                         return false;
@@ -198,43 +198,43 @@ namespace Vector.MCD.LinkMap.SymbolsProvider.TestSupport
                 }
                 switch (bet.BasicType)
                 {
-                    case BasicTypes.Invalid:
+                    case BasicTypes.BtNoType:
                         return false;
-                    case BasicTypes.NoType:
+                    case BasicTypes.BtVoid:
                         return false;
-                    case BasicTypes.Int8:
+                    case BasicTypes.BtByte:
                         return true;
-                    case BasicTypes.Int16:
+                    case BasicTypes.BtShort:
                         return true;
-                    case BasicTypes.Int32:
+                    case BasicTypes.BtInt32:
                         return true;
-                    case BasicTypes.Int64:
+                    case BasicTypes.BtInt64:
                         return false;
-                    case BasicTypes.Longlong:
+                    case BasicTypes.BtLong:
                         return true;
-                    case BasicTypes.Uint8:
+                    case BasicTypes.BtUByte:
                         return true;
-                    case BasicTypes.Uint16:
+                    case BasicTypes.BtUShort:
                         return false;
-                    case BasicTypes.Uint32:
+                    case BasicTypes.BtUInt32:
                         return true;
-                    case BasicTypes.Uint64:
+                    case BasicTypes.BtUInt64:
                         return false;
-                    case BasicTypes.Ulonglong:
+                    case BasicTypes.BtULong:
                         return true;
-                    case BasicTypes.Float:
+                    case BasicTypes.BtFloat32:
                         return true;
-                    case BasicTypes.Double:
+                    case BasicTypes.BtDouble:
                         return false;
-                    case BasicTypes.Longdouble:
+                    case BasicTypes.BtFloat16:
                         return true;
-                    case BasicTypes.Bool:
+                    case BasicTypes.BtBool:
                         return false;
-                    case BasicTypes.Char8_16_32:
+                    case BasicTypes.BtChar:
                         return true;
-                    case BasicTypes.WChar32:
+                    case BasicTypes.BtWChar:
                         return false;
-                    case BasicTypes.WChar16:
+                    case BasicTypes.BtUChar:
                         return true;
                     default:
                         return false;

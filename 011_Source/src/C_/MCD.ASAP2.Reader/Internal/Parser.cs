@@ -1,21 +1,13 @@
 using Vector.MCD.ASAP2.DataModel;
-using Vector.MCD.ASAP2.DataModel.Exception;
 using Vector.MCD.ASAP2.DataModel.Interface;
 using System.Collections.Generic;
-using PelteRia.Utility.Base.Utility;
 using System.Numerics;
 using System.IO.Compression;
-using PelteRia.Utility.Base.Utility.Netstandard13;
 
 namespace Vector.MCD.ASAP2.Reader.Internal
 {
-[System.CodeDom.Compiler.GeneratedCodeAttribute("Gardens Point Parser Generator", "1.5.2")]
 internal partial class Parser: QUT.Gppg.ShiftReduceParser<NodeType, QUT.Gppg.LexLocation>
 {
-  private static Dictionary<int, string> aliases;
-  private static QUT.Gppg.Rule[] rules;
-  private static QUT.Gppg.State[] states;
-  private static string[] nonTerms;
   private readonly IDatabase mDatabase;
   private readonly IInformation mInformationCallback;
   private readonly bool mIsDemoVersion;

@@ -18,6 +18,9 @@ namespace Vector.MCD.ASAP2.Reader.Internal
 
     using global::QUT.Gppg;
 
+    using Encoding = global::System.Text.Encoding;
+    using ErrorCode = Vector.MCD.ASAP2.Reader.Interface.ErrorCode;
+
     internal class Lexer : AbstractScanner<NodeType, LexLocation>
     {
         private const byte kCTValidInsideIdentA2l = (byte)1;
@@ -1170,7 +1173,7 @@ namespace Vector.MCD.ASAP2.Reader.Internal
                 }
 
                 this.yylval = new NodeTypeString(storeToken);
-                return (int)Tokens.T_STRING;
+                return (int)Tokens.T_SYMBOL;
             }
 
             if (char.IsDigit(ch) || ch == '.')
@@ -1598,7 +1601,7 @@ namespace Vector.MCD.ASAP2.Reader.Internal
             }
             catch (Exception ex)
             {
-                EventMessage message = new EventMessage(ReaderFactory.ComponentId, 0x1e, ErrorType.ProgrammingError, (INamedBaseItem)null, ex.Message);
+                EventMessage message = new EventMessage(ReaderFactory.ComponentId, 0x1e, ErrorType.Error, (INamedBaseItem)null, ex.Message);
                 message.Exception = ex;
                 this.mInformationCallback.OnMessage(message);
             }

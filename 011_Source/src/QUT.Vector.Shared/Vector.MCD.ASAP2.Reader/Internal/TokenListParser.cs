@@ -5,6 +5,7 @@ using System.Linq;
 using Vector.MCD.ASAP2.DataModel.Interface;
 using Vector.MCD.ASAP2.Reader.Interface;
 using Vector.MCD.ASAP2.Reader.Properties;
+using ErrorCode = Vector.MCD.ASAP2.Reader.Interface.ErrorCode;
 
 namespace Vector.MCD.ASAP2.Reader.Internal
 {
@@ -371,7 +372,7 @@ namespace Vector.MCD.ASAP2.Reader.Internal
                 return null;
             }
 
-            if (root.Type != AmlNodeType.AmlTaggedUnion)
+            if (root.Type != AmlNodeType.TaggedUnion)
             {
                 ErrorMessage(null, Resources.kStrWrongAmlTypeForIfData);
                 return null;
@@ -625,7 +626,7 @@ namespace Vector.MCD.ASAP2.Reader.Internal
                                 break;
                             }
 
-                            if (amlTag.Type == AmlNodeType.AmlTag)
+                            if (amlTag.Type == AmlNodeType.Empty)
                             {
                                 // Get value after tag (internally)
                                 byte value = 0;
@@ -847,7 +848,7 @@ namespace Vector.MCD.ASAP2.Reader.Internal
                 {
                     matchFound = true;
 
-                    if (amlDefinition.Type == AmlNodeType.AmlTag)
+                    if (amlDefinition.Type == AmlNodeType.Empty)
                     {
                         byte value = 0;
                         IIfDataInstance ifDataValue = Module.IfDataFactory.CreateIfDataValue(amlDefinition, value);
@@ -856,7 +857,7 @@ namespace Vector.MCD.ASAP2.Reader.Internal
                         return rootObject;
                     }
 
-                    if (amlDefinition.Type == AmlNodeType.AmlTaggedUnion)
+                    if (amlDefinition.Type == AmlNodeType.TaggedUnion)
                     {
                         bool hasBeginTag = false;
 
@@ -983,13 +984,13 @@ namespace Vector.MCD.ASAP2.Reader.Internal
                             matchFound = true;
                         }
                     }
-                    else if (amlDefinition.Type == AmlNodeType.AmlStruct ||
-                             amlDefinition.Type == AmlNodeType.AmlTaggedStruct)
+                    else if (amlDefinition.Type == AmlNodeType.Struct ||
+                             amlDefinition.Type == AmlNodeType.TaggedStruct)
                     {
                         // Create struct
                         IIfDataInstance ifDataStruct;
 
-                        if (amlDefinition.Type == AmlNodeType.AmlTaggedStruct)
+                        if (amlDefinition.Type == AmlNodeType.TaggedStruct)
                             ifDataStruct = Module.IfDataFactory.CreateIfDataTaggedStruct(amlDefinition);
                         else
                             ifDataStruct = Module.IfDataFactory.CreateIfDataStruct(amlDefinition);
@@ -1041,7 +1042,7 @@ namespace Vector.MCD.ASAP2.Reader.Internal
                         if ((subDefinition != null) && (ParseTokenListInternal(subDefinition, true, level + 1, ref ifDataStruct) == null))
                             return null;
                     }
-                    else if ((amlDefinition.Type == AmlNodeType.AmlChar) && (amlDefinition.Count != 0))
+                    else if ((amlDefinition.Type == AmlNodeType.Char) && (amlDefinition.Count != 0))
                     {
                         token = GetNextOptimizedToken();
                         tokenType = (token != null) ? token.TokenType : IfDataTokenType.TypeNone;
@@ -1116,20 +1117,20 @@ namespace Vector.MCD.ASAP2.Reader.Internal
                         if (amlDefinition.Repeatable && !amlDefinition.HasTag)
                             token = PushBackToken(token);
                     }
-                    else if (((amlDefinition.Type == AmlNodeType.AmlChar) && (amlDefinition.Count == 0)) ||
-                             (amlDefinition.Type == AmlNodeType.AmlInt) || (amlDefinition.Type == AmlNodeType.AmlLong) ||
-                             (amlDefinition.Type == AmlNodeType.AmlUChar) || (amlDefinition.Type == AmlNodeType.AmlUInt) ||
-                             (amlDefinition.Type == AmlNodeType.AmlULong) || (amlDefinition.Type == AmlNodeType.AmlEnum) ||
-                             (amlDefinition.Type == AmlNodeType.AmlFloat) || (amlDefinition.Type == AmlNodeType.AmlLongLong) ||
-                             (amlDefinition.Type == AmlNodeType.AmlULongLong) || (amlDefinition.Type == AmlNodeType.AmlDouble))
+                    else if (((amlDefinition.Type == AmlNodeType.Char) && (amlDefinition.Count == 0)) ||
+                             (amlDefinition.Type == AmlNodeType.Int) || (amlDefinition.Type == AmlNodeType.Long) ||
+                             (amlDefinition.Type == AmlNodeType.UChar) || (amlDefinition.Type == AmlNodeType.UInt) ||
+                             (amlDefinition.Type == AmlNodeType.ULong) || (amlDefinition.Type == AmlNodeType.Enum) ||
+                             (amlDefinition.Type == AmlNodeType.Float) || (amlDefinition.Type == AmlNodeType.Int64) ||
+                             (amlDefinition.Type == AmlNodeType.UInt64) || (amlDefinition.Type == AmlNodeType.Double))
                     {
                         IfDataTokenType storedTokenType;
 
-                        if ((amlDefinition.Type == AmlNodeType.AmlFloat) || (amlDefinition.Type == AmlNodeType.AmlDouble))
+                        if ((amlDefinition.Type == AmlNodeType.Float) || (amlDefinition.Type == AmlNodeType.Double))
                         {
                             storedTokenType = IfDataTokenType.TypeDouble;
                         }
-                        else if(amlDefinition.Type == AmlNodeType.AmlEnum)
+                        else if(amlDefinition.Type == AmlNodeType.Enum)
                         {
                             storedTokenType = IfDataTokenType.TypeSymbol;
                         }
@@ -1185,17 +1186,17 @@ namespace Vector.MCD.ASAP2.Reader.Internal
 
                                         switch (amlDefinition.Type)
                                         {
-                                            case AmlNodeType.AmlChar:
-                                            case AmlNodeType.AmlUChar:
-                                            case AmlNodeType.AmlInt:
-                                            case AmlNodeType.AmlUInt:
-                                            case AmlNodeType.AmlLong:
-                                            case AmlNodeType.AmlULong:
-                                            case AmlNodeType.AmlLongLong:
-                                            case AmlNodeType.AmlULongLong:
-                                            case AmlNodeType.AmlFloat:
-                                            case AmlNodeType.AmlDouble:
-                                            case AmlNodeType.AmlEnum:
+                                            case AmlNodeType.Char:
+                                            case AmlNodeType.UChar:
+                                            case AmlNodeType.Int:
+                                            case AmlNodeType.UInt:
+                                            case AmlNodeType.Long:
+                                            case AmlNodeType.ULong:
+                                            case AmlNodeType.Int64:
+                                            case AmlNodeType.UInt64:
+                                            case AmlNodeType.Float:
+                                            case AmlNodeType.Double:
+                                            case AmlNodeType.Enum:
                                                 array = Module.IfDataFactory.CreateIfDataArray(amlDefinition);
                                                 break;
                                         }
@@ -1232,7 +1233,7 @@ namespace Vector.MCD.ASAP2.Reader.Internal
 
                                     switch (amlDefinition.Type)
                                     {
-                                        case AmlNodeType.AmlChar:
+                                        case AmlNodeType.Char:
                                             sbyteValue = token.IntValue.GetSByte();
 
                                             if (ArrayContainers.ContainsKey(amlDefinition))
@@ -1243,7 +1244,7 @@ namespace Vector.MCD.ASAP2.Reader.Internal
                                                 value = Module.IfDataFactory.CreateIfDataValue(amlDefinition, sbyteValue);
                                             break;
 
-                                        case AmlNodeType.AmlUChar:
+                                        case AmlNodeType.UChar:
                                             byteValue = token.IntValue.GetByte();
 
                                             if (ArrayContainers.ContainsKey(amlDefinition))
@@ -1254,7 +1255,7 @@ namespace Vector.MCD.ASAP2.Reader.Internal
                                                 value = Module.IfDataFactory.CreateIfDataValue(amlDefinition, byteValue);
                                             break;
 
-                                        case AmlNodeType.AmlInt:
+                                        case AmlNodeType.Int:
                                             shortValue = token.IntValue.GetInt16();
 
                                             if (ArrayContainers.ContainsKey(amlDefinition))
@@ -1265,7 +1266,7 @@ namespace Vector.MCD.ASAP2.Reader.Internal
                                                 value = Module.IfDataFactory.CreateIfDataValue(amlDefinition, shortValue);
                                             break;
 
-                                        case AmlNodeType.AmlUInt:
+                                        case AmlNodeType.UInt:
                                             ushortValue = token.IntValue.GetUInt16();
 
                                             if (ArrayContainers.ContainsKey(amlDefinition))
@@ -1276,7 +1277,7 @@ namespace Vector.MCD.ASAP2.Reader.Internal
                                                 value = Module.IfDataFactory.CreateIfDataValue(amlDefinition, ushortValue);
                                             break;
 
-                                        case AmlNodeType.AmlLong:
+                                        case AmlNodeType.Long:
                                             intValue = token.IntValue.GetInt32();
 
                                             if (ArrayContainers.ContainsKey(amlDefinition))
@@ -1287,7 +1288,7 @@ namespace Vector.MCD.ASAP2.Reader.Internal
                                                 value = Module.IfDataFactory.CreateIfDataValue(amlDefinition, intValue);
                                             break;
 
-                                        case AmlNodeType.AmlULong:
+                                        case AmlNodeType.ULong:
                                             uintValue = token.IntValue.GetUInt32();
 
                                             if (ArrayContainers.ContainsKey(amlDefinition))
@@ -1298,7 +1299,7 @@ namespace Vector.MCD.ASAP2.Reader.Internal
                                                 value = Module.IfDataFactory.CreateIfDataValue(amlDefinition, uintValue);
                                             break;
 
-                                        case AmlNodeType.AmlLongLong:
+                                        case AmlNodeType.Int64:
                                             longValue = token.IntValue.GetInt64();
 
                                             if (ArrayContainers.ContainsKey(amlDefinition))
@@ -1309,7 +1310,7 @@ namespace Vector.MCD.ASAP2.Reader.Internal
                                                 value = Module.IfDataFactory.CreateIfDataValue(amlDefinition, longValue);
                                             break;
 
-                                        case AmlNodeType.AmlULongLong:
+                                        case AmlNodeType.UInt64:
                                             ulongValue = token.IntValue.GetUInt64();
 
                                             if (ArrayContainers.ContainsKey(amlDefinition))
@@ -1320,7 +1321,7 @@ namespace Vector.MCD.ASAP2.Reader.Internal
                                                 value = Module.IfDataFactory.CreateIfDataValue(amlDefinition, ulongValue);
                                             break;
 
-                                        case AmlNodeType.AmlEnum:
+                                        case AmlNodeType.Enum:
                                             var intConstValue = token.IntValue.GetInt32();
                                             var isValidConst = false;
 
@@ -1356,7 +1357,7 @@ namespace Vector.MCD.ASAP2.Reader.Internal
                                 {
                                     switch (amlDefinition.Type)
                                     {
-                                        case AmlNodeType.AmlFloat:
+                                        case AmlNodeType.Float:
                                             float floatValue = (float)token.DoubleValue;
 
                                             if (ArrayContainers.ContainsKey(amlDefinition))
@@ -1367,7 +1368,7 @@ namespace Vector.MCD.ASAP2.Reader.Internal
                                                 value = Module.IfDataFactory.CreateIfDataValue(amlDefinition, floatValue);
                                             break;
 
-                                        case AmlNodeType.AmlDouble:
+                                        case AmlNodeType.Double:
                                             double doubleValue = token.DoubleValue;
 
                                             if (ArrayContainers.ContainsKey(amlDefinition))

@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Threading;
 using Vector.MCD.ASAP2.DataModel.Interface;
-using Vector.MCD.ASAP2.DataModel.Misc;
 
 namespace Vector.MCD.ASAP2.Reader.Interface
 {

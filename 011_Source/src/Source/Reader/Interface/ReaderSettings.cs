@@ -6,6 +6,15 @@ namespace Vector.MCD.ASAP2.Reader.Interface
 {
     public class ReaderSettings
     {
+        /// <summary>
+        /// Makes the code pages available: A2L files without a byte order mark are read in the ANSI code page 1252
+        /// (Western European, a superset of Latin-1), as code page 0 gave on Windows.
+        /// </summary>
+        static ReaderSettings()
+        {
+            Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
+        }
+
         public bool AllowSpecialFormatSyntax { get; set; }
         public bool AllowIdentsStartWithDigit { get; set; }
         public bool AllowKeywordsAsSymbol { get; set; }
@@ -67,7 +76,7 @@ namespace Vector.MCD.ASAP2.Reader.Interface
             SpecialIdentCharacters = "";
             SpecialIdentCharactersForBegin = "";
             AvoidDuplicateNames = false;
-            SetDefaultEncoding(Encoding.GetEncoding(0));
+            SetDefaultEncoding(Encoding.GetEncoding(1252));
             SignificantDigitsForDouble = 12;
             UseDefaultAlignment1 = false;
             AllowUnresolvedReferences = false;

@@ -80,7 +80,7 @@ namespace Vector.MCD.ASAP2.Reader.Internal
         public bool IsAsap2Keyword(string name)
         {
             Lexer.InitKeywords();
-            return Lexer.FindTokenInKeywordTable(name) != Tokens.T_IDENT;
+            return Lexer.FindTokenInKeywordTable(name) != 0;
         }
 
         /// <summary>

@@ -1,4 +1,3 @@
-using QUT.ShiftReduceParser;
 
 namespace Vector.MCD.ASAP2.Reader.Internal
 {
@@ -12,6 +11,7 @@ namespace Vector.MCD.ASAP2.Reader.Internal
         TypeString,
         TypeKeyword,
         TypeBegin,
-        TypeEnd
+        TypeEnd,
+        TypeNone
     }
 }

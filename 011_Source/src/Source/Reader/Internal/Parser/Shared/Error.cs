@@ -36,6 +36,7 @@ namespace Vector.MCD.ASAP2.Reader.Interface
         EndlessIncludeLoop,
         OnlyFragmentsAllowed,
         MissingDefaultModule,
-        UnzipFile
+        UnzipFile,
+        PushBack
     }
 }

@@ -1,0 +1,765 @@
+/*
+ * Grammar of the ASAP2 file (A2L) for the Gardens Point Parser Generator: ASAP2_VERSION, A2ML_VERSION, PROJECT, HEADER,
+ * MODULE, MOD_PAR, MOD_COMMON, MEASUREMENT, CHARACTERISTIC, AXIS_DESCR, AXIS_PTS, COMPU_METHOD, COMPU_TAB, COMPU_VTAB,
+ * COMPU_VTAB_RANGE and RECORD_LAYOUT. Blocks of other objects are skipped.
+ * The actions create the objects through DatabaseFactory; their helpers are in ParserMembers.cs.
+ * The tokens are declared in the order of Tokens.cs so that their numbers agree; '}' makes error 127.
+ */
+%namespace Vector.MCD.ASAP2.Reader.Internal
+%partial
+%parsertype Parser
+%visibility internal
+%YYSTYPE NodeType
+
+%using Vector.MCD.ASAP2.DataModel
+%using Vector.MCD.ASAP2.DataModel.Interface
+%using Vector.MCD.ASAP2.Reader.Properties
+
+%token '}'
+%token T_A2ML T_ABSOLUTE T_ADDR_EPK T_ALIGNMENT_BYTE T_ALIGNMENT_FLOAT16_IEEE T_ALIGNMENT_FLOAT32_IEEE
+%token T_ALIGNMENT_FLOAT64_IEEE T_ALIGNMENT_INT64 T_ALIGNMENT_LONG T_ALIGNMENT_WORD T_ALPHA T_ALTERNATE_CURVES
+%token T_ALTERNATE_WITH_X T_ALTERNATE_WITH_Y T_ANNOTATION T_ANNOTATION_LABEL T_ANNOTATION_ORIGIN
+%token T_ANNOTATION_TEXT T_AR_COMPONENT T_AR_PROTOTYPE_OF T_ARRAY_SIZE T_ASAP2_VERSION T_A2ML_VERSION T_ASCII
+%token T_AXIS_DESCR T_AXIS_PTS T_AXIS_PTS_REF T_AXIS_PTS_X T_AXIS_PTS_Y T_AXIS_PTS_Z T_AXIS_PTS_4 T_AXIS_PTS_5
+%token T_AXIS_RESCALE_X T_AXIS_RESCALE_Y T_AXIS_RESCALE_Z T_AXIS_RESCALE_4 T_AXIS_RESCALE_5 T_BEGIN
+%token T_BIG_ENDIAN T_BIT_MASK T_BIT_OPERATION T_BYTE T_BYTE_ORDER T_CALIBRATION T_CALIBRATION_ACCESS
+%token T_CALIBRATION_HANDLE T_CALIBRATION_HANDLE_TEXT T_CALIBRATION_METHOD T_CALIBRATION_VARIABLES
+%token T_CHARACTERISTIC T_CODE T_COEFFS T_COEFFS_LINEAR T_COLUMN_DIR T_COM_AXIS T_COMPARISON_QUANTITY
+%token T_COMPU_METHOD T_COMPU_TAB T_COMPU_TAB_REF T_COMPU_VTAB T_COMPU_VTAB_RANGE T_CPU_TYPE T_CUBOID T_CUBE_4
+%token T_CUBE_5 T_CURVE T_CUSTOMER T_CUSTOMER_NO T_DATA T_DATA_SIZE T_DEF_CHARACTERISTIC T_DEFAULT_VALUE
+%token T_DEFAULT_VALUE_NUMERIC T_DEPENDENT_CHARACTERISTIC T_DEPOSIT T_DERIVED T_DIFFERENCE T_DIRECT T_DISCRETE
+%token T_DISPLAY_IDENTIFIER T_DIST_OP_X T_DIST_OP_Y T_DIST_OP_Z T_DIST_OP_4 T_DIST_OP_5 T_ECU T_ECU_ADDRESS
+%token T_ECU_ADDRESS_EXTENSION T_ECU_CALIBRATION_OFFSET T_EEPROM T_EPK T_EPROM T_END T_ERROR_MASK
+%token T_EXCLUDE_FROM_FLASH T_EXTENDED_LIMITS T_EXTENDED_SI T_EXTERN T_FIX_AXIS T_FIX_AXIS_PAR
+%token T_FIX_AXIS_PAR_DIST T_FIX_AXIS_PAR_LIST T_FIX_NO_AXIS_PTS_X T_FIX_NO_AXIS_PTS_Y T_FIX_NO_AXIS_PTS_Z
+%token T_FIX_NO_AXIS_PTS_4 T_FIX_NO_AXIS_PTS_5 T_FLASH T_FLOAT16_IEEE T_FLOAT32_IEEE T_FLOAT64_IEEE
+%token T_FNC_VALUES T_FORM T_FORMAT T_FORMULA T_FORMULA_INV T_FRAME T_FRAME_MEASUREMENT T_FUNCTION
+%token T_FUNCTION_LIST T_FUNCTION_VERSION T_GROUP T_GUARD_RAILS T_HEADER T_IDENTICAL T_IDENTIFICATION
+%token T_IN_MEASUREMENT T_INDEX_DECR T_INDEX_INCR T_INTERN T_LAYOUT T_LEFT_SHIFT T_LINEAR T_LITTLE_ENDIAN
+%token T_LOC_MEASUREMENT T_LONG T_MAP T_MAP_LIST T_MATRIX_DIM T_MAX_GRAD T_MAX_REFRESH T_MEASUREMENT
+%token T_MEMORY_LAYOUT T_MEMORY_SEGMENT T_MOD_COMMON T_MOD_PAR T_MODULE T_MON_DECREASE T_MON_INCREASE
+%token T_MONOTONOUS T_MONOTONY T_MSB_FIRST T_MSB_LAST T_MSB_FIRST_MSW_LAST T_MSB_LAST_MSW_FIRST
+%token T_NO_AXIS_PTS_X T_NO_AXIS_PTS_Y T_NO_AXIS_PTS_Z T_NO_AXIS_PTS_4 T_NO_AXIS_PTS_5 T_NO_CALIBRATION
+%token T_NO_OF_INTERFACES T_NO_RESCALE_X T_NO_RESCALE_Y T_NO_RESCALE_Z T_NO_RESCALE_4 T_NO_RESCALE_5
+%token T_NOT_IN_MCD_SYSTEM T_NOT_MON T_NUMBER T_NUMERIC T_OFFLINE_CALIBRATION T_OFFLINE_DATA T_OFFSET_X
+%token T_OFFSET_Y T_OFFSET_Z T_OFFSET_4 T_OFFSET_5 T_OUT_MEASUREMENT T_PBYTE T_PHONE_NO T_PHYS_UNIT T_PLONG
+%token T_PRG_CODE T_PRG_DATA T_PRG_RESERVED T_PROJECT T_PROJECT_NO T_PWORD T_RAM T_RAT_FUNC T_READ_ONLY
+%token T_READ_WRITE T_RECORD_LAYOUT T_REF_CHARACTERISTIC T_REF_GROUP T_REF_MEASUREMENT T_REF_MEMORY_SEGMENT
+%token T_REF_UNIT T_REGISTER T_RES_AXIS T_CURVE_AXIS T_CURVE_AXIS_REF T_RESERVED T_RIGHT_SHIFT T_RIP_ADDR_W
+%token T_RIP_ADDR_X T_RIP_ADDR_Y T_RIP_ADDR_Z T_RIP_ADDR_4 T_RIP_ADDR_5 T_ROM T_ROOT T_ROW_DIR T_S_REC_LAYOUT
+%token T_SBYTE T_SERAM T_SHIFT_OP_X T_SHIFT_OP_Y T_SHIFT_OP_Z T_SHIFT_OP_4 T_SHIFT_OP_5 T_SI_EXPONENTS
+%token T_SIGN_EXTEND T_SINT64 T_SLONG T_SRC_ADDR_X T_SRC_ADDR_Y T_SRC_ADDR_Z T_SRC_ADDR_4 T_SRC_ADDR_5
+%token T_STATIC_RECORD_LAYOUT T_STATUS_STRING_REF T_STD_AXIS T_STEP_SIZE T_STRICT_DECREASE T_STRICT_INCREASE
+%token T_STRICT_MON T_SUB_FUNCTION T_SUB_GROUP T_SUPPLIER T_SWORD T_SYMBOL_LINK T_SYMBOL_TYPE_LINK
+%token T_SYSTEM_CONSTANT T_TAB_INTP T_TAB_NOINTP T_TAB_VERB T_UBYTE T_UINT64 T_ULONG T_UNIT T_UNIT_CONVERSION
+%token T_USER T_USER_RIGHTS T_UWORD T_VAL_BLK T_VALUE T_VAR_ADDRESS T_VAR_CHARACTERISTIC T_VAR_CRITERION
+%token T_VAR_FORBIDDEN_COMB T_VAR_MEASUREMENT T_VAR_NAMING T_VAR_SELECTION_CHARACTERISTIC T_VAR_SEPARATOR
+%token T_VARIABLES T_VARIANT_CODING T_VERSION T_VIRTUAL T_VIRTUAL_CHARACTERISTIC T_WORD T_AML_DEF T_BLOCK
+%token T_CHAR T_DOUBLE T_DOUBLE_VALUE T_ENUM T_FLOAT T_INT T_LONG_VALUE T_STRING T_STRUCT T_SYMBOL
+%token T_TAGGED_STRUCT T_UCHAR T_UINT T_UNION T_ENCODING T_UTF8 T_UTF16 T_UTF32 T_PLONGLONG T_ADDRESS_TYPE
+%token T_MODEL_LINK T_NOT_IN_ECU T_BLOB T_TRANSFORMER T_TRANSFORMER_IN_OBJECTS T_TRANSFORMER_OUT_OBJECTS
+%token T_ON_CHANGE T_ON_USER_REQUEST T_TYPEDEF_AXIS T_TYPEDEF_BLOB T_TYPEDEF_CHARACTERISTIC
+%token T_TYPEDEF_MEASUREMENT T_TYPEDEF_STRUCTURE T_STRUCTURE_COMPONENT T_CONSISTENT_EXCHANGE T_INSTANCE
+%token T_OVERWRITE T_LIMITS T_CONVERSION T_INPUT_QUANTITY T_AML_INT64 T_AML_UINT64 T_STATIC_ADDRESS_OFFSETS
+%token T_IF_DATA
+
+%start a2l_file
+
+%%
+
+a2l_file
+    : version_info top_items
+    ;
+
+version_info
+    : /* empty */
+    | version_info T_ASAP2_VERSION T_LONG_VALUE T_LONG_VALUE   { SetVersion($3, $4); }
+    | version_info T_A2ML_VERSION T_LONG_VALUE T_LONG_VALUE
+    ;
+
+top_items
+    : /* empty */
+    | top_items project
+    | top_items module_item
+    ;
+
+/* ---------------------------------------------------------------- values */
+
+number
+    : T_LONG_VALUE
+    | T_DOUBLE_VALUE
+    | '-' T_LONG_VALUE          { $$ = Negate($2); }
+    | '-' T_DOUBLE_VALUE        { $$ = Negate($2); }
+    | '+' T_LONG_VALUE          { $$ = $2; }
+    | '+' T_DOUBLE_VALUE        { $$ = $2; }
+    ;
+
+integer
+    : T_LONG_VALUE
+    | '-' T_LONG_VALUE          { $$ = Negate($2); }
+    ;
+
+string
+    : T_STRING
+    | T_SYMBOL                  { $$ = SymbolAsString($1); }
+    ;
+
+identifiers
+    : /* empty */               { $$ = new NodeTypeIdentList(); }
+    | identifiers T_SYMBOL      { $$ = AddIdentifier((NodeTypeIdentList)$1, $2); }
+    ;
+
+numbers
+    : number                    { $$ = AddValue(null, $1); }
+    | numbers number            { $$ = AddValue((NodeTypeIntList)$1, $2); }
+    ;
+
+data_type
+    : T_UBYTE | T_SBYTE | T_UWORD | T_SWORD | T_ULONG | T_SLONG | T_UINT64 | T_SINT64
+    | T_FLOAT16_IEEE | T_FLOAT32_IEEE | T_FLOAT64_IEEE
+    ;
+
+data_size
+    : T_BYTE | T_WORD | T_LONG
+    ;
+
+address_type
+    : T_PBYTE | T_PWORD | T_PLONG | T_PLONGLONG | T_DIRECT
+    ;
+
+index_mode
+    : T_ROW_DIR | T_COLUMN_DIR | T_ALTERNATE_CURVES | T_ALTERNATE_WITH_X | T_ALTERNATE_WITH_Y
+    ;
+
+index_order
+    : T_INDEX_INCR | T_INDEX_DECR
+    ;
+
+byte_order
+    : T_LITTLE_ENDIAN | T_BIG_ENDIAN | T_MSB_FIRST | T_MSB_LAST | T_MSB_FIRST_MSW_LAST | T_MSB_LAST_MSW_FIRST
+    ;
+
+deposit
+    : T_ABSOLUTE | T_DIFFERENCE
+    ;
+
+monotony
+    : T_MON_DECREASE | T_MON_INCREASE | T_STRICT_DECREASE | T_STRICT_INCREASE | T_MONOTONOUS | T_STRICT_MON | T_NOT_MON
+    ;
+
+calibration_access
+    : T_CALIBRATION | T_NO_CALIBRATION | T_NOT_IN_MCD_SYSTEM | T_OFFLINE_CALIBRATION
+    ;
+
+encoding
+    : T_UTF8 | T_UTF16 | T_UTF32
+    ;
+
+end_block
+    : T_END end_keyword         { $$ = $2; }
+    ;
+
+end_keyword
+    : T_SYMBOL | T_IF_DATA
+    | T_PROJECT | T_HEADER | T_MODULE | T_MOD_PAR | T_MOD_COMMON | T_MEMORY_SEGMENT | T_CALIBRATION_METHOD
+    | T_CALIBRATION_HANDLE | T_MEASUREMENT | T_CHARACTERISTIC | T_AXIS_DESCR | T_AXIS_PTS | T_COMPU_METHOD
+    | T_COMPU_TAB | T_COMPU_VTAB | T_COMPU_VTAB_RANGE | T_RECORD_LAYOUT | T_FORMULA | T_ANNOTATION
+    | T_ANNOTATION_TEXT | T_BIT_OPERATION | T_VIRTUAL | T_VIRTUAL_CHARACTERISTIC | T_DEPENDENT_CHARACTERISTIC
+    | T_FUNCTION_LIST | T_MAP_LIST | T_FIX_AXIS_PAR_LIST
+    ;
+
+/* ---------------------------------------------------------------- skipped blocks */
+
+if_data
+    : T_BEGIN T_IF_DATA         { SkipBlock($2); IfDataTokenList.Clear(); }
+    ;
+
+skipped_block
+    : T_BEGIN skipped_keyword   { SkipBlock($2); }
+    ;
+
+skipped_keyword
+    : T_A2ML | T_GROUP | T_FUNCTION | T_UNIT | T_FRAME | T_USER_RIGHTS | T_VARIANT_CODING | T_INSTANCE | T_BLOB
+    | T_TRANSFORMER | T_TYPEDEF_AXIS | T_TYPEDEF_BLOB | T_TYPEDEF_CHARACTERISTIC | T_TYPEDEF_MEASUREMENT
+    | T_TYPEDEF_STRUCTURE | T_MEMORY_LAYOUT
+    ;
+
+/* ---------------------------------------------------------------- PROJECT, HEADER, MODULE */
+
+project
+    : project_begin project_items end_block     { CheckEnd("PROJECT", $3); }
+    ;
+
+project_begin
+    : T_BEGIN T_PROJECT T_SYMBOL string         { mDatabase.ProjectName = Text($3); mDatabase.ProjectComment = Text($4); }
+    ;
+
+project_items
+    : /* empty */
+    | project_items header
+    | project_items module
+    ;
+
+header
+    : T_BEGIN T_HEADER string header_items end_block   { mDatabase.HeaderComment = Text($3); CheckEnd("HEADER", $5); }
+    ;
+
+header_items
+    : /* empty */
+    | header_items T_VERSION string             { mDatabase.HeaderVersion = Text($3); }
+    | header_items T_PROJECT_NO T_SYMBOL        { mDatabase.ProjectNumber = Text($3); }
+    | header_items T_PROJECT_NO T_LONG_VALUE    { mDatabase.ProjectNumber = Text($3); }
+    ;
+
+module
+    : module_begin module_items end_block       { CheckEnd("MODULE", $3); mModule = null; }
+    ;
+
+module_begin
+    : T_BEGIN T_MODULE T_SYMBOL string          { mModule = mDatabase.CreateModule(Text($3), Text($4)); mCurrentItem = mModule; }
+    ;
+
+module_items
+    : /* empty */
+    | module_items module_item
+    ;
+
+module_item
+    : mod_par
+    | mod_common
+    | if_data
+    | skipped_block
+    | measurement
+    | characteristic
+    | axis_pts
+    | compu_method
+    | compu_tab
+    | compu_vtab
+    | compu_vtab_range
+    | record_layout
+    ;
+
+/* ---------------------------------------------------------------- MOD_PAR */
+
+mod_par
+    : mod_par_begin mod_par_items end_block     { CheckEnd("MOD_PAR", $3); }
+    ;
+
+mod_par_begin
+    : T_BEGIN T_MOD_PAR string                  { Module().ModParComment = Text($3); }
+    ;
+
+mod_par_items
+    : /* empty */
+    | mod_par_items mod_par_item
+    ;
+
+mod_par_item
+    : T_VERSION string                          { mModule.Version = Text($2); }
+    | T_ADDR_EPK number                         { mModule.AddEpkAddress(UInt32($2)); }
+    | T_EPK string                              { mModule.EpkString = Text($2); }
+    | T_SUPPLIER string                         { mModule.Supplier = Text($2); }
+    | T_CUSTOMER string                         { mModule.Customer = Text($2); }
+    | T_CUSTOMER_NO string                      { mModule.CustomerNo = Text($2); }
+    | T_USER string                             { mModule.User = Text($2); }
+    | T_PHONE_NO string                         { mModule.PhoneNumber = Text($2); }
+    | T_ECU string                              { mModule.EcuName = Text($2); }
+    | T_CPU_TYPE string                         { mModule.CpuName = Text($2); }
+    | T_NO_OF_INTERFACES T_LONG_VALUE           { mModule.NumberOfInterfaces = UInt16($2); }
+    | T_ECU_CALIBRATION_OFFSET integer          { mModule.EcuCalibrationOffset = Int32($2); }
+    | T_SYSTEM_CONSTANT string string           { DatabaseFactory.CreateSystemConstant(Text($2), Text($3), mModule); }
+    | memory_segment
+    | calibration_method
+    | skipped_block
+    ;
+
+memory_segment
+    : memory_segment_begin memory_segment_items end_block     { CheckEnd("MEMORY_SEGMENT", $3); mCurrentItem = mModule; }
+    ;
+
+memory_segment_begin
+    : T_BEGIN T_MEMORY_SEGMENT T_SYMBOL string program_type memory_type memory_location number number
+      integer integer integer integer integer
+        {
+            mMemorySegment = DatabaseFactory.CreateMemorySegment(Text($3), false, mModule);
+            mCurrentItem = mMemorySegment;
+            mMemorySegment.Comment = Text($4);
+            mMemorySegment.ProgramType = ToProgramType($5);
+            mMemorySegment.MemoryType = ToMemoryType($6);
+            mMemorySegment.MemoryLocation = ((NodeTypeKeyword)$7).Token == Tokens.T_EXTERN ? MemoryLocation.Extern : MemoryLocation.Intern;
+            mMemorySegment.Address = UInt32($8);
+            mMemorySegment.Size = UInt32($9);
+            mMemorySegment.SetOffset(0, Int32($10));
+            mMemorySegment.SetOffset(1, Int32($11));
+            mMemorySegment.SetOffset(2, Int32($12));
+            mMemorySegment.SetOffset(3, Int32($13));
+            mMemorySegment.SetOffset(4, Int32($14));
+        }
+    ;
+
+program_type
+    : T_CALIBRATION_VARIABLES | T_CODE | T_DATA | T_EXCLUDE_FROM_FLASH | T_OFFLINE_DATA | T_RESERVED | T_SERAM
+    | T_VARIABLES | T_PRG_CODE | T_PRG_DATA | T_PRG_RESERVED
+    ;
+
+memory_type
+    : T_EEPROM | T_EPROM | T_FLASH | T_RAM | T_ROM | T_REGISTER | T_NOT_IN_ECU
+    ;
+
+memory_location
+    : T_INTERN | T_EXTERN
+    ;
+
+memory_segment_items
+    : /* empty */
+    | memory_segment_items if_data
+    ;
+
+calibration_method
+    : calibration_method_begin calibration_handles end_block  { CheckEnd("CALIBRATION_METHOD", $3); }
+    ;
+
+calibration_method_begin
+    : T_BEGIN T_CALIBRATION_METHOD string number
+        { mCalibrationMethod = DatabaseFactory.CreateCalibrationMethod(Text($3), UInt32($4), mModule); }
+    ;
+
+calibration_handles
+    : /* empty */
+    | calibration_handles calibration_handle
+    ;
+
+calibration_handle
+    : T_BEGIN T_CALIBRATION_HANDLE numbers calibration_handle_text end_block
+        {
+            mCalibrationHandle = mCalibrationMethod.CreateCalibrationHandle($4 != null ? Text($4) : null);
+            foreach (ulong handle in ((NodeTypeIntList)$3).UInt64Values)
+            {
+                mCalibrationHandle.AddHandle((int)handle);
+            }
+            CheckEnd("CALIBRATION_HANDLE", $5);
+        }
+    ;
+
+calibration_handle_text
+    : /* empty */               { $$ = null; }
+    | T_CALIBRATION_HANDLE_TEXT string    { $$ = $2; }
+    ;
+
+/* ---------------------------------------------------------------- MOD_COMMON */
+
+mod_common
+    : mod_common_begin mod_common_items end_block   { CheckEnd("MOD_COMMON", $3); }
+    ;
+
+mod_common_begin
+    : T_BEGIN T_MOD_COMMON string               { Module().ModCommonComment = Text($3); mCurrentItem = mModule; }
+    ;
+
+mod_common_items
+    : /* empty */
+    | mod_common_items mod_common_item
+    ;
+
+mod_common_item
+    : alignment
+    | T_BYTE_ORDER byte_order                   { mModule.ByteOrder = ToByteOrder($2); }
+    | T_DATA_SIZE T_LONG_VALUE                  { mModule.DataSize = UInt16($2); }
+    | T_DEPOSIT deposit                         { mModule.Deposit = ToDeposit($2); }
+    | T_S_REC_LAYOUT T_SYMBOL
+    ;
+
+alignment
+    : alignment_keyword T_LONG_VALUE            { SetAlignment($1, $2); }
+    ;
+
+alignment_keyword
+    : T_ALIGNMENT_BYTE | T_ALIGNMENT_WORD | T_ALIGNMENT_LONG | T_ALIGNMENT_INT64 | T_ALIGNMENT_FLOAT16_IEEE
+    | T_ALIGNMENT_FLOAT32_IEEE | T_ALIGNMENT_FLOAT64_IEEE
+    ;
+
+/* ---------------------------------------------------------------- MEASUREMENT, CHARACTERISTIC, AXIS_PTS */
+
+measurement
+    : measurement_begin variable_items end_block        { CheckEnd("MEASUREMENT", $3); }
+    ;
+
+measurement_begin
+    : T_BEGIN T_MEASUREMENT T_SYMBOL string data_type T_SYMBOL T_LONG_VALUE number number number
+        {
+            mMeasurement = DatabaseFactory.CreateMeasurement(Text($3), Text($4), Lexer.PartialDatabaseIndex, Module());
+            BeginVariable(mMeasurement);
+            mMeasurementTypedef = (IMeasurementTypedef)mMeasurement.Typedef;
+            mMeasurementTypedef.DataType = ToDataType($5);
+            mMeasurementTypedef.Resolution = UInt16($7);
+            mMeasurementTypedef.Accuracy = Double($8);
+            SetLimits(mMeasurementTypedef, $6, $9, $10);
+        }
+    ;
+
+characteristic
+    : characteristic_begin variable_items end_block     { CheckEnd("CHARACTERISTIC", $3); }
+    ;
+
+characteristic_begin
+    : T_BEGIN T_CHARACTERISTIC T_SYMBOL string characteristic_type number T_SYMBOL number T_SYMBOL number number
+        { BeginCharacteristic($3, $4, $5, $6, $7, $8, $9, $10, $11); }
+    ;
+
+characteristic_type
+    : T_VALUE | T_CURVE | T_MAP | T_CUBOID | T_CUBE_4 | T_CUBE_5 | T_VAL_BLK | T_ASCII
+    ;
+
+axis_pts
+    : axis_pts_begin variable_items end_block   { CheckEnd("AXIS_PTS", $3); }
+    ;
+
+axis_pts_begin
+    : T_BEGIN T_AXIS_PTS T_SYMBOL string number T_SYMBOL T_SYMBOL number T_SYMBOL T_LONG_VALUE number number
+        {
+            mAxisPts = DatabaseFactory.CreateAxisPts(Text($3), Text($4), Lexer.PartialDatabaseIndex, Module());
+            BeginVariable(mAxisPts);
+            mAxisPts.Address = UInt32($5);
+            mAxisPtsTypedef = (IAxisPtsTypedef)mAxisPts.Typedef;
+            mAxisPtsTypedef.InputQuantityName = Reference($6, "NO_INPUT_QUANTITY");
+            mAxisPtsTypedef.RecordLayoutName = Text($7);
+            mAxisPtsTypedef.MaxDiff = Double($8);
+            mAxisPtsTypedef.MaxDimension = UInt16($10);
+            SetLimits(mAxisPtsTypedef, $9, $11, $12);
+        }
+    ;
+
+axis_descr
+    : axis_descr_begin variable_items end_block { CheckEnd("AXIS_DESCR", $3); mAxisDescription = null; }
+    ;
+
+axis_descr_begin
+    : T_BEGIN T_AXIS_DESCR axis_type T_SYMBOL T_SYMBOL T_LONG_VALUE number number
+        { BeginAxisDescription($3, $4, $5, $6, $7, $8); }
+    ;
+
+axis_type
+    : T_STD_AXIS | T_FIX_AXIS | T_COM_AXIS | T_RES_AXIS | T_CURVE_AXIS
+    ;
+
+/* The optional parameters of MEASUREMENT, CHARACTERISTIC, AXIS_PTS and AXIS_DESCR. Those of the type go to
+   the axis description inside AXIS_DESCR, else to the object's type. */
+variable_items
+    : /* empty */
+    | variable_items variable_item
+    ;
+
+variable_item
+    : T_ADDRESS_TYPE address_type               { ((IMeasurementTypedef)mTypedefTarget).AddressType = ToAddressType($2); }
+    | annotation
+    | T_ARRAY_SIZE T_LONG_VALUE                 { AddDimension($2); }
+    | T_AXIS_PTS_REF T_SYMBOL                   { SetAxisReference($2); }
+    | axis_descr
+    | bit_operation
+    | T_BIT_MASK T_LONG_VALUE                   { Typedef().BitMask = UInt64($2); }
+    | T_BYTE_ORDER byte_order                   { Typedef().LocalByteOrder = ToByteOrder($2); }
+    | T_CALIBRATION_ACCESS calibration_access   { SetAccess(ToCalibrationAccess($2)); }
+    | T_COMPARISON_QUANTITY T_SYMBOL            { ((ICurve)mCurrentItem).ComparisonQuantityName = Text($2); }
+    | T_CURVE_AXIS_REF T_SYMBOL                 { SetAxisReference($2); }
+    | dependent_characteristic
+    | T_DEPOSIT deposit                         { ((IAxisProperties)Typedef()).Deposit = ToDeposit($2); }
+    | T_DISCRETE                                { if (mTypedefTarget is IMeasurementTypedef m) { m.Discrete = true; } else { ((ICharacteristicTypedef)mTypedefTarget).Discrete = true; } }
+    | T_DISPLAY_IDENTIFIER T_SYMBOL             { Variable().DisplayIdentifier = Text($2); }
+    | T_ECU_ADDRESS number                      { Variable().Address = UInt32($2); }
+    | T_ECU_ADDRESS_EXTENSION integer           { Variable().HasAddressExtension = true; Variable().AddressExtension = Int16($2); }
+    | T_ENCODING encoding                       { ((IAsciiTypedef)mTypedefTarget).Encoding = ToEncoding($2); }
+    | T_ERROR_MASK T_LONG_VALUE                 { ((IMeasurementTypedef)mTypedefTarget).ErrorMask = UInt64($2); }
+    | T_EXTENDED_LIMITS number number           { var t = (ICalibrationTypedef)Typedef(); t.HasExtendedLimits = true; t.ExtendedMin = Double($2); t.ExtendedMax = Double($3); }
+    | T_FIX_AXIS_PAR number number T_LONG_VALUE { SetFixAxis(true, Double($2), System.Math.Pow(2, Double($3)), Int32($4)); }
+    | T_FIX_AXIS_PAR_DIST number number T_LONG_VALUE    { SetFixAxis(true, Double($2), Double($3), Int32($4)); }
+    | fix_axis_par_list
+    | T_FORMAT string                           { Typedef().HasFormat = true; Typedef().Format = Text($2); }
+    | function_list
+    | T_GUARD_RAILS                             { SetGuardRails(); }
+    | if_data
+    | T_LAYOUT index_mode                       { SetIndexMode(ToIndexMode($2)); }
+    | map_list
+    | T_MATRIX_DIM dimensions
+    | T_MAX_GRAD number                         { mAxisDescription.HasMaxGrad = true; mAxisDescription.MaxGrad = Double($2); }
+    | T_MAX_REFRESH T_LONG_VALUE T_LONG_VALUE   { Variable().HasMaxRefresh = true; Variable().MaxRefreshCse = UInt16($2); Variable().MaxRefreshRate = UInt32($3); }
+    | T_MODEL_LINK string                       { Variable().ModelLink = Text($2); }
+    | T_MONOTONY monotony                       { ((IAxisProperties)Typedef()).Monotony = ToMonotony($2); }
+    | T_NUMBER T_LONG_VALUE                     { if (mTypedefTarget is IAsciiTypedef a) { a.Length = UInt16($2); } else { AddDimension($2); } }
+    | T_PHYS_UNIT string                        { Typedef().HasPhysUnit = true; Typedef().PhysUnit = Text($2); }
+    | T_READ_ONLY                               { SetAccess(CalibrationAccess.ReadOnly); }
+    | T_READ_WRITE                              { mMeasurement.Writable = true; }
+    | T_REF_MEMORY_SEGMENT T_SYMBOL             { Variable().MemorySegmentName = Text($2); }
+    | T_STEP_SIZE number                        { var t = (ICalibrationTypedef)Typedef(); t.HasStepSize = true; t.StepSize = Double($2); }
+    | T_SYMBOL_LINK string integer              { Variable().SymbolName = Text($2); Variable().SymbolOffset = Int32($3); }
+    | virtual
+    | virtual_characteristic
+    ;
+
+dimensions
+    : T_LONG_VALUE                              { AddDimension($1); }
+    | dimensions T_LONG_VALUE                   { AddDimension($2); }
+    ;
+
+annotation
+    : annotation_begin annotation_items end_block   { CheckEnd("ANNOTATION", $3); }
+    ;
+
+annotation_begin
+    : T_BEGIN T_ANNOTATION                      { mAnnotation = Annotations().CreateAnnotation(string.Empty, string.Empty); }
+    ;
+
+annotation_items
+    : /* empty */
+    | annotation_items T_ANNOTATION_LABEL string    { mAnnotation.Label = Text($3); }
+    | annotation_items T_ANNOTATION_ORIGIN string   { mAnnotation.Origin = Text($3); }
+    | annotation_items T_BEGIN T_ANNOTATION_TEXT annotation_text end_block  { CheckEnd("ANNOTATION_TEXT", $5); }
+    ;
+
+annotation_text
+    : /* empty */
+    | annotation_text string                    { mAnnotation.AddText(Text($2)); }
+    ;
+
+bit_operation
+    : T_BEGIN T_BIT_OPERATION bit_operation_items end_block
+        { mMeasurementTypedef.BitOperation = true; CheckEnd("BIT_OPERATION", $4); }
+    ;
+
+bit_operation_items
+    : /* empty */
+    | bit_operation_items T_LEFT_SHIFT T_LONG_VALUE     { mMeasurementTypedef.BitOperationLeftShift = UInt32($3); }
+    | bit_operation_items T_RIGHT_SHIFT T_LONG_VALUE    { mMeasurementTypedef.BitOperationRightShift = UInt32($3); }
+    | bit_operation_items T_SIGN_EXTEND                 { mMeasurementTypedef.BitOperationSignExtend = true; }
+    ;
+
+dependent_characteristic
+    : T_BEGIN T_DEPENDENT_CHARACTERISTIC string identifiers end_block
+        {
+            mCharacteristic.SetDependent(true);
+            mCharacteristic.DependentFormula = Text($3);
+            foreach (string name in ((NodeTypeIdentList)$4).Identifiers) { mCharacteristic.AddDependentInput(name); }
+            CheckEnd("DEPENDENT_CHARACTERISTIC", $5);
+        }
+    ;
+
+virtual_characteristic
+    : T_BEGIN T_VIRTUAL_CHARACTERISTIC string identifiers end_block
+        {
+            mCharacteristic.SetVirtual(true);
+            mCharacteristic.VirtualFormula = Text($3);
+            foreach (string name in ((NodeTypeIdentList)$4).Identifiers) { mCharacteristic.AddVirtualInput(name); }
+            CheckEnd("VIRTUAL_CHARACTERISTIC", $5);
+        }
+    ;
+
+virtual
+    : T_BEGIN T_VIRTUAL identifiers end_block
+        {
+            mMeasurement.SetVirtual(true);
+            foreach (string name in ((NodeTypeIdentList)$3).Identifiers) { mMeasurement.AddVirtualInput(name); }
+            CheckEnd("VIRTUAL", $4);
+        }
+    ;
+
+function_list
+    : T_BEGIN T_FUNCTION_LIST identifiers end_block
+        {
+            foreach (string name in ((NodeTypeIdentList)$3).Identifiers) { Variable().AddFolderReference(name, ReferenceType.SubFunction); }
+            CheckEnd("FUNCTION_LIST", $4);
+        }
+    ;
+
+map_list
+    : T_BEGIN T_MAP_LIST identifiers end_block
+        {
+            foreach (string name in ((NodeTypeIdentList)$3).Identifiers) { ((ICuboid)mCurrentItem).AddMapReference(name); }
+            CheckEnd("MAP_LIST", $4);
+        }
+    ;
+
+fix_axis_par_list
+    : T_BEGIN T_FIX_AXIS_PAR_LIST fix_axis_points end_block     { ((IFixAxis)mAxisDescription).Equidistant = false; CheckEnd("FIX_AXIS_PAR_LIST", $4); }
+    ;
+
+fix_axis_points
+    : /* empty */
+    | fix_axis_points number                    { ((IFixAxis)mAxisDescription).AddFixAxisPoint(Double($2)); }
+    ;
+
+/* ---------------------------------------------------------------- COMPU_METHOD */
+
+compu_method
+    : compu_method_begin compu_method_items end_block   { CheckEnd("COMPU_METHOD", $3); }
+    ;
+
+compu_method_begin
+    : T_BEGIN T_COMPU_METHOD T_SYMBOL string conversion_type string string   { BeginConversion($3, $4, $5, $6, $7); }
+    ;
+
+conversion_type
+    : T_IDENTICAL | T_FORM | T_LINEAR | T_RAT_FUNC | T_TAB_INTP | T_TAB_NOINTP | T_TAB_VERB
+    ;
+
+compu_method_items
+    : /* empty */
+    | compu_method_items compu_method_item
+    ;
+
+compu_method_item
+    : T_COEFFS number number number number number number
+        {
+            var rational = (IRationalConversion)mConversionMethod;
+            rational.A = Double($2); rational.B = Double($3); rational.C = Double($4);
+            rational.D = Double($5); rational.E = Double($6); rational.F = Double($7);
+        }
+    | T_COEFFS_LINEAR number number             { var linear = (ILinearConversion)mConversionMethod; linear.Factor = Double($2); linear.Offset = Double($3); }
+    | T_COMPU_TAB_REF T_SYMBOL                  { SetTableReference($2); }
+    | T_REF_UNIT T_SYMBOL                       { mConversionMethod.RefUnitName = Text($2); }
+    | T_STATUS_STRING_REF T_SYMBOL              { mConversionMethod.StatusTableName = Text($2); }
+    | T_BEGIN T_FORMULA string formula_inverse end_block
+        {
+            var formula = (IFormulaConversion)mConversionMethod;
+            formula.Formula = Text($3);
+            if ($4 != null) { formula.HasInverseFormula = true; formula.InverseFormula = Text($4); }
+            CheckEnd("FORMULA", $5);
+        }
+    ;
+
+formula_inverse
+    : /* empty */               { $$ = null; }
+    | T_FORMULA_INV string      { $$ = $2; }
+    ;
+
+/* ---------------------------------------------------------------- COMPU_TAB, COMPU_VTAB, COMPU_VTAB_RANGE */
+
+compu_tab
+    : compu_tab_begin value_pairs compu_tab_items end_block
+        { CheckCount(mNumericTable, mCurrentCount, System.Linq.Enumerable.Count(mNumericTable.Values), Resources.kStrInvalidNumberOvValuePairs); CheckEnd("COMPU_TAB", $4); }
+    ;
+
+compu_tab_begin
+    : T_BEGIN T_COMPU_TAB T_SYMBOL string conversion_type T_LONG_VALUE
+        {
+            mNumericTable = DatabaseFactory.CreateNumericTable(Text($3), Text($4), Lexer.PartialDatabaseIndex, Module());
+            mCurrentItem = mNumericTable;
+            mNumericTable.Interpolation = ((NodeTypeKeyword)$5).Token == Tokens.T_TAB_INTP;
+            mCurrentCount = $6;
+        }
+    ;
+
+value_pairs
+    : /* empty */
+    | value_pairs number number                 { mNumericTable.CreateValPair(Double($2), Double($3)); }
+    ;
+
+compu_tab_items
+    : /* empty */
+    | compu_tab_items T_DEFAULT_VALUE string    { mNumericTable.HasDefaultValue = true; mNumericTable.DefaultValue = Text($3); }
+    | compu_tab_items T_DEFAULT_VALUE_NUMERIC number    { mNumericTable.HasDefaultNumeric = true; mNumericTable.DefaultNumeric = Double($3); }
+    ;
+
+compu_vtab
+    : compu_vtab_begin verbal_pairs default_value end_block
+        {
+            if ($3 != null) { mVerbalTable.HasDefaultValue = true; mVerbalTable.DefaultValue = Text($3); }
+            CheckCount(mVerbalTable, mCurrentCount, System.Linq.Enumerable.Count(mVerbalTable.Values), Resources.kStrInvalidNumberOvValuePairs);
+            CheckEnd("COMPU_VTAB", $4);
+        }
+    ;
+
+compu_vtab_begin
+    : T_BEGIN T_COMPU_VTAB T_SYMBOL string conversion_type T_LONG_VALUE
+        {
+            mVerbalTable = DatabaseFactory.CreateVerbalTable(Text($3), Text($4), Lexer.PartialDatabaseIndex, Module());
+            mCurrentItem = mVerbalTable;
+            mCurrentCount = $6;
+        }
+    ;
+
+verbal_pairs
+    : /* empty */
+    | verbal_pairs number string                { mVerbalTable.CreateValPair(Double($2), Text($3)); }
+    ;
+
+default_value
+    : /* empty */               { $$ = null; }
+    | T_DEFAULT_VALUE string    { $$ = $2; }
+    ;
+
+compu_vtab_range
+    : compu_vtab_range_begin verbal_triples default_value end_block
+        {
+            if ($3 != null) { mVerbalRangeTable.HasDefaultValue = true; mVerbalRangeTable.DefaultValue = Text($3); }
+            CheckCount(mVerbalRangeTable, mCurrentCount, System.Linq.Enumerable.Count(mVerbalRangeTable.Values), Resources.kStrInvalidNumberOfValueTriples);
+            CheckEnd("COMPU_VTAB_RANGE", $4);
+        }
+    ;
+
+compu_vtab_range_begin
+    : T_BEGIN T_COMPU_VTAB_RANGE T_SYMBOL string T_LONG_VALUE
+        {
+            mVerbalRangeTable = DatabaseFactory.CreateVerbalRangeTable(Text($3), Text($4), Lexer.PartialDatabaseIndex, Module());
+            mCurrentItem = mVerbalRangeTable;
+            mCurrentCount = $5;
+        }
+    ;
+
+verbal_triples
+    : /* empty */
+    | verbal_triples number number string
+        {
+            if (Double($2) > Double($3)) { WarningMessage(Vector.MCD.ASAP2.Reader.Interface.ErrorCode.InconsistentTable, Resources.kStrTableMinGreaterThanMax, mVerbalRangeTable.Name); }
+            mVerbalRangeTable.CreateValPair(Double($2), Double($3), Text($4));
+        }
+    ;
+
+/* ---------------------------------------------------------------- RECORD_LAYOUT */
+
+record_layout
+    : record_layout_begin record_layout_items end_block { CheckEnd("RECORD_LAYOUT", $3); }
+    ;
+
+record_layout_begin
+    : T_BEGIN T_RECORD_LAYOUT T_SYMBOL
+        {
+            mRecordLayout = DatabaseFactory.CreateRecordLayout(Text($3), string.Empty, Lexer.PartialDatabaseIndex, Module());
+            mCurrentItem = mRecordLayout;
+        }
+    ;
+
+record_layout_items
+    : /* empty */
+    | record_layout_items record_layout_item
+    ;
+
+record_layout_item
+    : T_FNC_VALUES T_LONG_VALUE data_type index_mode address_type   { AddComponent($1, $2, $3, null, ToIndexMode($4), ToAddressType($5)); }
+    | axis_points_keyword T_LONG_VALUE data_type index_order address_type   { AddComponent($1, $2, $3, null, ToIndexMode($4), ToAddressType($5)); }
+    | T_AXIS_RESCALE_X T_LONG_VALUE data_type T_LONG_VALUE index_order address_type   { AddComponent($1, $2, $3, $4, ToIndexMode($5), ToAddressType($6)); }
+    | data_type_component T_LONG_VALUE data_type    { AddComponent($1, $2, $3, null, IndexMode.Unknown, AddressType.Direct); }
+    | T_RESERVED T_LONG_VALUE data_size         { AddComponent($1, $2, $3, null, IndexMode.Unknown, AddressType.Direct); }
+    | T_RESERVED T_LONG_VALUE data_type         { if (!AllowReservedWithDatatype) { ErrorMessage(Vector.MCD.ASAP2.Reader.Interface.ErrorCode.SyntaxError, Resources.kStrExpectedDatasize); } AddComponent($1, $2, $3, null, IndexMode.Unknown, AddressType.Direct); }
+    | fix_number_keyword T_LONG_VALUE           { SetFixNumberOfAxisPoints($1, $2); }
+    | alignment
+    | T_STATIC_RECORD_LAYOUT                    { mRecordLayout.StaticRecordLayout = true; }
+    | T_STATIC_ADDRESS_OFFSETS                  { mRecordLayout.StaticAddressOffsets = true; }
+    ;
+
+axis_points_keyword
+    : T_AXIS_PTS_X | T_AXIS_PTS_Y | T_AXIS_PTS_Z | T_AXIS_PTS_4 | T_AXIS_PTS_5
+    ;
+
+data_type_component
+    : T_IDENTIFICATION | T_NO_AXIS_PTS_X | T_NO_AXIS_PTS_Y | T_NO_AXIS_PTS_Z | T_NO_AXIS_PTS_4 | T_NO_AXIS_PTS_5
+    | T_NO_RESCALE_X | T_SRC_ADDR_X | T_SRC_ADDR_Y | T_SRC_ADDR_Z | T_SRC_ADDR_4 | T_SRC_ADDR_5
+    | T_RIP_ADDR_W | T_RIP_ADDR_X | T_RIP_ADDR_Y | T_RIP_ADDR_Z | T_RIP_ADDR_4 | T_RIP_ADDR_5
+    | T_SHIFT_OP_X | T_SHIFT_OP_Y | T_SHIFT_OP_Z | T_SHIFT_OP_4 | T_SHIFT_OP_5
+    | T_OFFSET_X | T_OFFSET_Y | T_OFFSET_Z | T_OFFSET_4 | T_OFFSET_5
+    | T_DIST_OP_X | T_DIST_OP_Y | T_DIST_OP_Z | T_DIST_OP_4 | T_DIST_OP_5
+    ;
+
+fix_number_keyword
+    : T_FIX_NO_AXIS_PTS_X | T_FIX_NO_AXIS_PTS_Y | T_FIX_NO_AXIS_PTS_Z | T_FIX_NO_AXIS_PTS_4 | T_FIX_NO_AXIS_PTS_5
+    ;
+
+%%

@@ -2,6 +2,7 @@ using Vector.MCD.LinkMap.DataModel;
 using Vector.MCD.ASAP2.DataModel.Interface;
 using Vector.MCD.ASAP2.DataModel.Internal;
 using Vector.MCD.ASAP2.Updater.Interface;
+using ITypedef = Vector.MCD.LinkMap.DataModel.ITypedef;
 
 namespace Vector.MCD.ASAP2Updater
 {
@@ -248,7 +249,7 @@ namespace Vector.MCD.ASAP2Updater
             if (type.IsIntType)
             {
                 ulong result = type.BitMask << bitOffset;
-                if (byteOrder == ByteOrder.MsbLast)
+                if (byteOrder == ByteOrder.Intel)
                 {
                     int realBytes = type.GetRealByteSize(bitOffset);
                     int affectedBytes = GetAffectedBytes(type, bitOffset);
@@ -291,7 +292,7 @@ namespace Vector.MCD.ASAP2Updater
                     case 1: return DataType.UByte;
                     case 2: return DataType.UWord;
                     case 4: return DataType.ULong;
-                    case 8: return DataType.UQword;
+                    case 8: return DataType.UInt64;
                 }
             }
 
@@ -336,10 +337,10 @@ namespace Vector.MCD.ASAP2Updater
         {
             switch (size)
             {
-                case 1: return signed ? DataType.Byte : DataType.UByte;
-                case 2: return signed ? DataType.Word : DataType.UWord;
-                case 4: return signed ? DataType.Long : DataType.ULong;
-                case 8: return signed ? DataType.Qword : DataType.UQword;
+                case 1: return signed ? DataType.SByte : DataType.UByte;
+                case 2: return signed ? DataType.SWord : DataType.UWord;
+                case 4: return signed ? DataType.SLong : DataType.ULong;
+                case 8: return signed ? DataType.SInt64 : DataType.UInt64;
             }
             return DataType.UByte;
         }

@@ -170,7 +170,7 @@ namespace Vector.MCD.ASAP2Updater
                 }
                 else
                 {
-                    InformationHandler.CreateMessage(Vector.MCD.ASAP2.DataModel.Interface.ErrorType.Error, Resources.kStrErrorReadingMapFile);
+                    InformationHandler.CreateMessage(Vector.MCD.ASAP2.DataModel.Interface.ErrorType.Error, string.Format(Resources.kStrErrorReadingMapFile, mapFilename));
                 }
             }
 

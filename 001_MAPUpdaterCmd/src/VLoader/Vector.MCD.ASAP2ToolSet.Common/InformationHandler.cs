@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
 using Vector.MCD.ASAP2.DataModel.Interface;
-using Vector.MCD.ASAP2.DataModel.Interface.Operations;
 
 namespace Vector.MCD.ASAP2ToolSet.Common
 {

@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using Vector.MCD.ASAP2.DataModel.Interface;
 using Vector.MCD.ASAP2.DataModel.Internal;
 using Vector.MCD.ASAP2.Updater.Interface;
+using ErrorCode = Vector.MCD.ASAP2.Updater.Interface.ErrorCode;
 using Vector.MCD.ASAP2.Updater.Properties;
 using Vector.MCD.ASAP2.Updater.Internal;
 
@@ -61,9 +62,9 @@ namespace Vector.MCD.ASAP2.Updater.Internal
     {
       var message = string.Format(Resources.kStrChangedBaseDataType, variable.Name, VDataType.Name(oldDataType), VDataType.Name(newDataType));
 
-      NotificationHandler.ErrorMessage(ErrorType.Info, ErrorCode.ChangedBaseDataType, variable, message);
+      NotificationHandler.ErrorMessage(ErrorType.Information, ErrorCode.ChangedBaseDataType, variable, message);
 
-      NotificationHandler.AddModifiedItem(variable, ItemModificationType.Modified);
+      NotificationHandler.AddModifiedItem(variable, ItemModificationType.Edit);
 
       var dataValueTypedef = variable.Typedef as IDataValueTypedef;
 
@@ -75,7 +76,7 @@ namespace Vector.MCD.ASAP2.Updater.Internal
       {
         var module = variable.Module;
         var recordLayout = calibrationTypedef.RecordLayout;
-        var recordLayoutComponentType = calibrationTypedef is IAxisPtsTypedef ? RecordLayoutComponentType.AxisPts : RecordLayoutComponentType.Value;
+        var recordLayoutComponentType = calibrationTypedef is IAxisPtsTypedef ? RecordLayoutComponentType.AxisPointsX : RecordLayoutComponentType.FncValues;
 
         string uniqueName;
         IRecordLayoutComponent recordLayoutComponent;
@@ -101,7 +102,7 @@ namespace Vector.MCD.ASAP2.Updater.Internal
             {
               recordLayoutComponent = recordLayout.CreateComponent(recordLayoutComponentType, 1, newDataType);
 
-              recordLayoutComponent.IndexMode = recordLayoutComponentType == RecordLayoutComponentType.Value ? IndexMode.ColumnDir : IndexMode.RowDir;
+              recordLayoutComponent.IndexMode = recordLayoutComponentType == RecordLayoutComponentType.FncValues ? IndexMode.ColumnDir : IndexMode.RowDir;
             }
 
             var existingRecordLayout = module.RecordLayouts.FirstOrDefault(l => l.IsEqual(recordLayout, true));
@@ -116,7 +117,7 @@ namespace Vector.MCD.ASAP2.Updater.Internal
 
               calibrationTypedef.AssignRecordLayout(recordLayout, variable, variable.ObjectTypeName);
 
-              NotificationHandler.AddModifiedItem(module, ItemModificationType.Added);
+              NotificationHandler.AddModifiedItem(module, ItemModificationType.AddRecordLayout);
             }
           }
           else
@@ -131,7 +132,7 @@ namespace Vector.MCD.ASAP2.Updater.Internal
             {
               recordLayoutComponent = recordLayout.CreateComponent(recordLayoutComponentType, 1, newDataType);
 
-              recordLayoutComponent.IndexMode = recordLayoutComponentType == RecordLayoutComponentType.Value ? IndexMode.ColumnDir : IndexMode.RowDir;
+              recordLayoutComponent.IndexMode = recordLayoutComponentType == RecordLayoutComponentType.FncValues ? IndexMode.ColumnDir : IndexMode.RowDir;
             }
 
             // change data type attribute of calibration typedef as referenced record layout is not used by any other variable
@@ -145,10 +146,10 @@ namespace Vector.MCD.ASAP2.Updater.Internal
 
               recordLayout.ChangeName(uniqueName);
 
-              NotificationHandler.AddModifiedItem(recordLayout, ItemModificationType.Renamed);
+              NotificationHandler.AddModifiedItem(recordLayout, ItemModificationType.Rename);
             }
 
-            NotificationHandler.AddModifiedItem(recordLayout, ItemModificationType.Modified);
+            NotificationHandler.AddModifiedItem(recordLayout, ItemModificationType.Edit);
           }
         }
         else
@@ -161,7 +162,7 @@ namespace Vector.MCD.ASAP2.Updater.Internal
 
           recordLayoutComponent = recordLayout.CreateComponent(recordLayoutComponentType, 1, newDataType);
 
-          recordLayoutComponent.IndexMode = recordLayoutComponentType == RecordLayoutComponentType.Value ? IndexMode.ColumnDir : IndexMode.RowDir;
+          recordLayoutComponent.IndexMode = recordLayoutComponentType == RecordLayoutComponentType.FncValues ? IndexMode.ColumnDir : IndexMode.RowDir;
 
           var existingRecordLayout = module.RecordLayouts.FirstOrDefault(l => l != recordLayout && l.IsEqual(recordLayout, true));
 
@@ -175,7 +176,7 @@ namespace Vector.MCD.ASAP2.Updater.Internal
           {
             calibrationTypedef.AssignRecordLayout(recordLayout, variable, variable.ObjectTypeName);
 
-            NotificationHandler.AddModifiedItem(module, ItemModificationType.Added);
+            NotificationHandler.AddModifiedItem(module, ItemModificationType.AddRecordLayout);
           }
         }
       }
@@ -416,7 +417,7 @@ namespace Vector.MCD.ASAP2.Updater.Internal
       {
         // Inform that description of memory segment has to be adapted
 
-        NotificationHandler.AddModifiedItem(memorySegment, ItemModificationType.Modified);
+        NotificationHandler.AddModifiedItem(memorySegment, ItemModificationType.Edit);
 
         try
         {
@@ -446,7 +447,7 @@ namespace Vector.MCD.ASAP2.Updater.Internal
       {
         // Inform that description of memory segment has to be adapted
 
-        NotificationHandler.AddModifiedItem(memorySegment, ItemModificationType.Modified);
+        NotificationHandler.AddModifiedItem(memorySegment, ItemModificationType.Edit);
 
         try
         {

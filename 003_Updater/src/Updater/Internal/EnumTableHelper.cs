@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Vector.MCD.ASAP2.DataModel.Interface;
 using Vector.MCD.ASAP2.Updater.Interface;
+using ErrorCode = Vector.MCD.ASAP2.Updater.Interface.ErrorCode;
 using Vector.MCD.ASAP2.Updater.Properties;
 
 namespace Vector.MCD.ASAP2.Updater.Internal
@@ -55,7 +56,7 @@ namespace Vector.MCD.ASAP2.Updater.Internal
                         mapSymbol.GetEnumValuePair(i, out value, out text);
                         if (enumValuePairs.ContainsKey(value)) {
                             string message = string.Format(Resources.kStrDuplicateEnumValue, mapSymbol.Name, value, mapSymbol.EnumTableName);
-                            NotificationHandler.ErrorMessage(ErrorType.eErrorMessage, ErrorCode.DuplicateEnumValue, null, message);
+                            NotificationHandler.ErrorMessage(ErrorType.Error, ErrorCode.DuplicateEnumValue, null, message);
                         }
                         else {
                             enumValuePairs.Add(value, text);
@@ -130,10 +131,10 @@ namespace Vector.MCD.ASAP2.Updater.Internal
                     if (string.IsNullOrEmpty(conversionTableName)) {
                         conversionTableName = mapSymbolName+".CONVERSION";
                     }
-                    conversionTableName = module.GetUniqueObjectName(conversionTableName, ObjectType.eVerbTable);
+                    conversionTableName = module.GetUniqueObjectName(conversionTableName, ObjectType.ConversionTable);
                     IVerbalTable newVerbalTable = DatabaseFactory.CreateVerbalTable(conversionTableName, "enumeration table", 0, module);
                     newConversionTable = newVerbalTable;
-                    NotificationHandler.AddModifiedItem(module, ItemModificationType.eNewConversionTable);
+                    NotificationHandler.AddModifiedItem(module, ItemModificationType.AddConversionTable);
 
                     for (uint i = 0; i < mapSymbol.NumberOfEnumValuePairs; i++) {
                         double value;
@@ -149,9 +150,9 @@ namespace Vector.MCD.ASAP2.Updater.Internal
                 if (string.IsNullOrEmpty(conversionName)) {
                     conversionName = mapSymbolName + ".CONVERSION";
                 }
-                conversionName = module.GetUniqueObjectName(conversionName, ObjectType.eVTabConversion);
+                conversionName = module.GetUniqueObjectName(conversionName, ObjectType.ConversionMethod);
                 var newConversionMethod = DatabaseFactory.CreateVTabConversion(conversionName, "enumeration table", 0, module);
-                NotificationHandler.AddModifiedItem(module, ItemModificationType.eNewConversionMethod);
+                NotificationHandler.AddModifiedItem(module, ItemModificationType.AddConversionMethod);
                 newConversionMethod.Format = "%.0";
                 newConversionMethod.TableName = newConversionTable.Name;
                 newConversionMethod.SolveReferences();

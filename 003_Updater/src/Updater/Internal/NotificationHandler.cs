@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Vector.MCD.ASAP2.DataModel.Interface;
 using Vector.MCD.ASAP2.Updater.Interface;
+using ErrorCode = Vector.MCD.ASAP2.Updater.Interface.ErrorCode;
 
 namespace Vector.MCD.ASAP2.Updater.Internal
 {

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Vector.MCD.ASAP2.DataModel.Interface;
 using Vector.MCD.ASAP2.Updater.Interface;
+using ErrorCode = Vector.MCD.ASAP2.Updater.Interface.ErrorCode;
 using Vector.MCD.ASAP2.Updater.Properties;
 
 namespace Vector.MCD.ASAP2.Updater.Internal
@@ -23,9 +24,9 @@ namespace Vector.MCD.ASAP2.Updater.Internal
             if (mapSymbol != null) {
                 var newSize = mapSymbol.GetSize();
                 if (newSize != structure.Size) {
-                    mNotificationHandler.AddModifiedItem(structure, ItemModificationType.eModelObject);
+                    mNotificationHandler.AddModifiedItem(structure, ItemModificationType.Edit);
                     var message = string.Format(Resources.kStrStructureSizeAdapted, structure.Name, structure.Size, newSize);
-                    mNotificationHandler.ErrorMessage(ErrorType.eInfo, ErrorCode.ChangedSize, structure, message);
+                    mNotificationHandler.ErrorMessage(ErrorType.Information, ErrorCode.ChangedSize, structure, message);
                     structure.Size = newSize;
                 }
             }
@@ -35,9 +36,9 @@ namespace Vector.MCD.ASAP2.Updater.Internal
                     UpdateComponentDimension(structure.Module, structure, component, mapSymbol);
 
                     if (mapSymbol.OffsetInParent != component.AddressOffset) {
-                        mNotificationHandler.AddModifiedItem(structure, ItemModificationType.eModelObject);
+                        mNotificationHandler.AddModifiedItem(structure, ItemModificationType.Edit);
                         var message = string.Format(Resources.kStrStructureComponentOffsetAdapted, new object[] { structure.Name, component.Name, component.AddressOffset, mapSymbol.OffsetInParent });
-                        mNotificationHandler.ErrorMessage(ErrorType.eInfo, ErrorCode.ChangedSize, structure, message);
+                        mNotificationHandler.ErrorMessage(ErrorType.Information, ErrorCode.ChangedSize, structure, message);
                         component.AddressOffset = mapSymbol.OffsetInParent;
                     }
                 }
@@ -66,13 +67,13 @@ namespace Vector.MCD.ASAP2.Updater.Internal
                 if (DatabaseHelper.TypedefIsMultipleUsed(component.Typedef, module)) {
                     // Create new typedef 
                     var oldName = component.Typedef.Name;
-                    var newName = module.GetUniqueObjectName(oldName, ObjectType.eArrayTypedef);
+                    var newName = module.GetUniqueObjectName(oldName, ObjectType.Typedef);
                     var newTypedef = component.Typedef.CreateCopy(newName) as ITypedef;
                     module.AddTypedef(newTypedef);
                     component.Typedef = newTypedef;
-                    mNotificationHandler.AddModifiedItem(module, ItemModificationType.eNewTypedef);
+                    mNotificationHandler.AddModifiedItem(module, ItemModificationType.AddTypedef);
                     var message = string.Format(Resources.kStrCreatedDuplicateTypedef, newName, oldName);
-                    mNotificationHandler.ErrorMessage(ErrorType.eInfo, ErrorCode.CreatedTypedef, newTypedef, message);
+                    mNotificationHandler.ErrorMessage(ErrorType.Information, ErrorCode.CreatedTypedef, newTypedef, message);
                 }
                 var typedef = component.Typedef as IMultiDimensionalArray;
                 if (typedef != null) {
@@ -83,12 +84,12 @@ namespace Vector.MCD.ASAP2.Updater.Internal
                         valueTypedef.Copy(valueBlock);
                         valueBlock.DeleteFromDatabase(true, true);
                         component.Typedef = valueTypedef;
-                        mNotificationHandler.AddModifiedItem(module, ItemModificationType.eNewTypedef);
+                        mNotificationHandler.AddModifiedItem(module, ItemModificationType.AddTypedef);
                         var message = string.Format(Resources.kStrCreatedScalarTypedef, valueTypedef.Name);
-                        mNotificationHandler.ErrorMessage(ErrorType.eInfo, ErrorCode.CreatedTypedef, valueTypedef, message);
+                        mNotificationHandler.ErrorMessage(ErrorType.Information, ErrorCode.CreatedTypedef, valueTypedef, message);
                     }
                     else {
-                        mNotificationHandler.AddModifiedItem(component.Typedef, ItemModificationType.eModelObject);
+                        mNotificationHandler.AddModifiedItem(component.Typedef, ItemModificationType.Edit);
                     }
                 }
             }
@@ -96,9 +97,9 @@ namespace Vector.MCD.ASAP2.Updater.Internal
             foreach (var dim in newDimension) {
                 component.AddDimension(dim);
             }
-            mNotificationHandler.AddModifiedItem(structure, ItemModificationType.eModelObject);
+            mNotificationHandler.AddModifiedItem(structure, ItemModificationType.Edit);
             var message2 = string.Format(Resources.kStrUpdatedDimension, structure.ObjectTypeName, structure.Name);
-            mNotificationHandler.ErrorMessage(ErrorType.eInfo, ErrorCode.ChangedDimension, structure, message2);
+            mNotificationHandler.ErrorMessage(ErrorType.Information, ErrorCode.ChangedDimension, structure, message2);
         }
     }
 }

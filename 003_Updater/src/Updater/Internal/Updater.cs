@@ -7,6 +7,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using Vector.MCD.ASAP2.DataModel.Interface;
 using Vector.MCD.ASAP2.Updater.Interface;
+using ErrorCode = Vector.MCD.ASAP2.Updater.Interface.ErrorCode;
 using Vector.MCD.ASAP2.Updater.Properties;
 
 namespace Vector.MCD.ASAP2.Updater.Internal;
@@ -129,7 +130,7 @@ internal class Updater : IUpdater
     {
         foreach (var module in database.Modules)
         {
-            mNotificationHandler.AddModifiedItem(module, ItemModificationType.AttributeAndChild);
+            mNotificationHandler.AddModifiedItem(module, ItemModificationType.Edit);
 
             module.RemoveEpkAddresses();
 
@@ -153,7 +154,7 @@ internal class Updater : IUpdater
     {
         foreach (var module in database.Modules)
         {
-            mNotificationHandler.AddModifiedItem(module, ItemModificationType.AttributeAndChild);
+            mNotificationHandler.AddModifiedItem(module, ItemModificationType.Edit);
 
             module.RemoveEpkAddresses();
 
@@ -269,7 +270,7 @@ internal class Updater : IUpdater
         foreach (var module in database.Modules)
         {
             module.EpkString = identifier;
-            mNotificationHandler.AddModifiedItem(module, ItemModificationType.AttributeAndChild);
+            mNotificationHandler.AddModifiedItem(module, ItemModificationType.Edit);
         }
     }
 
@@ -301,7 +302,7 @@ internal class Updater : IUpdater
                         {
                             memorySegment.Address = (uint)(mapSymbol.BaseAddress - mapSymbol.AddressOffset + msStartOffset);
 
-                            mNotificationHandler.AddModifiedItem(memorySegment, ItemModificationType.AttributeAndChild);
+                            mNotificationHandler.AddModifiedItem(memorySegment, ItemModificationType.Edit);
                         }
                         else
                         {
@@ -319,7 +320,7 @@ internal class Updater : IUpdater
                             memorySegmentSize += mapSymbol.GetSize();
                             memorySegment.Size = memorySegmentSize - memorySegment.Address;
 
-                            mNotificationHandler.AddModifiedItem(memorySegment, ItemModificationType.AttributeAndChild);
+                            mNotificationHandler.AddModifiedItem(memorySegment, ItemModificationType.Edit);
                         }
                         else
                         {
@@ -332,7 +333,7 @@ internal class Updater : IUpdater
                     if (xcpMappings is not null)
                     {
                         // remove existing
-                        mNotificationHandler.AddModifiedItem(memorySegment, ItemModificationType.AttributeAndChild);
+                        mNotificationHandler.AddModifiedItem(memorySegment, ItemModificationType.Edit);
                         mDatabaseHelper.RemoveXcpAddressMapping(memorySegment);
 
                         // add new
@@ -407,7 +408,7 @@ internal class Updater : IUpdater
                     if (mapSymbol is { AddressValid: true })
                     {
                         module.EcuCalibrationOffset = (int)(mapSymbol.BaseAddress - mapSymbol.AddressOffset + offset);
-                        mNotificationHandler.AddModifiedItem(module, ItemModificationType.AttributeAndChild);
+                        mNotificationHandler.AddModifiedItem(module, ItemModificationType.Edit);
                     }
                     else
                     {
@@ -462,7 +463,7 @@ internal class Updater : IUpdater
                         if (ifDataCalibrationMethod.HasElement("AUTOSAR_SINGLE_POINTERED"))
                         {
                             calibrationMethod = DatabaseFactory.CreateCalibrationMethod("AUTOSAR_SINGLE_POINTERED", 1, module);
-                            mNotificationHandler.AddModifiedItem(module, ItemModificationType.AttributeAndChild);
+                            mNotificationHandler.AddModifiedItem(module, ItemModificationType.Edit);
 
                             var ifDataAutosar = (IIfDataComposition)ifDataCalibrationMethod.ElementAt("AUTOSAR_SINGLE_POINTERED");
                             symbol = ((IIfDataString)ifDataAutosar.ElementAt(0)).Text;
@@ -478,7 +479,7 @@ internal class Updater : IUpdater
                         else if (ifDataCalibrationMethod.HasElement("InCircuit2"))
                         {
                             calibrationMethod = DatabaseFactory.CreateCalibrationMethod("InCircuit", 2, module);
-                            mNotificationHandler.AddModifiedItem(module, ItemModificationType.AttributeAndChild);
+                            mNotificationHandler.AddModifiedItem(module, ItemModificationType.Edit);
                             isOriginalHexAddress = true;
 
                             var ifDataInCircuit2   = (IIfDataComposition)ifDataCalibrationMethod.ElementAt("InCircuit2");
@@ -619,7 +620,7 @@ internal class Updater : IUpdater
                             }
                         }
 
-                        mNotificationHandler.AddModifiedItem(module, ItemModificationType.AttributeAndChild);
+                        mNotificationHandler.AddModifiedItem(module, ItemModificationType.Edit);
                     }
                 }
                 catch (Exception)

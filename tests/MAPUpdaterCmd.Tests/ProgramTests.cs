@@ -20,6 +20,34 @@ namespace MAPUpdaterCmd.Tests
 /end PROJECT
 ";
 
+        private const string AmlA2l = @"ASAP2_VERSION 1 61
+/begin PROJECT P """"
+  /begin MODULE M """"
+    /begin A2ML
+      struct Display { long; double; double; };
+      block ""IF_DATA"" taggedunion if_data {
+        ""CANAPE_EXT"" struct {
+          int;
+          taggedstruct {
+            ""LINK_MAP"" struct { char[256]; long; uint; uint; long; uint; uint; uint; };
+            ""DISPLAY"" struct Display;
+          };
+        };
+        ""ETK"" struct {
+          enum { ""OFF"" = 0, ""ON"" = 1 };
+          taggedstruct { (""EVENT"" uint)*; block ""RANGE"" struct { ulong; ulong; }; };
+        };
+      };
+    /end A2ML
+    /begin IF_DATA ETK ON EVENT 1 EVENT 2 /begin RANGE 0x100 0x200 /end RANGE /end IF_DATA
+    /begin MEASUREMENT EngineSpeed """" UWORD NO_COMPU_METHOD 1 0 0 8000
+      ECU_ADDRESS 0x10
+      /begin IF_DATA CANAPE_EXT 100 LINK_MAP ""EngineSpeed"" 0x10 0 0 0 1 0x8F 0 DISPLAY 0 0 8000 /end IF_DATA
+    /end MEASUREMENT
+  /end MODULE
+/end PROJECT
+";
+
         private readonly string mFolder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
 
         public void Dispose()
@@ -95,6 +123,28 @@ namespace MAPUpdaterCmd.Tests
 
             Assert.Equal(0, Run(out _, "-A", "app.map", "-O", "out.a2l"));
             Assert.Matches(@"^\uFEFF?ASAP2_VERSION 1 61\s+/begin PROJECT \w+ """"\s+/end PROJECT\s*$", Output());
+        }
+
+        [Fact]
+        public void TheA2mlAndTheIfDataBlocksComeOutAndTheLinkMapIsUpdated()
+        {
+            Write("in.a2l", AmlA2l);
+            Write("app.map", LinkMapTests.IlinkMap);
+            Write("Updater.INI", "[OPTIONS]\nMAP_FORMAT=12\n");
+
+            Assert.Equal(0, Run(out string output, "-I", "in.a2l", "-A", "app.map", "-O", "out.a2l"));
+            string text = Output();
+            Assert.Matches(@"struct Display \{\s+long;\s+double;\s+double;\s+\};", text);
+            Assert.Matches(@"block ""IF_DATA"" taggedunion if_data \{\s+""CANAPE_EXT"" struct \{\s+int;\s+taggedstruct \{\s+""LINK_MAP"" struct \{\s+char\[256\];", text);
+            Assert.Matches(@"\(""EVENT"" uint\)\*;\s+block ""RANGE"" struct \{\s+ulong;\s+ulong;\s+\};", text);
+            Assert.Matches(@"/begin IF_DATA ETK\s+ON\s+EVENT 0x01\s+EVENT 0x02\s+/begin RANGE\s+0x0100\s+0x0200\s+/end RANGE\s+/end IF_DATA", text);
+            // the symbol of EngineSpeed stands only in its LINK_MAP
+            Assert.Contains("ECU_ADDRESS 0x20000000", text);
+            Assert.Contains("LINK_MAP \"EngineSpeed\" 0x20000000 0 0 0 1 0x8F 0", text);
+
+            Write("in.a2l", AmlA2l.Replace("LINK_MAP \"EngineSpeed\"", "LINK_MAP 5"));
+            Assert.Equal(2, Run(out output, "-I", "in.a2l", "-A", "app.map", "-O", "out.a2l"));
+            Assert.Contains("<ERROR> in.a2l (23): IF_DATA syntax error at '5': IF_DATA: a string is expected.", output);
         }
 
         [Fact]

@@ -170,16 +170,12 @@ end_keyword
 
 /* ---------------------------------------------------------------- skipped blocks */
 
-if_data
-    : T_BEGIN T_IF_DATA         { SkipBlock($2); IfDataTokenList.Clear(); }
-    ;
-
 skipped_block
     : T_BEGIN skipped_keyword   { SkipBlock($2); }
     ;
 
 skipped_keyword
-    : T_A2ML | T_GROUP | T_FUNCTION | T_UNIT | T_FRAME | T_USER_RIGHTS | T_VARIANT_CODING | T_INSTANCE | T_BLOB
+    : T_GROUP | T_FUNCTION | T_UNIT | T_FRAME | T_USER_RIGHTS | T_VARIANT_CODING | T_INSTANCE | T_BLOB
     | T_TRANSFORMER | T_TYPEDEF_AXIS | T_TYPEDEF_BLOB | T_TYPEDEF_CHARACTERISTIC | T_TYPEDEF_MEASUREMENT
     | T_TYPEDEF_STRUCTURE | T_MEMORY_LAYOUT
     ;
@@ -227,7 +223,8 @@ module_items
 module_item
     : mod_par
     | mod_common
-    | if_data
+    | a2ml
+    | T_BEGIN T_IF_DATA                         { ReadIfData(Module().IfDataObjects); }
     | skipped_block
     | measurement
     | characteristic
@@ -237,6 +234,88 @@ module_item
     | compu_vtab
     | compu_vtab_range
     | record_layout
+    ;
+
+/* ---------------------------------------------------------------- A2ML */
+
+/* The A2ML block describes the IF_DATA blocks. Its declarations go to the module's AML definitions; a reference
+   to a named type is a copy of its definition. Inside it the lexer reads the identifiers of A2ML. */
+a2ml
+    : a2ml_begin aml_declarations T_END T_A2ML  { InASAP2Part = true; }
+    ;
+
+a2ml_begin
+    : T_BEGIN T_A2ML                            { Module(); InASAP2Part = false; mAmlTypes.Clear(); }
+    ;
+
+aml_declarations
+    : /* empty */
+    | aml_declarations aml_type ';'             { mModule.AddAmlDefinition(Aml($2)); }
+    | aml_declarations aml_block ';'            { mModule.AddAmlDefinition(Aml($2)); }
+    ;
+
+aml_block
+    : T_BLOCK T_STRING aml_member               { $$ = AmlTagged($2, $3, true, false, false); }
+    | T_BLOCK T_STRING '(' aml_member ')' '*'   { $$ = AmlTagged($2, $4, true, true, false); }
+    ;
+
+aml_member
+    : aml_type
+    | aml_type aml_array                        { Aml($1).Count = UInt16($2); }
+    ;
+
+aml_array
+    : '[' T_LONG_VALUE ']'                      { $$ = $2; }
+    | aml_array '[' T_LONG_VALUE ']'            { $$ = new NodeTypeIntValue(mInformationCallback, Lexer.FileName, Lexer.LineNumber, new System.Numerics.BigInteger(UInt32($1) * UInt32($3))); }
+    ;
+
+aml_type
+    : aml_predefined_type                       { $$ = new NodeTypeAmlDefinition(DatabaseFactory.CreateAmlDefinition(ToAmlNodeType($1))); }
+    | aml_composite_keyword '{' aml_members '}'            { $$ = AmlComposite($1, null, $3); }
+    | aml_composite_keyword T_SYMBOL '{' aml_members '}'   { $$ = AmlComposite($1, $2, $4); }
+    | aml_composite_keyword T_SYMBOL                       { $$ = AmlReference($2); }
+    | aml_enum_begin aml_enumerators '}'        { $$ = new NodeTypeAmlDefinition(mCurrentAmlEnum); }
+    | T_ENUM T_SYMBOL                           { $$ = AmlReference($2); }
+    ;
+
+aml_predefined_type
+    : T_CHAR | T_INT | T_LONG | T_UCHAR | T_UINT | T_ULONG | T_AML_INT64 | T_AML_UINT64 | T_FLOAT | T_DOUBLE
+    ;
+
+aml_composite_keyword
+    : T_STRUCT | T_TAGGED_STRUCT | T_UNION
+    ;
+
+/* the members of a struct, or the tagged members of a taggedstruct or taggedunion */
+aml_members
+    : /* empty */                               { $$ = new NodeTypeAmlDefinitionList(); }
+    | aml_members aml_member ';'                { ((NodeTypeAmlDefinitionList)$1).AddAmlDefinition(Aml($2)); }
+    | aml_members aml_tagged_member ';'         { ((NodeTypeAmlDefinitionList)$1).AddAmlDefinition(Aml($2)); }
+    ;
+
+aml_tagged_member
+    : T_STRING                                  { $$ = AmlTagged($1, null, false, false, false); }
+    | T_STRING aml_member                       { $$ = AmlTagged($1, $2, false, false, false); }
+    | T_STRING '(' aml_member ')' '*'           { $$ = AmlTagged($1, $3, false, true, false); }
+    | '(' T_STRING ')' '*'                      { $$ = AmlTagged($2, null, false, true, true); }
+    | '(' T_STRING aml_member ')' '*'           { $$ = AmlTagged($2, $3, false, true, true); }
+    | aml_block
+    | '(' aml_block ')' '*'                     { Aml($2).Repeatable = true; Aml($2).RepeatTag = true; $$ = $2; }
+    ;
+
+aml_enum_begin
+    : T_ENUM '{'                                { BeginAmlEnum(null); }
+    | T_ENUM T_SYMBOL '{'                       { BeginAmlEnum($2); }
+    ;
+
+aml_enumerators
+    : aml_enumerator
+    | aml_enumerators ',' aml_enumerator
+    ;
+
+aml_enumerator
+    : T_STRING                                  { mCurrentAmlEnum.CreateEnumValue(Text($1), mEnumCounter++); }
+    | T_STRING '=' integer                      { mEnumCounter = Int32($3); mCurrentAmlEnum.CreateEnumValue(Text($1), mEnumCounter++); }
     ;
 
 /* ---------------------------------------------------------------- MOD_PAR */
@@ -312,7 +391,7 @@ memory_location
 
 memory_segment_items
     : /* empty */
-    | memory_segment_items if_data
+    | memory_segment_items T_BEGIN T_IF_DATA    { ReadIfData(mMemorySegment.IfDataObjects); }
     ;
 
 calibration_method
@@ -476,7 +555,7 @@ variable_item
     | T_FORMAT string                           { Typedef().HasFormat = true; Typedef().Format = Text($2); }
     | function_list
     | T_GUARD_RAILS                             { SetGuardRails(); }
-    | if_data
+    | T_BEGIN T_IF_DATA                         { ReadIfData(Variable().IfDataObjects); }
     | T_LAYOUT index_mode                       { SetIndexMode(ToIndexMode($2)); }
     | map_list
     | T_MATRIX_DIM dimensions

@@ -15,6 +15,7 @@ namespace Vector.MCD.ASAP2.Reader.Internal
     {
         private IDataValueTypedef mTypedefTarget;
         private NodeType mCurrentCount;
+        private readonly Dictionary<string, IAmlDefinition> mAmlTypes = new Dictionary<string, IAmlDefinition>();
 
         /// <summary>
         /// Creates the parser; the lexer is set with SetLexer.
@@ -254,6 +255,12 @@ namespace Vector.MCD.ASAP2.Reader.Internal
             InASAP2Part = name != "A2ML";
             try
             {
+                if (ifData)
+                {
+                    IfDataTokenList.Clear();
+                    Lexer.AddToken(Tokens.T_BEGIN, null, Lexer.FileName);
+                    Lexer.AddToken(Tokens.T_SYMBOL, new NodeTypeString(name), Lexer.FileName);
+                }
                 int depth = 1;
                 while (depth > 0)
                 {
@@ -271,6 +278,11 @@ namespace Vector.MCD.ASAP2.Reader.Internal
                     {
                         NodeType endNode = Scanner.yylex() == (int)Tokens.EOF ? null : Scanner.yylval;
                         CheckEnd(name, endNode);
+                        if (ifData)
+                        {
+                            Lexer.AddToken(Tokens.T_END, null, Lexer.FileName);
+                            Lexer.AddToken(Tokens.T_SYMBOL, new NodeTypeString(name), Lexer.FileName);
+                        }
                         break;
                     }
                     if (ifData)
@@ -285,6 +297,144 @@ namespace Vector.MCD.ASAP2.Reader.Internal
                 KeywordsOff = false;
                 InsideIfData = false;
                 InASAP2Part = true;
+            }
+        }
+
+        /// <summary>
+        /// Reads an IF_DATA block and gives it to its owner: structured as the module's A2ML describes it, or as its text
+        /// when the A2ML does not describe it and IgnoreUnknownIfData is not set. With IgnoreIfData it is skipped.
+        /// </summary>
+        private void ReadIfData(IIfDataObjects owner)
+        {
+            SkipBlock(new NodeTypeString("IF_DATA"));
+            if (!IgnoreIfData && IfDataTokenList.Count > 2)
+            {
+                IfDataToken tagToken = IfDataTokenList[2];
+                string tag = tagToken.TokenType == IfDataTokenType.TypeSymbol ? tagToken.TokenText : string.Empty;
+                if (mTokenListParser == null)
+                {
+                    mTokenListParser = new TokenListParser(mDatabase.PartialDatabases, mInformationCallback, IgnoreUnknownIfData, AllowDifferentBlockBrackets);
+                }
+                mTokenListParser.FileName = Lexer.FileName;
+                IIfDataInstance instance = mTokenListParser.ParseTokenList(IfDataTokenList, Module());
+                if (instance != null)
+                {
+                    owner.CreateIfDataObject(instance, tag);
+                }
+                else if (!IgnoreUnknownIfData)
+                {
+                    owner.CreateIfDataObject(IfDataText(), tag);
+                }
+            }
+            IfDataTokenList.Clear();
+        }
+
+        /// <summary>
+        /// The text of the IF_DATA block read, from its tokens.
+        /// </summary>
+        private string IfDataText()
+        {
+            var text = new System.Text.StringBuilder();
+            foreach (IfDataToken token in IfDataTokenList)
+            {
+                if (text.Length > 0)
+                {
+                    text.Append(' ');
+                }
+                switch (token.TokenType)
+                {
+                    case IfDataTokenType.TypeBegin: text.Append("/begin"); break;
+                    case IfDataTokenType.TypeEnd: text.Append("/end"); break;
+                    case IfDataTokenType.TypeString: text.Append('"').Append(token.TokenText.Replace("\"", "\"\"")).Append('"'); break;
+                    case IfDataTokenType.TypeChar: text.Append((char)token.IntValue.GetInt32()); break;
+                    default: text.Append(token.TokenText); break;
+                }
+            }
+            return text.ToString();
+        }
+        #endregion
+
+        #region A2ML
+        private static IAmlDefinition Aml(NodeType node)
+        {
+            return ((NodeTypeAmlDefinition)node).AmlDefinition;
+        }
+
+        /// <summary>
+        /// A struct, taggedstruct or taggedunion with its members; a named one can be referenced later.
+        /// </summary>
+        private NodeType AmlComposite(NodeType keyword, NodeType name, NodeType members)
+        {
+            var composition = (IAmlComposition)DatabaseFactory.CreateAmlDefinition(ToAmlNodeType(keyword));
+            foreach (IAmlDefinition member in ((NodeTypeAmlDefinitionList)members).AmlDefinitions)
+            {
+                composition.AddAmlDefinition(member);
+            }
+            return AmlNamed(composition, name);
+        }
+
+        private NodeType AmlNamed(IAmlDefinition definition, NodeType name)
+        {
+            if (name != null)
+            {
+                definition.Name = Text(name);
+                mAmlTypes[definition.Name] = definition;
+            }
+            Lexer.RememberLastAmlLineNumber(definition);
+            return new NodeTypeAmlDefinition(definition);
+        }
+
+        /// <summary>
+        /// A reference to a named type: a copy of its definition.
+        /// </summary>
+        private NodeType AmlReference(NodeType name)
+        {
+            if (!mAmlTypes.TryGetValue(Text(name), out IAmlDefinition definition))
+            {
+                ErrorMessage(ErrorCode.AmlElementNotFound, Resources.kStrAmlNameNotFound, Text(name));
+                YYAbort();
+            }
+            return new NodeTypeAmlDefinition(definition.Clone());
+        }
+
+        /// <summary>
+        /// A member with its tag; a tag without a member has the type Empty.
+        /// </summary>
+        private NodeType AmlTagged(NodeType tag, NodeType member, bool block, bool repeatable, bool repeatTag)
+        {
+            IAmlDefinition definition = member != null ? Aml(member) : DatabaseFactory.CreateAmlDefinition(AmlNodeType.Empty);
+            definition.Tag = Text(tag);
+            definition.Block = block;
+            definition.Repeatable = repeatable;
+            definition.RepeatTag = repeatTag;
+            Lexer.RememberLastAmlLineNumber(definition);
+            return new NodeTypeAmlDefinition(definition);
+        }
+
+        private void BeginAmlEnum(NodeType name)
+        {
+            mCurrentAmlEnum = (IAmlEnumeration)DatabaseFactory.CreateAmlDefinition(AmlNodeType.Enum);
+            mEnumCounter = 0;
+            AmlNamed(mCurrentAmlEnum, name);
+        }
+
+        private static AmlNodeType ToAmlNodeType(NodeType node)
+        {
+            switch (((NodeTypeKeyword)node).Token)
+            {
+                case Tokens.T_CHAR: return AmlNodeType.Char;
+                case Tokens.T_INT: return AmlNodeType.Int;
+                case Tokens.T_LONG: return AmlNodeType.Long;
+                case Tokens.T_UCHAR: return AmlNodeType.UChar;
+                case Tokens.T_UINT: return AmlNodeType.UInt;
+                case Tokens.T_ULONG: return AmlNodeType.ULong;
+                case Tokens.T_AML_INT64: return AmlNodeType.Int64;
+                case Tokens.T_AML_UINT64: return AmlNodeType.UInt64;
+                case Tokens.T_FLOAT: return AmlNodeType.Float;
+                case Tokens.T_DOUBLE: return AmlNodeType.Double;
+                case Tokens.T_STRUCT: return AmlNodeType.Struct;
+                case Tokens.T_TAGGED_STRUCT: return AmlNodeType.TaggedStruct;
+                default: return AmlNodeType.TaggedUnion;
             }
         }
         #endregion

@@ -58,7 +58,7 @@ namespace Vector.MCD.ASAP2.DataModel.Internal
         /// </returns>
         public override bool HasElement(string tag)
         {
-            if (AmlDefintion.Type == AmlNodeType.Struct || AmlDefintion.Type == AmlNodeType.TaggedStruct)
+            if (AmlDefintion.Type == AmlNodeType.Struct || AmlDefintion.Type == AmlNodeType.TaggedStruct || AmlDefintion.Type == AmlNodeType.TaggedUnion)
             {
                 if (mChildren.Any(ifDataInstance => Comparison.AreEqual(ifDataInstance.Tag, tag)))
                 {

@@ -135,6 +135,67 @@ namespace MAPUpdaterCmd.Tests
         }
 
         [Fact]
+        public void FoldersUnitsUserRightsAndVariantCodingAreReadAndWrittenBack()
+        {
+            var handler = new CollectingInformation();
+            IDatabase database = Read(@"ASAP2_VERSION 1 61
+/begin PROJECT P """"
+  /begin MODULE M """"
+    /begin MEASUREMENT Speed """" UWORD CM 1 0 0 8000 ECU_ADDRESS 0x10 /end MEASUREMENT
+    /begin MEASUREMENT Mode """" UBYTE CM_CAR 1 0 0 3 ECU_ADDRESS 0x12 /end MEASUREMENT
+    /begin CHARACTERISTIC Gain """" VALUE 0x20 RL 0 CM 0 10
+      /begin ANNOTATION ANNOTATION_LABEL ""label"" /begin ANNOTATION_TEXT ""line"" /end ANNOTATION_TEXT /end ANNOTATION
+    /end CHARACTERISTIC
+    /begin COMPU_METHOD CM """" IDENTICAL ""%6.2"" ""km/h"" REF_UNIT kmh /end COMPU_METHOD
+    /begin COMPU_METHOD CM_CAR """" TAB_VERB ""%4.0"" """" COMPU_TAB_REF VT_CAR /end COMPU_METHOD
+    /begin COMPU_VTAB VT_CAR """" TAB_VERB 2 0 ""Sedan"" 1 ""Coupe"" /end COMPU_VTAB
+    /begin RECORD_LAYOUT RL FNC_VALUES 1 UWORD ROW_DIR DIRECT /end RECORD_LAYOUT
+    /begin GROUP Engine ""engine"" ROOT
+      /begin REF_CHARACTERISTIC Gain /end REF_CHARACTERISTIC
+      /begin REF_MEASUREMENT Speed /end REF_MEASUREMENT
+      /begin SUB_GROUP Sub /end SUB_GROUP
+    /end GROUP
+    /begin GROUP Sub """" /end GROUP
+    /begin FUNCTION Control ""control""
+      /begin DEF_CHARACTERISTIC Gain /end DEF_CHARACTERISTIC
+      /begin IN_MEASUREMENT Speed /end IN_MEASUREMENT
+      /begin OUT_MEASUREMENT Mode /end OUT_MEASUREMENT
+      /begin LOC_MEASUREMENT Speed /end LOC_MEASUREMENT
+      /begin SUB_FUNCTION Helper /end SUB_FUNCTION
+      FUNCTION_VERSION ""1.0""
+    /end FUNCTION
+    /begin FUNCTION Helper """" /end FUNCTION
+    /begin FRAME Fr ""frame"" 3 2 FRAME_MEASUREMENT Speed /end FRAME
+    /begin UNIT kmh ""speed"" ""km/h"" DERIVED REF_UNIT ms UNIT_CONVERSION 3.5 0 /end UNIT
+    /begin UNIT ms """" ""m/s"" EXTENDED_SI SI_EXPONENTS 1 0 -1 0 0 0 0 /end UNIT
+    /begin USER_RIGHTS Calibrator READ_ONLY /begin REF_GROUP Engine /end REF_GROUP /end USER_RIGHTS
+    /begin VARIANT_CODING
+      VAR_SEPARATOR "".""
+      /begin VAR_CRITERION Car ""car"" Sedan Coupe VAR_MEASUREMENT Mode /end VAR_CRITERION
+      /begin VAR_FORBIDDEN_COMB Car Coupe /end VAR_FORBIDDEN_COMB
+      /begin VAR_CHARACTERISTIC Gain Car /begin VAR_ADDRESS 0x20 0x40 /end VAR_ADDRESS /end VAR_CHARACTERISTIC
+    /end VARIANT_CODING
+  /end MODULE
+/end PROJECT
+", handler, out bool result);
+            Assert.True(result, string.Join("\n", handler.Messages));
+            Assert.True(database.Modules.Single().SolveReferences(), string.Join("\n", handler.Messages));
+            string text = WriterTests.Write(database, handler);
+
+            Assert.DoesNotContain(handler.Messages, m => m.ErrorType != ErrorType.Information);
+            Assert.Matches(@"ANNOTATION_LABEL ""label""[\s\S]*/begin ANNOTATION_TEXT\s+""line""", text);
+            Assert.Matches(@"/begin GROUP Engine ""engine""\s+ROOT\s+/begin REF_CHARACTERISTIC\s+Gain\s+/end REF_CHARACTERISTIC\s+/begin REF_MEASUREMENT\s+Speed\s+/end REF_MEASUREMENT\s+/begin SUB_GROUP\s+Sub", text);
+            Assert.Matches(@"/begin DEF_CHARACTERISTIC\s+Gain[\s\S]*/begin IN_MEASUREMENT\s+Speed[\s\S]*/begin OUT_MEASUREMENT\s+Mode[\s\S]*/begin LOC_MEASUREMENT\s+Speed[\s\S]*/begin SUB_FUNCTION\s+Helper[\s\S]*FUNCTION_VERSION ""1.0""", text);
+            Assert.Matches(@"/begin FRAME Fr ""frame""\s+3 0x2\s+FRAME_MEASUREMENT\s+Speed", text);
+            Assert.Matches(@"/begin UNIT kmh ""speed""\s+""km/h"" DERIVED\s+REF_UNIT ms\s+UNIT_CONVERSION 3.5 0", text);
+            Assert.Matches(@"""m/s"" EXTENDED_SI\s+SI_EXPONENTS 1 0 -1 0 0 0 0", text);
+            Assert.Matches(@"/begin USER_RIGHTS Calibrator\s+READ_ONLY\s+/begin REF_GROUP\s+Engine", text);
+            Assert.Matches(@"VAR_SEPARATOR "".""\s+/begin VAR_CRITERION\s+Car ""car""\s+Sedan Coupe\s+VAR_MEASUREMENT Mode", text);
+            Assert.Matches(@"/begin VAR_FORBIDDEN_COMB\s+Car Coupe", text);
+            Assert.Matches(@"/begin VAR_CHARACTERISTIC\s+Gain\s+Car\s+/begin VAR_ADDRESS\s+0x20 0x40", text);
+        }
+
+        [Fact]
         public void ASyntaxErrorIsReportedWithItsLine()
         {
             var handler = new CollectingInformation();

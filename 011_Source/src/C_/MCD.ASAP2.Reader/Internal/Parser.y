@@ -166,6 +166,9 @@ end_keyword
     | T_COMPU_TAB | T_COMPU_VTAB | T_COMPU_VTAB_RANGE | T_RECORD_LAYOUT | T_FORMULA | T_ANNOTATION
     | T_ANNOTATION_TEXT | T_BIT_OPERATION | T_VIRTUAL | T_VIRTUAL_CHARACTERISTIC | T_DEPENDENT_CHARACTERISTIC
     | T_FUNCTION_LIST | T_MAP_LIST | T_FIX_AXIS_PAR_LIST
+    | T_GROUP | T_FUNCTION | T_FRAME | T_UNIT | T_USER_RIGHTS | T_VARIANT_CODING | T_VAR_CRITERION | T_VAR_FORBIDDEN_COMB
+    | T_VAR_CHARACTERISTIC | T_VAR_ADDRESS | T_REF_CHARACTERISTIC | T_REF_MEASUREMENT | T_DEF_CHARACTERISTIC
+    | T_IN_MEASUREMENT | T_OUT_MEASUREMENT | T_LOC_MEASUREMENT | T_SUB_GROUP | T_SUB_FUNCTION | T_REF_GROUP | T_AR_COMPONENT
     ;
 
 /* ---------------------------------------------------------------- skipped blocks */
@@ -175,7 +178,7 @@ skipped_block
     ;
 
 skipped_keyword
-    : T_GROUP | T_FUNCTION | T_UNIT | T_FRAME | T_USER_RIGHTS | T_VARIANT_CODING | T_INSTANCE | T_BLOB
+    : T_INSTANCE | T_BLOB
     | T_TRANSFORMER | T_TYPEDEF_AXIS | T_TYPEDEF_BLOB | T_TYPEDEF_CHARACTERISTIC | T_TYPEDEF_MEASUREMENT
     | T_TYPEDEF_STRUCTURE | T_MEMORY_LAYOUT
     ;
@@ -234,6 +237,10 @@ module_item
     | compu_vtab
     | compu_vtab_range
     | record_layout
+    | folder
+    | unit
+    | user_rights
+    | variant_coding
     ;
 
 /* ---------------------------------------------------------------- A2ML */
@@ -790,6 +797,156 @@ verbal_triples
             if (Double($2) > Double($3)) { WarningMessage(Vector.MCD.ASAP2.Reader.Interface.ErrorCode.InconsistentTable, Resources.kStrTableMinGreaterThanMax, mVerbalRangeTable.Name); }
             mVerbalRangeTable.CreateValPair(Double($2), Double($3), Text($4));
         }
+    ;
+
+/* ---------------------------------------------------------------- GROUP, FUNCTION, FRAME */
+
+folder
+    : folder_begin folder_items end_block       { CheckEnd(mCurrentItem is IGroup ? "GROUP" : mCurrentItem is IFunction ? "FUNCTION" : "FRAME", $3); }
+    ;
+
+folder_begin
+    : T_BEGIN T_GROUP T_SYMBOL string           { mGroup = DatabaseFactory.CreateGroup(Text($3), Text($4), Lexer.PartialDatabaseIndex, Module()); mCurrentItem = mGroup; }
+    | T_BEGIN T_FUNCTION T_SYMBOL string        { mFunction = DatabaseFactory.CreateFunction(Text($3), Text($4), Lexer.PartialDatabaseIndex, Module()); mCurrentItem = mFunction; }
+    | T_BEGIN T_FRAME T_SYMBOL string T_LONG_VALUE number
+        {
+            mFrame = DatabaseFactory.CreateFrame(Text($3), Text($4), Lexer.PartialDatabaseIndex, Module());
+            mCurrentItem = mFrame;
+            mFrame.Unit = UInt16($5);
+            mFrame.Rate = UInt32($6);
+        }
+    ;
+
+folder_items
+    : /* empty */
+    | folder_items folder_item
+    ;
+
+folder_item
+    : T_ROOT                                    { ((IGroup)mCurrentItem).IsRoot = true; }
+    | annotation
+    | T_BEGIN folder_list_keyword identifiers end_block { AddFolderReferences($2, (NodeTypeIdentList)$3); CheckEnd(Text($2), $4); }
+    | T_FRAME_MEASUREMENT identifiers           { AddFolderReferences($1, (NodeTypeIdentList)$2); }
+    | T_FUNCTION_VERSION string                 { ((IFunction)mCurrentItem).Version = Text($2); }
+    | T_BEGIN T_AR_COMPONENT string component_prototype end_block
+        {
+            ((IFunction)mCurrentItem).ComponentType = Text($3);
+            ((IFunction)mCurrentItem).ComponentProtoType = $4 != null ? Text($4) : null;
+            CheckEnd("AR_COMPONENT", $5);
+        }
+    | T_BEGIN T_IF_DATA                         { ReadIfData(((IFolder)mCurrentItem).IfDataObjects); }
+    ;
+
+folder_list_keyword
+    : T_REF_CHARACTERISTIC | T_REF_MEASUREMENT | T_DEF_CHARACTERISTIC | T_IN_MEASUREMENT | T_OUT_MEASUREMENT
+    | T_LOC_MEASUREMENT | T_SUB_GROUP | T_SUB_FUNCTION | T_FUNCTION_LIST
+    ;
+
+component_prototype
+    : /* empty */                               { $$ = null; }
+    | T_AR_PROTOTYPE_OF T_SYMBOL                { $$ = $2; }
+    ;
+
+/* ---------------------------------------------------------------- UNIT, USER_RIGHTS */
+
+unit
+    : unit_begin unit_items end_block           { CheckEnd("UNIT", $3); }
+    ;
+
+unit_begin
+    : T_BEGIN T_UNIT T_SYMBOL string string unit_type
+        {
+            if (((NodeTypeKeyword)$6).Token == Tokens.T_DERIVED) { mUnit = DatabaseFactory.CreateDerivedUnit(Text($3), Text($4), Lexer.PartialDatabaseIndex, Module()); }
+            else { mUnit = DatabaseFactory.CreateExtendedSiUnit(Text($3), Text($4), Lexer.PartialDatabaseIndex, Module()); }
+            mCurrentItem = mUnit;
+            mUnit.DisplayText = Text($5);
+        }
+    ;
+
+unit_type
+    : T_DERIVED | T_EXTENDED_SI
+    ;
+
+unit_items
+    : /* empty */
+    | unit_items T_REF_UNIT T_SYMBOL            { ((IDerivedUnit)mUnit).RefUnitName = Text($3); }
+    | unit_items T_UNIT_CONVERSION number number    { ((IDerivedUnit)mUnit).Gradient = Double($3); ((IDerivedUnit)mUnit).Offset = Double($4); }
+    | unit_items T_SI_EXPONENTS integer integer integer integer integer integer integer
+        {
+            var si = (IExtendedSiUnit)mUnit;
+            si.Length = Int16($3); si.Mass = Int16($4); si.Time = Int16($5); si.ElectricCurrent = Int16($6);
+            si.Temperature = Int16($7); si.AmountOfSubstance = Int16($8); si.LuminousIntensity = Int16($9);
+        }
+    ;
+
+user_rights
+    : user_rights_begin user_rights_items end_block     { CheckEnd("USER_RIGHTS", $3); }
+    ;
+
+user_rights_begin
+    : T_BEGIN T_USER_RIGHTS T_SYMBOL            { mUserRights = DatabaseFactory.CreateUserRights(Text($3), Lexer.PartialDatabaseIndex, Module()); mCurrentItem = mUserRights; }
+    ;
+
+user_rights_items
+    : /* empty */
+    | user_rights_items T_READ_ONLY             { mUserRights.ReadOnly = true; }
+    | user_rights_items T_BEGIN T_REF_GROUP identifiers end_block
+        {
+            foreach (string name in ((NodeTypeIdentList)$4).Identifiers) { mUserRights.AddGroupRef(name); }
+            CheckEnd("REF_GROUP", $5);
+        }
+    ;
+
+/* ---------------------------------------------------------------- VARIANT_CODING */
+
+variant_coding
+    : T_BEGIN T_VARIANT_CODING variant_coding_items end_block   { CheckEnd("VARIANT_CODING", $4); }
+    ;
+
+variant_coding_items
+    : /* empty */
+    | variant_coding_items variant_coding_item
+    ;
+
+variant_coding_item
+    : T_VAR_SEPARATOR string                    { Module().VariantSeparator = Text($2); }
+    | T_VAR_NAMING T_NUMERIC
+    | T_VAR_NAMING T_ALPHA
+    | var_criterion_begin identifiers var_criterion_items end_block
+        {
+            foreach (string name in ((NodeTypeIdentList)$2).Identifiers) { mVariantCriterion.AddVariant(name, mVariantCriterion.VariantCount); }
+            CheckEnd("VAR_CRITERION", $4);
+        }
+    | T_BEGIN T_VAR_FORBIDDEN_COMB identifiers end_block
+        {
+            mForbiddenComb = DatabaseFactory.CreateForbiddenCombination(Module());
+            var names = System.Linq.Enumerable.ToList(((NodeTypeIdentList)$3).Identifiers);
+            for (int i = 0; i + 1 < names.Count; i += 2) { mForbiddenComb.AddCombination(names[i], names[i + 1]); }
+            CheckEnd("VAR_FORBIDDEN_COMB", $4);
+        }
+    | T_BEGIN T_VAR_CHARACTERISTIC T_SYMBOL identifiers var_address end_block
+        {
+            IVariantCharacteristic characteristic = DatabaseFactory.CreateVariantCharacteristic(Text($3), Module());
+            foreach (string name in ((NodeTypeIdentList)$4).Identifiers) { characteristic.AddCriterionReference(name); }
+            if ($5 != null) { foreach (ulong address in ((NodeTypeIntList)$5).UInt64Values) { characteristic.AddAddress((uint)address); } }
+            CheckEnd("VAR_CHARACTERISTIC", $6);
+        }
+    ;
+
+var_criterion_begin
+    : T_BEGIN T_VAR_CRITERION T_SYMBOL string
+        { mVariantCriterion = DatabaseFactory.CreateVariantCriterion(Text($3), Text($4), Lexer.PartialDatabaseIndex, Module()); mCurrentItem = mVariantCriterion; }
+    ;
+
+var_criterion_items
+    : /* empty */
+    | var_criterion_items T_VAR_MEASUREMENT T_SYMBOL                { mVariantCriterion.SelectorName = Text($3); mVariantCriterion.SelectorType = ReferenceType.RefMeasurement; }
+    | var_criterion_items T_VAR_SELECTION_CHARACTERISTIC T_SYMBOL   { mVariantCriterion.SelectorName = Text($3); mVariantCriterion.SelectorType = ReferenceType.RefCharacteristic; }
+    ;
+
+var_address
+    : /* empty */                               { $$ = null; }
+    | T_BEGIN T_VAR_ADDRESS numbers end_block   { CheckEnd("VAR_ADDRESS", $4); $$ = $3; }
     ;
 
 /* ---------------------------------------------------------------- RECORD_LAYOUT */

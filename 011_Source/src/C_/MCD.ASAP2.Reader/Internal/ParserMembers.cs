@@ -610,7 +610,30 @@ namespace Vector.MCD.ASAP2.Reader.Internal
 
         private IAnnotations Annotations()
         {
-            return mAxisDescription != null ? mAxisDescription.Annotations : Variable()?.Annotations;
+            return mAxisDescription != null ? mAxisDescription.Annotations : (mCurrentItem as IFolder)?.Annotations ?? Variable()?.Annotations;
+        }
+
+        /// <summary>
+        /// Adds the names of a REF_CHARACTERISTIC, REF_MEASUREMENT, DEF_CHARACTERISTIC, IN_/OUT_/LOC_MEASUREMENT or FRAME_MEASUREMENT
+        /// list to the folder being read as its variables, those of a SUB_GROUP, SUB_FUNCTION or FUNCTION_LIST as its sub folders.
+        /// </summary>
+        private void AddFolderReferences(NodeType keyword, NodeTypeIdentList names)
+        {
+            var folder = (IFolder)mCurrentItem;
+            foreach (string name in names.Identifiers)
+            {
+                switch (((NodeTypeKeyword)keyword).Token)
+                {
+                    case Tokens.T_REF_CHARACTERISTIC: folder.AddVariable(name, ReferenceType.RefCharacteristic); break;
+                    case Tokens.T_DEF_CHARACTERISTIC: folder.AddVariable(name, ReferenceType.DefCharacteristic); break;
+                    case Tokens.T_IN_MEASUREMENT: folder.AddVariable(name, ReferenceType.InMeasurement); break;
+                    case Tokens.T_OUT_MEASUREMENT: folder.AddVariable(name, ReferenceType.OutMeasurement); break;
+                    case Tokens.T_LOC_MEASUREMENT: folder.AddVariable(name, ReferenceType.LocMeasurement); break;
+                    case Tokens.T_SUB_GROUP: folder.AddSubFolder(name, ReferenceType.SubGroup); break;
+                    case Tokens.T_SUB_FUNCTION: case Tokens.T_FUNCTION_LIST: folder.AddSubFolder(name, ReferenceType.SubFunction); break;
+                    default: folder.AddVariable(name, ReferenceType.RefMeasurement); break;
+                }
+            }
         }
 
         private void BeginConversion(NodeType name, NodeType comment, NodeType type, NodeType format, NodeType unit)

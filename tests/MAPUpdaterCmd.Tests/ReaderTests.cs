@@ -196,6 +196,72 @@ namespace MAPUpdaterCmd.Tests
         }
 
         [Fact]
+        public void TheTypedefsInstancesBlobsAndTransformersOfVersion171AreReadAndWrittenBack()
+        {
+            var handler = new CollectingInformation();
+            IDatabase database = Read(@"ASAP2_VERSION 1 71
+/begin PROJECT P """"
+  /begin MODULE M """"
+    /begin TYPEDEF_MEASUREMENT T_Speed ""speed type"" UWORD NO_COMPU_METHOD 1 0 0 8000
+      MATRIX_DIM 2 3
+      LAYOUT ROW_DIR
+    /end TYPEDEF_MEASUREMENT
+    /begin TYPEDEF_CHARACTERISTIC T_Curve ""curve type"" CURVE RL_CURVE 0 NO_COMPU_METHOD 0 100
+      /begin AXIS_DESCR STD_AXIS NO_INPUT_QUANTITY NO_COMPU_METHOD 8 0 10 /end AXIS_DESCR
+      FORMAT ""%4.1""
+    /end TYPEDEF_CHARACTERISTIC
+    /begin TYPEDEF_AXIS T_Axis ""axis type"" NO_INPUT_QUANTITY RL_AXIS 0 NO_COMPU_METHOD 8 0 10
+      MONOTONY MON_INCREASE
+    /end TYPEDEF_AXIS
+    /begin TYPEDEF_BLOB T_Blob ""blob type"" 0x40 ADDRESS_TYPE PLONG /end TYPEDEF_BLOB
+    /begin TYPEDEF_STRUCTURE T_Struct ""struct"" 0x20
+      CONSISTENT_EXCHANGE
+      SYMBOL_TYPE_LINK ""struct_t""
+      /begin STRUCTURE_COMPONENT speed T_Speed 0 MATRIX_DIM 2 SYMBOL_TYPE_LINK ""speed"" /end STRUCTURE_COMPONENT
+      /begin STRUCTURE_COMPONENT speed2 T_Speed 12 /end STRUCTURE_COMPONENT
+    /end TYPEDEF_STRUCTURE
+    /begin INSTANCE Inst ""instance"" T_Struct 0x1000
+      MATRIX_DIM 4
+      READ_WRITE
+      SYMBOL_LINK ""Inst"" 0
+      /begin OVERWRITE speed2 0
+        CONVERSION NO_COMPU_METHOD
+        LIMITS 1 9
+        PHYS_UNIT ""rpm""
+      /end OVERWRITE
+    /end INSTANCE
+    /begin BLOB Image ""image"" 0x2000 0x100
+      ADDRESS_TYPE PWORD
+      CALIBRATION_ACCESS NO_CALIBRATION
+      SYMBOL_LINK ""Image"" 0
+    /end BLOB
+    /begin TRANSFORMER Tr ""1.0"" ""t32.dll"" ""t64.dll"" 100 ON_CHANGE NO_INVERSE_TRANSFORMER
+      /begin TRANSFORMER_IN_OBJECTS Image /end TRANSFORMER_IN_OBJECTS
+      /begin TRANSFORMER_OUT_OBJECTS Gain /end TRANSFORMER_OUT_OBJECTS
+    /end TRANSFORMER
+    /begin CHARACTERISTIC Gain """" VALUE 0x30 RL 0 NO_COMPU_METHOD 0 10 /end CHARACTERISTIC
+    /begin RECORD_LAYOUT RL_CURVE NO_AXIS_PTS_X 1 UBYTE AXIS_PTS_X 2 UWORD INDEX_INCR DIRECT FNC_VALUES 3 UWORD ROW_DIR DIRECT /end RECORD_LAYOUT
+    /begin RECORD_LAYOUT RL_AXIS AXIS_PTS_X 1 UWORD INDEX_INCR DIRECT /end RECORD_LAYOUT
+    /begin RECORD_LAYOUT RL FNC_VALUES 1 UWORD ROW_DIR DIRECT /end RECORD_LAYOUT
+  /end MODULE
+/end PROJECT
+", handler, out bool result);
+            Assert.True(result, string.Join("\n", handler.Messages));
+            Assert.True(database.Modules.Single().SolveReferences(), string.Join("\n", handler.Messages));
+            string text = WriterTests.Write(database, handler, 171);
+
+            Assert.DoesNotContain(handler.Messages, m => m.ErrorType != ErrorType.Information);
+            Assert.Matches(@"/begin TYPEDEF_MEASUREMENT T_Speed ""speed type""\s+UWORD NO_COMPU_METHOD 1 0 0 8000\s+LAYOUT ROW_DIR\s+MATRIX_DIM 2 3", text);
+            Assert.Matches(@"CURVE RL_CURVE 0 NO_COMPU_METHOD 0 100\s+/begin AXIS_DESCR\s+STD_AXIS NO_INPUT_QUANTITY NO_COMPU_METHOD 8 0 10\s+/end AXIS_DESCR\s+FORMAT ""%4.1""", text);
+            Assert.Matches(@"/begin TYPEDEF_AXIS T_Axis ""axis type""\s+NO_INPUT_QUANTITY RL_AXIS 0 NO_COMPU_METHOD 8 0 10\s+MONOTONY MON_INCREASE", text);
+            Assert.Matches(@"/begin TYPEDEF_BLOB T_Blob ""blob type""\s+0x40\s+ADDRESS_TYPE PLONG", text);
+            Assert.Matches(@"0x20\s+CONSISTENT_EXCHANGE\s+SYMBOL_TYPE_LINK ""struct_t""\s+/begin STRUCTURE_COMPONENT\s+speed T_Speed\s+0\s+SYMBOL_TYPE_LINK ""speed""\s+MATRIX_DIM 2\s+/end STRUCTURE_COMPONENT\s+/begin STRUCTURE_COMPONENT\s+speed2 T_Speed\s+12", text);
+            Assert.Matches(@"T_Struct 0x1000\s+MATRIX_DIM 4\s+/begin OVERWRITE speed2 0\s+CONVERSION NO_COMPU_METHOD\s+LIMITS 1 9\s+PHYS_UNIT ""rpm""\s+/end OVERWRITE\s+READ_WRITE\s+SYMBOL_LINK ""Inst"" 0", text);
+            Assert.Matches(@"/begin BLOB Image ""image""\s+0x2000 0x100\s+ADDRESS_TYPE PWORD\s+CALIBRATION_ACCESS NO_CALIBRATION", text);
+            Assert.Matches(@"""1.0"" ""t32.dll"" ""t64.dll"" 100 ON_CHANGE NO_INVERSE_TRANSFORMER\s+/begin TRANSFORMER_IN_OBJECTS\s+Image\s+/end TRANSFORMER_IN_OBJECTS\s+/begin TRANSFORMER_OUT_OBJECTS\s+Gain", text);
+        }
+
+        [Fact]
         public void ASyntaxErrorIsReportedWithItsLine()
         {
             var handler = new CollectingInformation();

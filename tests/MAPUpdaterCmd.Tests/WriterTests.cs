@@ -9,12 +9,12 @@ namespace MAPUpdaterCmd.Tests
 {
     public class WriterTests
     {
-        /// <summary>Writes the database with the settings that Program.cs uses and gives the text back.</summary>
-        internal static string Write(IDatabase database, IInformation handler)
+        /// <summary>Writes the database with the settings that Program.cs uses (or another ASAP2 version) and gives the text back.</summary>
+        internal static string Write(IDatabase database, IInformation handler, ushort version = 161)
         {
             string path = Path.GetTempFileName();
             IWriter writer = WriterFactory.CreateWriter(handler);
-            writer.Settings.ASAP2Version = 161;
+            writer.Settings.ASAP2Version = version;
             writer.DemoVersion = false;
             writer.PreserveGlobalUserComments = true;
             writer.Settings.SignificantDigitsForDouble = 17;

@@ -169,6 +169,8 @@ end_keyword
     | T_GROUP | T_FUNCTION | T_FRAME | T_UNIT | T_USER_RIGHTS | T_VARIANT_CODING | T_VAR_CRITERION | T_VAR_FORBIDDEN_COMB
     | T_VAR_CHARACTERISTIC | T_VAR_ADDRESS | T_REF_CHARACTERISTIC | T_REF_MEASUREMENT | T_DEF_CHARACTERISTIC
     | T_IN_MEASUREMENT | T_OUT_MEASUREMENT | T_LOC_MEASUREMENT | T_SUB_GROUP | T_SUB_FUNCTION | T_REF_GROUP | T_AR_COMPONENT
+    | T_TYPEDEF_MEASUREMENT | T_TYPEDEF_CHARACTERISTIC | T_TYPEDEF_AXIS | T_TYPEDEF_BLOB | T_TYPEDEF_STRUCTURE
+    | T_STRUCTURE_COMPONENT | T_INSTANCE | T_OVERWRITE | T_BLOB | T_TRANSFORMER | T_TRANSFORMER_IN_OBJECTS | T_TRANSFORMER_OUT_OBJECTS
     ;
 
 /* ---------------------------------------------------------------- skipped blocks */
@@ -178,9 +180,7 @@ skipped_block
     ;
 
 skipped_keyword
-    : T_INSTANCE | T_BLOB
-    | T_TRANSFORMER | T_TYPEDEF_AXIS | T_TYPEDEF_BLOB | T_TYPEDEF_CHARACTERISTIC | T_TYPEDEF_MEASUREMENT
-    | T_TYPEDEF_STRUCTURE | T_MEMORY_LAYOUT
+    : T_MEMORY_LAYOUT
     ;
 
 /* ---------------------------------------------------------------- PROJECT, HEADER, MODULE */
@@ -241,6 +241,11 @@ module_item
     | unit
     | user_rights
     | variant_coding
+    | typedef
+    | typedef_structure
+    | instance
+    | blob
+    | transformer
     ;
 
 /* ---------------------------------------------------------------- A2ML */
@@ -475,11 +480,7 @@ measurement_begin
         {
             mMeasurement = DatabaseFactory.CreateMeasurement(Text($3), Text($4), Lexer.PartialDatabaseIndex, Module());
             BeginVariable(mMeasurement);
-            mMeasurementTypedef = (IMeasurementTypedef)mMeasurement.Typedef;
-            mMeasurementTypedef.DataType = ToDataType($5);
-            mMeasurementTypedef.Resolution = UInt16($7);
-            mMeasurementTypedef.Accuracy = Double($8);
-            SetLimits(mMeasurementTypedef, $6, $9, $10);
+            SetMeasurementType((IMeasurementTypedef)mMeasurement.Typedef, $5, $6, $7, $8, $9, $10);
         }
     ;
 
@@ -506,12 +507,7 @@ axis_pts_begin
             mAxisPts = DatabaseFactory.CreateAxisPts(Text($3), Text($4), Lexer.PartialDatabaseIndex, Module());
             BeginVariable(mAxisPts);
             mAxisPts.Address = UInt32($5);
-            mAxisPtsTypedef = (IAxisPtsTypedef)mAxisPts.Typedef;
-            mAxisPtsTypedef.InputQuantityName = Reference($6, "NO_INPUT_QUANTITY");
-            mAxisPtsTypedef.RecordLayoutName = Text($7);
-            mAxisPtsTypedef.MaxDiff = Double($8);
-            mAxisPtsTypedef.MaxDimension = UInt16($10);
-            SetLimits(mAxisPtsTypedef, $9, $11, $12);
+            SetAxisPtsType((IAxisPtsTypedef)mAxisPts.Typedef, $6, $7, $8, $9, $10, $11, $12);
         }
     ;
 
@@ -536,7 +532,7 @@ variable_items
     ;
 
 variable_item
-    : T_ADDRESS_TYPE address_type               { ((IMeasurementTypedef)mTypedefTarget).AddressType = ToAddressType($2); }
+    : T_ADDRESS_TYPE address_type               { SetAddressType(ToAddressType($2)); }
     | annotation
     | T_ARRAY_SIZE T_LONG_VALUE                 { AddDimension($2); }
     | T_AXIS_PTS_REF T_SYMBOL                   { SetAxisReference($2); }
@@ -573,7 +569,8 @@ variable_item
     | T_NUMBER T_LONG_VALUE                     { if (mTypedefTarget is IAsciiTypedef a) { a.Length = UInt16($2); } else { AddDimension($2); } }
     | T_PHYS_UNIT string                        { Typedef().HasPhysUnit = true; Typedef().PhysUnit = Text($2); }
     | T_READ_ONLY                               { SetAccess(CalibrationAccess.ReadOnly); }
-    | T_READ_WRITE                              { mMeasurement.Writable = true; }
+    | T_READ_WRITE                              { if (mCurrentItem is IInstance instance) { instance.ReadWrite = true; } else { mMeasurement.Writable = true; } }
+    | overwrite
     | T_REF_MEMORY_SEGMENT T_SYMBOL             { Variable().MemorySegmentName = Text($2); }
     | T_STEP_SIZE number                        { var t = (ICalibrationTypedef)Typedef(); t.HasStepSize = true; t.StepSize = Double($2); }
     | T_SYMBOL_LINK string integer              { Variable().SymbolName = Text($2); Variable().SymbolOffset = Int32($3); }
@@ -947,6 +944,161 @@ var_criterion_items
 var_address
     : /* empty */                               { $$ = null; }
     | T_BEGIN T_VAR_ADDRESS numbers end_block   { CheckEnd("VAR_ADDRESS", $4); $$ = $3; }
+    ;
+
+/* ---------------------------------------------------------------- TYPEDEF_*, INSTANCE, BLOB, TRANSFORMER */
+
+/* The optional parameters of a TYPEDEF_MEASUREMENT, TYPEDEF_CHARACTERISTIC or TYPEDEF_AXIS are those of its object. */
+typedef
+    : typedef_begin variable_items end_block    { CheckEnd(Text($1), $3); }
+    ;
+
+typedef_begin
+    : T_BEGIN T_TYPEDEF_MEASUREMENT T_SYMBOL string data_type T_SYMBOL T_LONG_VALUE number number number
+        {
+            mMeasurementTypedef = DatabaseFactory.CreateMeasurementTypedef(Text($3), Text($4), Lexer.PartialDatabaseIndex, Module());
+            BeginTypedef(mMeasurementTypedef);
+            SetMeasurementType(mMeasurementTypedef, $5, $6, $7, $8, $9, $10);
+            $$ = $2;
+        }
+    | T_BEGIN T_TYPEDEF_CHARACTERISTIC T_SYMBOL string characteristic_type T_SYMBOL number T_SYMBOL number number
+        { BeginCharacteristicTypedef($3, $4, $5, $6, $7, $8, $9, $10); $$ = $2; }
+    | T_BEGIN T_TYPEDEF_AXIS T_SYMBOL string T_SYMBOL T_SYMBOL number T_SYMBOL T_LONG_VALUE number number
+        {
+            mAxisPtsTypedef = DatabaseFactory.CreateAxisPtsTypedef(Text($3), Text($4), Lexer.PartialDatabaseIndex, Module());
+            BeginTypedef(mAxisPtsTypedef);
+            SetAxisPtsType(mAxisPtsTypedef, $5, $6, $7, $8, $9, $10, $11);
+            $$ = $2;
+        }
+    ;
+
+typedef_structure
+    : typedef_structure_begin structure_items end_block     { CheckEnd(Text($1), $3); }
+    ;
+
+typedef_structure_begin
+    : T_BEGIN T_TYPEDEF_BLOB T_SYMBOL string number
+        {
+            mBlobTypedef = DatabaseFactory.CreateBlobTypedef(Text($3), Text($4), Lexer.PartialDatabaseIndex, Module());
+            BeginTypedef(mBlobTypedef);
+            mBlobTypedef.Size = UInt32($5);
+            $$ = $2;
+        }
+    | T_BEGIN T_TYPEDEF_STRUCTURE T_SYMBOL string number
+        {
+            mStructureTypedef = DatabaseFactory.CreateStructureTypedef(Text($3), Text($4), Lexer.PartialDatabaseIndex, Module());
+            BeginTypedef(mStructureTypedef);
+            mStructureTypedef.Size = UInt32($5);
+            $$ = $2;
+        }
+    ;
+
+structure_items
+    : /* empty */
+    | structure_items T_ADDRESS_TYPE address_type   { SetAddressType(ToAddressType($3)); }
+    | structure_items T_CONSISTENT_EXCHANGE     { mStructureTypedef.ConsistentExchange = true; }
+    | structure_items T_SYMBOL_TYPE_LINK string { mStructureTypedef.SymbolLink = Text($3); }
+    | structure_items structure_component_begin component_items end_block
+        { CheckEnd("STRUCTURE_COMPONENT", $4); mStructureComponent = null; }
+    ;
+
+structure_component_begin
+    : T_BEGIN T_STRUCTURE_COMPONENT T_SYMBOL T_SYMBOL number
+        {
+            mStructureComponent = mStructureTypedef.CreateStructureComponent(Text($3), Text($4));
+            mStructureComponent.AddressOffset = UInt32($5);
+        }
+    ;
+
+component_items
+    : /* empty */
+    | component_items T_ADDRESS_TYPE address_type   { SetAddressType(ToAddressType($3)); }
+    | component_items T_LAYOUT index_mode       { SetIndexMode(ToIndexMode($3)); }
+    | component_items T_MATRIX_DIM dimensions
+    | component_items T_SYMBOL_TYPE_LINK string { mStructureComponent.SymbolLink = Text($3); }
+    ;
+
+instance
+    : instance_begin variable_items end_block   { CheckEnd("INSTANCE", $3); }
+    ;
+
+instance_begin
+    : T_BEGIN T_INSTANCE T_SYMBOL string T_SYMBOL number
+        {
+            mInstance = DatabaseFactory.CreateInstance(Text($3), Text($4), Lexer.PartialDatabaseIndex, Module());
+            BeginVariable(mInstance);
+            mInstance.TypedefName = Text($5);
+            mInstance.Address = UInt32($6);
+        }
+    ;
+
+overwrite
+    : overwrite_begin overwrite_items end_block { CheckEnd("OVERWRITE", $3); }
+    ;
+
+overwrite_begin
+    : T_BEGIN T_OVERWRITE T_SYMBOL T_LONG_VALUE { mOverwrite = mInstance.CreateOverwrite(Text($3), (byte)UInt16($4)); }
+    ;
+
+overwrite_items
+    : /* empty */
+    | overwrite_items T_CONVERSION T_SYMBOL     { mOverwrite.ConversionName = Reference($3, "NO_COMPU_METHOD"); }
+    | overwrite_items T_EXTENDED_LIMITS number number   { mOverwrite.ExtendedMin = Double($3); mOverwrite.ExtendedMax = Double($4); }
+    | overwrite_items T_FORMAT string           { mOverwrite.Format = Text($3); }
+    | overwrite_items T_INPUT_QUANTITY T_SYMBOL { mOverwrite.InputQuantityName = Reference($3, "NO_INPUT_QUANTITY"); }
+    | overwrite_items T_LIMITS number number    { mOverwrite.MinValue = Double($3); mOverwrite.MaxValue = Double($4); }
+    | overwrite_items T_MONOTONY monotony       { mOverwrite.Monotony = ToMonotony($3); }
+    | overwrite_items T_PHYS_UNIT string        { mOverwrite.PhysUnit = Text($3); }
+    ;
+
+blob
+    : blob_begin variable_items end_block       { CheckEnd("BLOB", $3); }
+    ;
+
+blob_begin
+    : T_BEGIN T_BLOB T_SYMBOL string number number
+        {
+            mBlob = DatabaseFactory.CreateBlob(Text($3), Text($4), Lexer.PartialDatabaseIndex, Module());
+            BeginVariable(mBlob);
+            mBlob.Address = UInt32($5);
+            ((IBlobTypedef)mBlob.Typedef).Size = UInt32($6);
+        }
+    ;
+
+transformer
+    : transformer_begin transformer_items end_block     { CheckEnd("TRANSFORMER", $3); }
+    ;
+
+transformer_begin
+    : T_BEGIN T_TRANSFORMER T_SYMBOL string string string T_LONG_VALUE transformer_trigger T_SYMBOL
+        {
+            mTransformer = DatabaseFactory.CreateTransformer(Text($3), Lexer.PartialDatabaseIndex, Module());
+            mCurrentItem = mTransformer;
+            mTransformer.Version = Text($4);
+            mTransformer.Executable32Bit = Text($5);
+            mTransformer.Executable64Bit = Text($6);
+            mTransformer.Timeout = UInt32($7);
+            mTransformer.Trigger = ((NodeTypeKeyword)$8).Token == Tokens.T_ON_CHANGE ? TransformerTrigger.OnChange : TransformerTrigger.OnUserRequest;
+            mTransformer.InverseTransformer = Reference($9, "NO_INVERSE_TRANSFORMER");
+        }
+    ;
+
+transformer_trigger
+    : T_ON_CHANGE | T_ON_USER_REQUEST
+    ;
+
+transformer_items
+    : /* empty */
+    | transformer_items T_BEGIN T_TRANSFORMER_IN_OBJECTS identifiers end_block
+        {
+            foreach (string name in ((NodeTypeIdentList)$4).Identifiers) { mTransformer.AddInputVariable(name); }
+            CheckEnd("TRANSFORMER_IN_OBJECTS", $5);
+        }
+    | transformer_items T_BEGIN T_TRANSFORMER_OUT_OBJECTS identifiers end_block
+        {
+            foreach (string name in ((NodeTypeIdentList)$4).Identifiers) { mTransformer.AddOutputVariable(name); }
+            CheckEnd("TRANSFORMER_OUT_OBJECTS", $5);
+        }
     ;
 
 /* ---------------------------------------------------------------- RECORD_LAYOUT */

@@ -492,6 +492,40 @@ namespace Vector.MCD.ASAP2.Reader.Internal
             mAxisDescription = null;
         }
 
+        /// <summary>
+        /// Begins a TYPEDEF_*: its optional parameters describe the type itself.
+        /// </summary>
+        private void BeginTypedef(ITypedef typedef)
+        {
+            mCurrentItem = typedef;
+            mTypedefTarget = typedef as IDataValueTypedef;
+            mAxisDescription = null;
+        }
+
+        private void SetMeasurementType(IMeasurementTypedef typedef, NodeType dataType, NodeType conversion, NodeType resolution, NodeType accuracy, NodeType lowerLimit, NodeType upperLimit)
+        {
+            mMeasurementTypedef = typedef;
+            typedef.DataType = ToDataType(dataType);
+            typedef.Resolution = UInt16(resolution);
+            typedef.Accuracy = Double(accuracy);
+            SetLimits(typedef, conversion, lowerLimit, upperLimit);
+        }
+
+        private void SetAxisPtsType(IAxisPtsTypedef typedef, NodeType inputQuantity, NodeType layout, NodeType maxDiff, NodeType conversion, NodeType maxAxisPoints, NodeType lowerLimit, NodeType upperLimit)
+        {
+            mAxisPtsTypedef = typedef;
+            typedef.InputQuantityName = Reference(inputQuantity, "NO_INPUT_QUANTITY");
+            typedef.MaxDimension = UInt16(maxAxisPoints);
+            SetCalibrationType(typedef, layout, maxDiff, conversion, lowerLimit, upperLimit);
+        }
+
+        private void SetCalibrationType(ICalibrationTypedef typedef, NodeType layout, NodeType maxDiff, NodeType conversion, NodeType lowerLimit, NodeType upperLimit)
+        {
+            typedef.RecordLayoutName = Text(layout);
+            typedef.MaxDiff = Double(maxDiff);
+            SetLimits(typedef, conversion, lowerLimit, upperLimit);
+        }
+
         private void SetLimits(IDataValueTypedef typedef, NodeType conversion, NodeType lowerLimit, NodeType upperLimit)
         {
             typedef.ConversionName = Reference(conversion, "NO_COMPU_METHOD");
@@ -517,15 +551,32 @@ namespace Vector.MCD.ASAP2.Reader.Internal
             }
             BeginVariable(mCharacteristic);
             mCharacteristic.Address = UInt32(address);
-            var typedef = (ICalibrationTypedef)mCharacteristic.Typedef;
-            typedef.RecordLayoutName = Text(layout);
-            typedef.MaxDiff = Double(maxDiff);
-            SetLimits(typedef, conversion, lowerLimit, upperLimit);
+            SetCalibrationType((ICalibrationTypedef)mCharacteristic.Typedef, layout, maxDiff, conversion, lowerLimit, upperLimit);
+        }
+
+        private void BeginCharacteristicTypedef(NodeType name, NodeType comment, NodeType type, NodeType layout, NodeType maxDiff, NodeType conversion, NodeType lowerLimit, NodeType upperLimit)
+        {
+            IModule module = Module();
+            string typedefName = Text(name);
+            ushort index = Lexer.PartialDatabaseIndex;
+            switch (((NodeTypeKeyword)type).Token)
+            {
+                case Tokens.T_CURVE: mCharacteristicTypedef = DatabaseFactory.CreateCurveTypedef(typedefName, Text(comment), index, module); break;
+                case Tokens.T_MAP: mCharacteristicTypedef = DatabaseFactory.CreateMapTypedef(typedefName, Text(comment), index, module); break;
+                case Tokens.T_CUBOID: mCharacteristicTypedef = DatabaseFactory.CreateCuboidTypedef(typedefName, Text(comment), index, module); break;
+                case Tokens.T_CUBE_4: mCharacteristicTypedef = DatabaseFactory.CreateCube4Typedef(typedefName, Text(comment), index, module); break;
+                case Tokens.T_CUBE_5: mCharacteristicTypedef = DatabaseFactory.CreateCube5Typedef(typedefName, Text(comment), index, module); break;
+                case Tokens.T_VAL_BLK: mCharacteristicTypedef = DatabaseFactory.CreateValueBlockTypedef(typedefName, Text(comment), index, module); break;
+                case Tokens.T_ASCII: mCharacteristicTypedef = DatabaseFactory.CreateAsciiTypedef(typedefName, Text(comment), index, module); break;
+                default: mCharacteristicTypedef = DatabaseFactory.CreateParameterTypedef(typedefName, Text(comment), index, module); break;
+            }
+            BeginTypedef(mCharacteristicTypedef);
+            SetCalibrationType(mCharacteristicTypedef, layout, maxDiff, conversion, lowerLimit, upperLimit);
         }
 
         private void BeginAxisDescription(NodeType axisType, NodeType inputQuantity, NodeType conversion, NodeType maxAxisPoints, NodeType lowerLimit, NodeType upperLimit)
         {
-            var table = mCharacteristic?.Typedef as ILookupTableTypedef;
+            var table = mTypedefTarget as ILookupTableTypedef;
             if (table == null)
             {
                 ErrorMessage(ErrorCode.AttributeNotAllowed, Resources.kStrUsageOfKeywordNotAllowed, "AXIS_DESCR");
@@ -572,6 +623,14 @@ namespace Vector.MCD.ASAP2.Reader.Internal
             {
                 axisPts.Access = access;
             }
+            else if (mCurrentItem is IInstance instance)
+            {
+                instance.AccessType = access;
+            }
+            else if (mCurrentItem is IBlob blob)
+            {
+                blob.AccessType = access;
+            }
         }
 
         private void SetGuardRails()
@@ -584,27 +643,43 @@ namespace Vector.MCD.ASAP2.Reader.Internal
             }
         }
 
+        /// <summary>
+        /// The array that MATRIX_DIM, LAYOUT and ADDRESS_TYPE describe: the structure component being read,
+        /// the type of a MEASUREMENT or VAL_BLK, or an INSTANCE; null for the others.
+        /// </summary>
+        private IMultiDimensionalArray MultiDimensionalArray()
+        {
+            return mStructureComponent ?? mTypedefTarget as IMultiDimensionalArray ?? mCurrentItem as IMultiDimensionalArray;
+        }
+
         private void AddDimension(NodeType dimension)
         {
-            if (mTypedefTarget is IMeasurementTypedef measurement)
-            {
-                measurement.AddDimension(UInt16(dimension));
-            }
-            else if (mTypedefTarget is IValueBlockTypedef block)
-            {
-                block.AddDimension(UInt16(dimension));
-            }
+            MultiDimensionalArray()?.AddDimension(UInt16(dimension));
         }
 
         private void SetIndexMode(IndexMode indexMode)
         {
-            if (mTypedefTarget is IMeasurementTypedef measurement)
+            IMultiDimensionalArray array = MultiDimensionalArray();
+            if (array != null)
             {
-                measurement.IndexMode = indexMode;
+                array.IndexMode = indexMode;
             }
-            else if (mTypedefTarget is IValueBlockTypedef block)
+        }
+
+        private void SetAddressType(AddressType addressType)
+        {
+            IMultiDimensionalArray array = MultiDimensionalArray();
+            if (array != null)
             {
-                block.IndexMode = indexMode;
+                array.AddressType = addressType;
+            }
+            else if (mCurrentItem is IStructureTypedef structure)
+            {
+                structure.AddressType = addressType;
+            }
+            else
+            {
+                ((IBlobTypedef)((mCurrentItem as IBlob)?.Typedef ?? mCurrentItem)).AddressType = addressType;
             }
         }
 

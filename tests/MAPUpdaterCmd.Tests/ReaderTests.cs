@@ -82,7 +82,7 @@ namespace MAPUpdaterCmd.Tests
 /end PROJECT
 ";
 
-        internal static IDatabase Read(string text, CollectingInformation handler, out bool result)
+        internal static IDatabase Read(string text, CollectingInformation handler, out bool result, System.Action<IReader> options = null)
         {
             string path = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".a2l");
             File.WriteAllText(path, text, System.Text.Encoding.Latin1);
@@ -97,6 +97,7 @@ namespace MAPUpdaterCmd.Tests
             reader.AllowDifferentBlockBrackets = true;
             reader.AllowReservedWithDatatype = true;
             reader.IgnoreUnknownIfData = true;
+            options?.Invoke(reader);
             result = reader.Read(database, path, null, false, out ushort version);
             File.Delete(path);
             return database;
@@ -259,6 +260,41 @@ namespace MAPUpdaterCmd.Tests
             Assert.Matches(@"T_Struct 0x1000\s+MATRIX_DIM 4\s+/begin OVERWRITE speed2 0\s+CONVERSION NO_COMPU_METHOD\s+LIMITS 1 9\s+PHYS_UNIT ""rpm""\s+/end OVERWRITE\s+READ_WRITE\s+SYMBOL_LINK ""Inst"" 0", text);
             Assert.Matches(@"/begin BLOB Image ""image""\s+0x2000 0x100\s+ADDRESS_TYPE PWORD\s+CALIBRATION_ACCESS NO_CALIBRATION", text);
             Assert.Matches(@"""1.0"" ""t32.dll"" ""t64.dll"" 100 ON_CHANGE NO_INVERSE_TRANSFORMER\s+/begin TRANSFORMER_IN_OBJECTS\s+Image\s+/end TRANSFORMER_IN_OBJECTS\s+/begin TRANSFORMER_OUT_OBJECTS\s+Gain", text);
+        }
+
+        [Fact]
+        public void ALaterDefinitionOfAnObjectIsIgnoredOrWithAvoidDuplicateNamesRenamed()
+        {
+            const string text = "/begin PROJECT P \"\" /begin MODULE M \"\"\n"
+                + "/begin MEASUREMENT Speed \"first\" UWORD NO_COMPU_METHOD 1 0 0 10 /end MEASUREMENT\n"
+                + "/begin CHARACTERISTIC Speed \"second\" VALUE 0x20 RL 0 NO_COMPU_METHOD 0 10 /end CHARACTERISTIC\n"
+                + "/end MODULE /end PROJECT\n";
+            var handler = new CollectingInformation();
+            IModule module = Read(text, handler, out bool result).Modules.Single();
+            Assert.True(result);
+            Assert.Matches(@"\.a2l \(3\): The CHARACTERISTIC 'Speed' is defined more than once; the later definition is ignored\.", handler.Messages.Single(m => m.ErrorType == ErrorType.Warning).Message);
+            Assert.Equal("first", module.FindVariable("Speed").Comment);
+            Assert.Null(module.FindCharacteristic("Speed"));
+
+            handler = new CollectingInformation();
+            module = Read(text, handler, out result, reader => reader.AvoidDuplicateNames = true).Modules.Single();
+            Assert.DoesNotContain(handler.Messages, m => m.ErrorType != ErrorType.Information);
+            Assert.Equal("second", module.Characteristics.Single().Comment);
+            Assert.NotEqual("Speed", module.Characteristics.Single().Name);
+        }
+
+        [Fact]
+        public void AKeywordOfANewerVersionIsAnErrorUnlessAllowed()
+        {
+            const string text = "ASAP2_VERSION 1 61\n/begin PROJECT P \"\" /begin MODULE M \"\"\n/begin BLOB Image \"\" 0x2000 0x100 /end BLOB\n/end MODULE /end PROJECT\n";
+            var handler = new CollectingInformation();
+            Read(text, handler, out bool result);
+            Assert.Matches(@"\.a2l \(3\): The keyword 'BLOB' is not allowed in ASAP2 version 1\.61\.", handler.Messages.Single(m => m.ErrorType == ErrorType.Error).Message);
+
+            handler = new CollectingInformation();
+            IDatabase database = Read(text, handler, out result, reader => reader.AllowKeywordsOfNewerVersion = true);
+            Assert.DoesNotContain(handler.Messages, m => m.ErrorType == ErrorType.Error);
+            Assert.NotNull(database.Modules.Single().FindBlob("Image"));
         }
 
         [Fact]

@@ -358,7 +358,7 @@ mod_par_item
     | T_CPU_TYPE string                         { mModule.CpuName = Text($2); }
     | T_NO_OF_INTERFACES T_LONG_VALUE           { mModule.NumberOfInterfaces = UInt16($2); }
     | T_ECU_CALIBRATION_OFFSET integer          { mModule.EcuCalibrationOffset = Int32($2); }
-    | T_SYSTEM_CONSTANT string string           { DatabaseFactory.CreateSystemConstant(Text($2), Text($3), mModule); }
+    | T_SYSTEM_CONSTANT string string           { DatabaseFactory.CreateSystemConstant(ObjectName($2, ObjectType.SystemConstant, Resources.kStrObjectTypeSystemConstant), Text($3), mObjectModule); }
     | memory_segment
     | calibration_method
     | skipped_block
@@ -372,7 +372,7 @@ memory_segment_begin
     : T_BEGIN T_MEMORY_SEGMENT T_SYMBOL string program_type memory_type memory_location number number
       integer integer integer integer integer
         {
-            mMemorySegment = DatabaseFactory.CreateMemorySegment(Text($3), false, mModule);
+            mMemorySegment = DatabaseFactory.CreateMemorySegment(ObjectName($3, ObjectType.MemorySegment, Resources.kStrObjectTypeMemorySegment), false, mObjectModule);
             mCurrentItem = mMemorySegment;
             mMemorySegment.Comment = Text($4);
             mMemorySegment.ProgramType = ToProgramType($5);
@@ -478,7 +478,7 @@ measurement
 measurement_begin
     : T_BEGIN T_MEASUREMENT T_SYMBOL string data_type T_SYMBOL T_LONG_VALUE number number number
         {
-            mMeasurement = DatabaseFactory.CreateMeasurement(Text($3), Text($4), Lexer.PartialDatabaseIndex, Module());
+            mMeasurement = DatabaseFactory.CreateMeasurement(ObjectName($3, ObjectType.Variable, Resources.kStrObjectTypeMeasurement), Text($4), Lexer.PartialDatabaseIndex, mObjectModule);
             BeginVariable(mMeasurement);
             SetMeasurementType((IMeasurementTypedef)mMeasurement.Typedef, $5, $6, $7, $8, $9, $10);
         }
@@ -504,7 +504,7 @@ axis_pts
 axis_pts_begin
     : T_BEGIN T_AXIS_PTS T_SYMBOL string number T_SYMBOL T_SYMBOL number T_SYMBOL T_LONG_VALUE number number
         {
-            mAxisPts = DatabaseFactory.CreateAxisPts(Text($3), Text($4), Lexer.PartialDatabaseIndex, Module());
+            mAxisPts = DatabaseFactory.CreateAxisPts(ObjectName($3, ObjectType.Variable, Resources.kStrObjectTypeAxisPts), Text($4), Lexer.PartialDatabaseIndex, mObjectModule);
             BeginVariable(mAxisPts);
             mAxisPts.Address = UInt32($5);
             SetAxisPtsType((IAxisPtsTypedef)mAxisPts.Typedef, $6, $7, $8, $9, $10, $11, $12);
@@ -723,7 +723,7 @@ compu_tab
 compu_tab_begin
     : T_BEGIN T_COMPU_TAB T_SYMBOL string conversion_type T_LONG_VALUE
         {
-            mNumericTable = DatabaseFactory.CreateNumericTable(Text($3), Text($4), Lexer.PartialDatabaseIndex, Module());
+            mNumericTable = DatabaseFactory.CreateNumericTable(ObjectName($3, ObjectType.ConversionTable, Resources.kStrObjectTypeConversionTable), Text($4), Lexer.PartialDatabaseIndex, mObjectModule);
             mCurrentItem = mNumericTable;
             mNumericTable.Interpolation = ((NodeTypeKeyword)$5).Token == Tokens.T_TAB_INTP;
             mCurrentCount = $6;
@@ -753,7 +753,7 @@ compu_vtab
 compu_vtab_begin
     : T_BEGIN T_COMPU_VTAB T_SYMBOL string conversion_type T_LONG_VALUE
         {
-            mVerbalTable = DatabaseFactory.CreateVerbalTable(Text($3), Text($4), Lexer.PartialDatabaseIndex, Module());
+            mVerbalTable = DatabaseFactory.CreateVerbalTable(ObjectName($3, ObjectType.ConversionTable, Resources.kStrObjectTypeConversionTable), Text($4), Lexer.PartialDatabaseIndex, mObjectModule);
             mCurrentItem = mVerbalTable;
             mCurrentCount = $6;
         }
@@ -781,7 +781,7 @@ compu_vtab_range
 compu_vtab_range_begin
     : T_BEGIN T_COMPU_VTAB_RANGE T_SYMBOL string T_LONG_VALUE
         {
-            mVerbalRangeTable = DatabaseFactory.CreateVerbalRangeTable(Text($3), Text($4), Lexer.PartialDatabaseIndex, Module());
+            mVerbalRangeTable = DatabaseFactory.CreateVerbalRangeTable(ObjectName($3, ObjectType.ConversionTable, Resources.kStrObjectTypeConversionTable), Text($4), Lexer.PartialDatabaseIndex, mObjectModule);
             mCurrentItem = mVerbalRangeTable;
             mCurrentCount = $5;
         }
@@ -803,11 +803,11 @@ folder
     ;
 
 folder_begin
-    : T_BEGIN T_GROUP T_SYMBOL string           { mGroup = DatabaseFactory.CreateGroup(Text($3), Text($4), Lexer.PartialDatabaseIndex, Module()); mCurrentItem = mGroup; }
-    | T_BEGIN T_FUNCTION T_SYMBOL string        { mFunction = DatabaseFactory.CreateFunction(Text($3), Text($4), Lexer.PartialDatabaseIndex, Module()); mCurrentItem = mFunction; }
+    : T_BEGIN T_GROUP T_SYMBOL string           { mGroup = DatabaseFactory.CreateGroup(ObjectName($3, ObjectType.Group, Resources.kStrObjectTypeGroup), Text($4), Lexer.PartialDatabaseIndex, mObjectModule); mCurrentItem = mGroup; }
+    | T_BEGIN T_FUNCTION T_SYMBOL string        { mFunction = DatabaseFactory.CreateFunction(ObjectName($3, ObjectType.Function, Resources.kStrObjectTypeFunction), Text($4), Lexer.PartialDatabaseIndex, mObjectModule); mCurrentItem = mFunction; }
     | T_BEGIN T_FRAME T_SYMBOL string T_LONG_VALUE number
         {
-            mFrame = DatabaseFactory.CreateFrame(Text($3), Text($4), Lexer.PartialDatabaseIndex, Module());
+            mFrame = DatabaseFactory.CreateFrame(ObjectName($3, ObjectType.Frame, Resources.kStrObjectTypeFrame), Text($4), Lexer.PartialDatabaseIndex, mObjectModule);
             mCurrentItem = mFrame;
             mFrame.Unit = UInt16($5);
             mFrame.Rate = UInt32($6);
@@ -853,8 +853,8 @@ unit
 unit_begin
     : T_BEGIN T_UNIT T_SYMBOL string string unit_type
         {
-            if (((NodeTypeKeyword)$6).Token == Tokens.T_DERIVED) { mUnit = DatabaseFactory.CreateDerivedUnit(Text($3), Text($4), Lexer.PartialDatabaseIndex, Module()); }
-            else { mUnit = DatabaseFactory.CreateExtendedSiUnit(Text($3), Text($4), Lexer.PartialDatabaseIndex, Module()); }
+            if (((NodeTypeKeyword)$6).Token == Tokens.T_DERIVED) { mUnit = DatabaseFactory.CreateDerivedUnit(ObjectName($3, ObjectType.Unit, Resources.kStrObjectTypeUnit), Text($4), Lexer.PartialDatabaseIndex, mObjectModule); }
+            else { mUnit = DatabaseFactory.CreateExtendedSiUnit(ObjectName($3, ObjectType.Unit, Resources.kStrObjectTypeUnit), Text($4), Lexer.PartialDatabaseIndex, mObjectModule); }
             mCurrentItem = mUnit;
             mUnit.DisplayText = Text($5);
         }
@@ -881,7 +881,7 @@ user_rights
     ;
 
 user_rights_begin
-    : T_BEGIN T_USER_RIGHTS T_SYMBOL            { mUserRights = DatabaseFactory.CreateUserRights(Text($3), Lexer.PartialDatabaseIndex, Module()); mCurrentItem = mUserRights; }
+    : T_BEGIN T_USER_RIGHTS T_SYMBOL            { mUserRights = DatabaseFactory.CreateUserRights(ObjectName($3, ObjectType.UserRights, Resources.kStrObjectTypeUserRights), Lexer.PartialDatabaseIndex, mObjectModule); mCurrentItem = mUserRights; }
     ;
 
 user_rights_items
@@ -932,7 +932,7 @@ variant_coding_item
 
 var_criterion_begin
     : T_BEGIN T_VAR_CRITERION T_SYMBOL string
-        { mVariantCriterion = DatabaseFactory.CreateVariantCriterion(Text($3), Text($4), Lexer.PartialDatabaseIndex, Module()); mCurrentItem = mVariantCriterion; }
+        { mVariantCriterion = DatabaseFactory.CreateVariantCriterion(ObjectName($3, ObjectType.VariantCriterion, Resources.kStrObjectTypeCriterion), Text($4), Lexer.PartialDatabaseIndex, mObjectModule); mCurrentItem = mVariantCriterion; }
     ;
 
 var_criterion_items
@@ -956,16 +956,18 @@ typedef
 typedef_begin
     : T_BEGIN T_TYPEDEF_MEASUREMENT T_SYMBOL string data_type T_SYMBOL T_LONG_VALUE number number number
         {
-            mMeasurementTypedef = DatabaseFactory.CreateMeasurementTypedef(Text($3), Text($4), Lexer.PartialDatabaseIndex, Module());
+            CheckVersion($2, 170);
+            mMeasurementTypedef = DatabaseFactory.CreateMeasurementTypedef(ObjectName($3, ObjectType.Typedef, Resources.kStrObjectTypeTypedef), Text($4), Lexer.PartialDatabaseIndex, mObjectModule);
             BeginTypedef(mMeasurementTypedef);
             SetMeasurementType(mMeasurementTypedef, $5, $6, $7, $8, $9, $10);
             $$ = $2;
         }
     | T_BEGIN T_TYPEDEF_CHARACTERISTIC T_SYMBOL string characteristic_type T_SYMBOL number T_SYMBOL number number
-        { BeginCharacteristicTypedef($3, $4, $5, $6, $7, $8, $9, $10); $$ = $2; }
+        { CheckVersion($2, 170); BeginCharacteristicTypedef($3, $4, $5, $6, $7, $8, $9, $10); $$ = $2; }
     | T_BEGIN T_TYPEDEF_AXIS T_SYMBOL string T_SYMBOL T_SYMBOL number T_SYMBOL T_LONG_VALUE number number
         {
-            mAxisPtsTypedef = DatabaseFactory.CreateAxisPtsTypedef(Text($3), Text($4), Lexer.PartialDatabaseIndex, Module());
+            CheckVersion($2, 170);
+            mAxisPtsTypedef = DatabaseFactory.CreateAxisPtsTypedef(ObjectName($3, ObjectType.Typedef, Resources.kStrObjectTypeTypedef), Text($4), Lexer.PartialDatabaseIndex, mObjectModule);
             BeginTypedef(mAxisPtsTypedef);
             SetAxisPtsType(mAxisPtsTypedef, $5, $6, $7, $8, $9, $10, $11);
             $$ = $2;
@@ -979,14 +981,16 @@ typedef_structure
 typedef_structure_begin
     : T_BEGIN T_TYPEDEF_BLOB T_SYMBOL string number
         {
-            mBlobTypedef = DatabaseFactory.CreateBlobTypedef(Text($3), Text($4), Lexer.PartialDatabaseIndex, Module());
+            CheckVersion($2, 170);
+            mBlobTypedef = DatabaseFactory.CreateBlobTypedef(ObjectName($3, ObjectType.Typedef, Resources.kStrObjectTypeTypedef), Text($4), Lexer.PartialDatabaseIndex, mObjectModule);
             BeginTypedef(mBlobTypedef);
             mBlobTypedef.Size = UInt32($5);
             $$ = $2;
         }
     | T_BEGIN T_TYPEDEF_STRUCTURE T_SYMBOL string number
         {
-            mStructureTypedef = DatabaseFactory.CreateStructureTypedef(Text($3), Text($4), Lexer.PartialDatabaseIndex, Module());
+            CheckVersion($2, 170);
+            mStructureTypedef = DatabaseFactory.CreateStructureTypedef(ObjectName($3, ObjectType.Typedef, Resources.kStrObjectTypeTypedef), Text($4), Lexer.PartialDatabaseIndex, mObjectModule);
             BeginTypedef(mStructureTypedef);
             mStructureTypedef.Size = UInt32($5);
             $$ = $2;
@@ -1025,7 +1029,8 @@ instance
 instance_begin
     : T_BEGIN T_INSTANCE T_SYMBOL string T_SYMBOL number
         {
-            mInstance = DatabaseFactory.CreateInstance(Text($3), Text($4), Lexer.PartialDatabaseIndex, Module());
+            CheckVersion($2, 170);
+            mInstance = DatabaseFactory.CreateInstance(ObjectName($3, ObjectType.Variable, Resources.kStrObjectTypeInstance), Text($4), Lexer.PartialDatabaseIndex, mObjectModule);
             BeginVariable(mInstance);
             mInstance.TypedefName = Text($5);
             mInstance.Address = UInt32($6);
@@ -1058,7 +1063,8 @@ blob
 blob_begin
     : T_BEGIN T_BLOB T_SYMBOL string number number
         {
-            mBlob = DatabaseFactory.CreateBlob(Text($3), Text($4), Lexer.PartialDatabaseIndex, Module());
+            CheckVersion($2, 170);
+            mBlob = DatabaseFactory.CreateBlob(ObjectName($3, ObjectType.Variable, Resources.kStrObjectBlob), Text($4), Lexer.PartialDatabaseIndex, mObjectModule);
             BeginVariable(mBlob);
             mBlob.Address = UInt32($5);
             ((IBlobTypedef)mBlob.Typedef).Size = UInt32($6);
@@ -1072,7 +1078,8 @@ transformer
 transformer_begin
     : T_BEGIN T_TRANSFORMER T_SYMBOL string string string T_LONG_VALUE transformer_trigger T_SYMBOL
         {
-            mTransformer = DatabaseFactory.CreateTransformer(Text($3), Lexer.PartialDatabaseIndex, Module());
+            CheckVersion($2, 170);
+            mTransformer = DatabaseFactory.CreateTransformer(ObjectName($3, ObjectType.Transformer, Resources.kStrObjectTypeTransformer), Lexer.PartialDatabaseIndex, mObjectModule);
             mCurrentItem = mTransformer;
             mTransformer.Version = Text($4);
             mTransformer.Executable32Bit = Text($5);
@@ -1110,7 +1117,7 @@ record_layout
 record_layout_begin
     : T_BEGIN T_RECORD_LAYOUT T_SYMBOL
         {
-            mRecordLayout = DatabaseFactory.CreateRecordLayout(Text($3), string.Empty, Lexer.PartialDatabaseIndex, Module());
+            mRecordLayout = DatabaseFactory.CreateRecordLayout(ObjectName($3, ObjectType.RecordLayout, Resources.kStrObjectTypeRecordLayout), string.Empty, Lexer.PartialDatabaseIndex, mObjectModule);
             mCurrentItem = mRecordLayout;
         }
     ;

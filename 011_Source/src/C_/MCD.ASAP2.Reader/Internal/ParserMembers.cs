@@ -15,6 +15,7 @@ namespace Vector.MCD.ASAP2.Reader.Internal
     {
         private IDataValueTypedef mTypedefTarget;
         private NodeType mCurrentCount;
+        private IModule mObjectModule;
         private readonly Dictionary<string, IAmlDefinition> mAmlTypes = new Dictionary<string, IAmlDefinition>();
 
         /// <summary>
@@ -463,12 +464,55 @@ namespace Vector.MCD.ASAP2.Reader.Internal
             return mModule;
         }
 
+        /// <summary>
+        /// The name of a new object of the module. When the module already holds an object of that kind and name, the
+        /// later definition gets a unique name with AvoidDuplicateNames, else it is read but not added to the module:
+        /// mObjectModule, the module to create it in, is then null.
+        /// </summary>
+        private string ObjectName(NodeType name, ObjectType objectType, string objectTypeName)
+        {
+            mObjectName = Text(name);
+            mObjectType = objectType;
+            mObjectTypeName = objectTypeName;
+            mObjectModule = Module();
+            if (mObjectModule.ObjectNameExists(mObjectName, objectType, null))
+            {
+                if (AvoidDuplicateNames)
+                {
+                    return mObjectModule.GetUniqueObjectName(mObjectName, objectType);
+                }
+                WarningMessage(ErrorCode.DuplicateIdentifier, Resources.kStrDuplicateIdentifier, objectTypeName, mObjectName);
+                mObjectModule = null;
+            }
+            return mObjectName;
+        }
+
         private void SetVersion(NodeType version, NodeType upgrade)
         {
             ASAP2Version = (ushort)(UInt16(version) * 100 + UInt16(upgrade));
+            if (ASAP2Version < 100 || ASAP2Version > 171)
+            {
+                WarningMessage(ErrorCode.UnknownASAP2Version, Resources.kStrUnknownASAP2Version, VersionText());
+            }
             if (Scanner != null)
             {
                 Lexer.ASAP2Version = ASAP2Version;
+            }
+        }
+
+        private string VersionText()
+        {
+            return string.Format("{0}.{1:D2}", ASAP2Version / 100, ASAP2Version % 100);
+        }
+
+        /// <summary>
+        /// Reports a keyword that came with a newer ASAP2 version than the file's, unless AllowKeywordsOfNewerVersion is set.
+        /// </summary>
+        private void CheckVersion(NodeType keyword, ushort version)
+        {
+            if (ASAP2Version < version && !AllowKeywordsOfNewerVersion)
+            {
+                ErrorMessage(ErrorCode.IllegalUseVersion, Resources.kStrIllegalUseVersion, Text(keyword), VersionText());
             }
         }
 
@@ -535,8 +579,8 @@ namespace Vector.MCD.ASAP2.Reader.Internal
 
         private void BeginCharacteristic(NodeType name, NodeType comment, NodeType type, NodeType address, NodeType layout, NodeType maxDiff, NodeType conversion, NodeType lowerLimit, NodeType upperLimit)
         {
-            IModule module = Module();
-            string characteristicName = Text(name);
+            string characteristicName = ObjectName(name, ObjectType.Variable, Resources.kStrObjectTypeCharacteristic);
+            IModule module = mObjectModule;
             ushort index = Lexer.PartialDatabaseIndex;
             switch (((NodeTypeKeyword)type).Token)
             {
@@ -556,8 +600,8 @@ namespace Vector.MCD.ASAP2.Reader.Internal
 
         private void BeginCharacteristicTypedef(NodeType name, NodeType comment, NodeType type, NodeType layout, NodeType maxDiff, NodeType conversion, NodeType lowerLimit, NodeType upperLimit)
         {
-            IModule module = Module();
-            string typedefName = Text(name);
+            string typedefName = ObjectName(name, ObjectType.Typedef, Resources.kStrObjectTypeTypedef);
+            IModule module = mObjectModule;
             ushort index = Lexer.PartialDatabaseIndex;
             switch (((NodeTypeKeyword)type).Token)
             {
@@ -713,8 +757,8 @@ namespace Vector.MCD.ASAP2.Reader.Internal
 
         private void BeginConversion(NodeType name, NodeType comment, NodeType type, NodeType format, NodeType unit)
         {
-            IModule module = Module();
-            string conversionName = Text(name);
+            string conversionName = ObjectName(name, ObjectType.ConversionMethod, Resources.kStrObjectTypeConversion);
+            IModule module = mObjectModule;
             ushort index = Lexer.PartialDatabaseIndex;
             switch (((NodeTypeKeyword)type).Token)
             {

@@ -298,6 +298,38 @@ namespace MAPUpdaterCmd.Tests
         }
 
         [Fact]
+        public void TheToleranceOptionsChangeWhatIsRead()
+        {
+            const string text = "ASAP2_VERSION 1 61\n/begin PROJECT P \"\" /begin HEADER \"\" PROJECT_NO \"P 42\" /end HEADER /begin MODULE M \"\"\n"
+                + "/begin A2ML block \"IF_DATA\" taggedunion if_data { \"CANAPE_EXT\" struct { int; }; }; /end A2ML\n"
+                + "/begin MEASUREMENT Speed \"\" UWORD NO_COMPU_METHOD 1 0 0 10\n"
+                + "/begin IF_DATA CANAPE_EXT 1 /end IF_DATA /begin IF_DATA CANAPE_EXT 2 /end IF_DATA /end MEASUREMENT\n/end MODULE /end PROJECT\n";
+            var handler = new CollectingInformation();
+            IModule module = Read(text, handler, out bool result).Modules.Single();
+            Assert.Equal(2, module.FindMeasurement("Speed").IfDataObjects.IfDataObjects.Count());
+            Assert.Equal(2, module.AlignmentWord);
+            Assert.EndsWith("Invalid project number 'P 42'.", handler.Messages.Single(m => m.ErrorType == ErrorType.Error).Message);
+
+            handler = new CollectingInformation();
+            IDatabase database = Read(text, handler, out result, reader =>
+            {
+                reader.RemoveDuplicateIfDataCANapeExt = true;
+                reader.UseDefaultAlignment1 = true;
+                reader.AllowSpecialProjectNoSyntax = true;
+            });
+            module = database.Modules.Single();
+            Assert.Single(module.FindMeasurement("Speed").IfDataObjects.IfDataObjects);
+            Assert.Contains(handler.Messages, m => m.Message.EndsWith("A second IF_DATA CANAPE_EXT of 'Speed' was removed."));
+            Assert.Equal(1, module.AlignmentWord);
+            Assert.DoesNotContain(handler.Messages, m => m.ErrorType == ErrorType.Error);
+            Assert.Equal("P 42", database.ProjectNumber);
+
+            module = Read(text, handler, out result, reader => reader.IgnoreAml = true).Modules.Single();
+            Assert.Empty(module.AmlDefinitions);
+            Assert.Empty(module.FindMeasurement("Speed").IfDataObjects.IfDataObjects);
+        }
+
+        [Fact]
         public void ASyntaxErrorIsReportedWithItsLine()
         {
             var handler = new CollectingInformation();

@@ -190,7 +190,12 @@ project
     ;
 
 project_begin
-    : T_BEGIN T_PROJECT T_SYMBOL string         { mDatabase.ProjectName = Text($3); mDatabase.ProjectComment = Text($4); }
+    : T_BEGIN T_PROJECT T_SYMBOL string
+        {
+            if (AcceptFragmentsOnly) { ErrorMessage(Vector.MCD.ASAP2.Reader.Interface.ErrorCode.OnlyFragmentsAllowed, Resources.kStrOnlyFragmentsAccepted); }
+            mDatabase.ProjectName = Text($3);
+            mDatabase.ProjectComment = Text($4);
+        }
     ;
 
 project_items
@@ -208,6 +213,8 @@ header_items
     | header_items T_VERSION string             { mDatabase.HeaderVersion = Text($3); }
     | header_items T_PROJECT_NO T_SYMBOL        { mDatabase.ProjectNumber = Text($3); }
     | header_items T_PROJECT_NO T_LONG_VALUE    { mDatabase.ProjectNumber = Text($3); }
+    | header_items T_PROJECT_NO T_STRING        { SetSpecialProjectNumber($3); }
+    | header_items T_PROJECT_NO T_DOUBLE_VALUE  { SetSpecialProjectNumber($3); }
     ;
 
 module
@@ -215,7 +222,7 @@ module
     ;
 
 module_begin
-    : T_BEGIN T_MODULE T_SYMBOL string          { mModule = mDatabase.CreateModule(Text($3), Text($4)); mCurrentItem = mModule; }
+    : T_BEGIN T_MODULE T_SYMBOL string          { mModule = CreateModule(Text($3), Text($4)); mCurrentItem = mModule; }
     ;
 
 module_items
@@ -257,13 +264,19 @@ a2ml
     ;
 
 a2ml_begin
-    : T_BEGIN T_A2ML                            { Module(); InASAP2Part = false; mAmlTypes.Clear(); }
+    : T_BEGIN T_A2ML
+        {
+            if (mModule == null) { WarningMessage(Vector.MCD.ASAP2.Reader.Interface.ErrorCode.AmlOnlyInModule, Resources.kStrA2MLOnlyInModule); }
+            Module();
+            InASAP2Part = false;
+            mAmlTypes.Clear();
+        }
     ;
 
 aml_declarations
     : /* empty */
-    | aml_declarations aml_type ';'             { mModule.AddAmlDefinition(Aml($2)); }
-    | aml_declarations aml_block ';'            { mModule.AddAmlDefinition(Aml($2)); }
+    | aml_declarations aml_type ';'             { if (!IgnoreAml) { mModule.AddAmlDefinition(Aml($2)); } }
+    | aml_declarations aml_block ';'            { if (!IgnoreAml) { mModule.AddAmlDefinition(Aml($2)); } }
     ;
 
 aml_block

@@ -318,7 +318,11 @@ namespace Vector.MCD.ASAP2.Reader.Internal
                 }
                 mTokenListParser.FileName = Lexer.FileName;
                 IIfDataInstance instance = mTokenListParser.ParseTokenList(IfDataTokenList, Module());
-                if (instance != null)
+                if (RemoveDuplicateIfDataCANapeExt && tag == "CANAPE_EXT" && owner.FindIfDataObject(tag) != null)
+                {
+                    InfoMessage(ErrorCode.RemovedDuplicateIfDataCanapeExt, Resources.kStrRemovedMultipleIfDataCanapeExt, mCurrentItem?.Name);
+                }
+                else if (instance != null)
                 {
                     owner.CreateIfDataObject(instance, tag);
                 }
@@ -454,14 +458,44 @@ namespace Vector.MCD.ASAP2.Reader.Internal
                     ErrorMessage(ErrorCode.SyntaxError, Resources.kStrNoModuleDefined1);
                 }
                 mModule = DefaultModule;
+                if (mModule == null && AcceptFragmentsOnly)
+                {
+                    ErrorMessage(ErrorCode.MissingDefaultModule, Resources.kStrMissingDefaultModule);
+                }
                 if (mModule == null)
                 {
                     mDummyCounter++;
-                    mModule = mDatabase.CreateModule(mDummyCounter == 1 ? "DEFAULT" : "DEFAULT" + mDummyCounter, string.Empty);
+                    mModule = CreateModule(mDummyCounter == 1 ? "DEFAULT" : "DEFAULT" + mDummyCounter, string.Empty);
                     InfoMessage(ErrorCode.CreatingDummyModule, Resources.kStrNoModuleDefined, mModule.Name);
                 }
             }
             return mModule;
+        }
+
+        /// <summary>
+        /// A new module; with UseDefaultAlignment1 its alignments are 1 unless its MOD_COMMON gives them.
+        /// </summary>
+        private IModule CreateModule(string name, string comment)
+        {
+            IModule module = mDatabase.CreateModule(name, comment);
+            if (UseDefaultAlignment1)
+            {
+                module.AlignmentByte = module.AlignmentWord = module.AlignmentLong = module.AlignmentInt64 = 1;
+                module.AlignmentFloat16 = module.AlignmentFloat32 = module.AlignmentDouble = 1;
+            }
+            return module;
+        }
+
+        /// <summary>
+        /// A PROJECT_NO that is not an identifier: taken as it is with AllowSpecialProjectNoSyntax, else reported.
+        /// </summary>
+        private void SetSpecialProjectNumber(NodeType projectNumber)
+        {
+            if (!AllowSpecialProjectNoSyntax)
+            {
+                ErrorMessage(ErrorCode.InvalidValue, Resources.kStrInvalidProjectNo, Text(projectNumber));
+            }
+            mDatabase.ProjectNumber = Text(projectNumber);
         }
 
         /// <summary>

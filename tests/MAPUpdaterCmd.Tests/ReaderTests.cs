@@ -284,17 +284,26 @@ namespace MAPUpdaterCmd.Tests
         }
 
         [Fact]
-        public void AKeywordOfANewerVersionIsAnErrorUnlessAllowed()
+        public void AKeywordOfANewerVersionOrAsANameIsAnErrorUnlessAllowed()
         {
-            const string text = "ASAP2_VERSION 1 61\n/begin PROJECT P \"\" /begin MODULE M \"\"\n/begin BLOB Image \"\" 0x2000 0x100 /end BLOB\n/end MODULE /end PROJECT\n";
+            const string text = "ASAP2_VERSION 1 61\n/begin PROJECT P \"\" /begin MODULE M \"\"\n/begin BLOB Image \"\" 0x2000 0x100 /end BLOB\n"
+                + "/begin MEASUREMENT VERSION \"\" UWORD NO_COMPU_METHOD 1 0 0 10 /end MEASUREMENT\n/end MODULE /end PROJECT\n";
             var handler = new CollectingInformation();
             Read(text, handler, out bool result);
-            Assert.Matches(@"\.a2l \(3\): The keyword 'BLOB' is not allowed in ASAP2 version 1\.61\.", handler.Messages.Single(m => m.ErrorType == ErrorType.Error).Message);
+            var errors = handler.Messages.Where(m => m.ErrorType == ErrorType.Error).Select(m => m.Message).ToList();
+            Assert.Equal(2, errors.Count);
+            Assert.Matches(@"\.a2l \(3\): The keyword 'BLOB' is not allowed in ASAP2 version 1\.61\.", errors[0]);
+            Assert.Matches(@"\.a2l \(4\): The keyword 'VERSION' is used as a name\.", errors[1]);
 
             handler = new CollectingInformation();
-            IDatabase database = Read(text, handler, out result, reader => reader.AllowKeywordsOfNewerVersion = true);
+            IDatabase database = Read(text, handler, out result, reader =>
+            {
+                reader.AllowKeywordsOfNewerVersion = true;
+                reader.AllowKeywordsAsSymbol = true;
+            });
             Assert.DoesNotContain(handler.Messages, m => m.ErrorType == ErrorType.Error);
             Assert.NotNull(database.Modules.Single().FindBlob("Image"));
+            Assert.NotNull(database.Modules.Single().FindMeasurement("VERSION"));
         }
 
         [Fact]

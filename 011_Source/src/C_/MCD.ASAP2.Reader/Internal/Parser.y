@@ -173,6 +173,64 @@ end_keyword
     | T_STRUCTURE_COMPONENT | T_INSTANCE | T_OVERWRITE | T_BLOB | T_TRANSFORMER | T_TRANSFORMER_IN_OBJECTS | T_TRANSFORMER_OUT_OBJECTS
     ;
 
+/* ---------------------------------------------------------------- names */
+
+/* The name of a new object may be a keyword: accepted with AllowKeywordsAsSymbol, else reported as an error. */
+name
+    : T_SYMBOL
+    | keyword                                   { $$ = KeywordAsSymbol($1); }
+    ;
+
+keyword
+    : T_A2ML | T_ABSOLUTE | T_ADDR_EPK | T_ALIGNMENT_BYTE | T_ALIGNMENT_FLOAT16_IEEE | T_ALIGNMENT_FLOAT32_IEEE
+    | T_ALIGNMENT_FLOAT64_IEEE | T_ALIGNMENT_INT64 | T_ALIGNMENT_LONG | T_ALIGNMENT_WORD | T_ALPHA
+    | T_ALTERNATE_CURVES | T_ALTERNATE_WITH_X | T_ALTERNATE_WITH_Y | T_ANNOTATION | T_ANNOTATION_LABEL
+    | T_ANNOTATION_ORIGIN | T_ANNOTATION_TEXT | T_AR_COMPONENT | T_AR_PROTOTYPE_OF | T_ARRAY_SIZE | T_ASAP2_VERSION
+    | T_A2ML_VERSION | T_ASCII | T_AXIS_DESCR | T_AXIS_PTS | T_AXIS_PTS_REF | T_AXIS_PTS_X | T_AXIS_PTS_Y
+    | T_AXIS_PTS_Z | T_AXIS_PTS_4 | T_AXIS_PTS_5 | T_AXIS_RESCALE_X | T_AXIS_RESCALE_Y | T_AXIS_RESCALE_Z
+    | T_AXIS_RESCALE_4 | T_AXIS_RESCALE_5 | T_BIG_ENDIAN | T_BIT_MASK | T_BIT_OPERATION | T_BYTE | T_BYTE_ORDER
+    | T_CALIBRATION | T_CALIBRATION_ACCESS | T_CALIBRATION_HANDLE | T_CALIBRATION_HANDLE_TEXT | T_CALIBRATION_METHOD
+    | T_CALIBRATION_VARIABLES | T_CHARACTERISTIC | T_CODE | T_COEFFS | T_COEFFS_LINEAR | T_COLUMN_DIR | T_COM_AXIS
+    | T_COMPARISON_QUANTITY | T_COMPU_METHOD | T_COMPU_TAB | T_COMPU_TAB_REF | T_COMPU_VTAB | T_COMPU_VTAB_RANGE
+    | T_CPU_TYPE | T_CUBOID | T_CUBE_4 | T_CUBE_5 | T_CURVE | T_CUSTOMER | T_CUSTOMER_NO | T_DATA | T_DATA_SIZE
+    | T_DEF_CHARACTERISTIC | T_DEFAULT_VALUE | T_DEFAULT_VALUE_NUMERIC | T_DEPENDENT_CHARACTERISTIC | T_DEPOSIT
+    | T_DERIVED | T_DIFFERENCE | T_DIRECT | T_DISCRETE | T_DISPLAY_IDENTIFIER | T_DIST_OP_X | T_DIST_OP_Y
+    | T_DIST_OP_Z | T_DIST_OP_4 | T_DIST_OP_5 | T_ECU | T_ECU_ADDRESS | T_ECU_ADDRESS_EXTENSION
+    | T_ECU_CALIBRATION_OFFSET | T_EEPROM | T_EPK | T_EPROM | T_ERROR_MASK | T_EXCLUDE_FROM_FLASH | T_EXTENDED_LIMITS
+    | T_EXTENDED_SI | T_EXTERN | T_FIX_AXIS | T_FIX_AXIS_PAR | T_FIX_AXIS_PAR_DIST | T_FIX_AXIS_PAR_LIST
+    | T_FIX_NO_AXIS_PTS_X | T_FIX_NO_AXIS_PTS_Y | T_FIX_NO_AXIS_PTS_Z | T_FIX_NO_AXIS_PTS_4 | T_FIX_NO_AXIS_PTS_5
+    | T_FLASH | T_FLOAT16_IEEE | T_FLOAT32_IEEE | T_FLOAT64_IEEE | T_FNC_VALUES | T_FORM | T_FORMAT | T_FORMULA
+    | T_FORMULA_INV | T_FRAME | T_FRAME_MEASUREMENT | T_FUNCTION | T_FUNCTION_LIST | T_FUNCTION_VERSION | T_GROUP
+    | T_GUARD_RAILS | T_HEADER | T_IDENTICAL | T_IDENTIFICATION | T_IN_MEASUREMENT | T_INDEX_DECR | T_INDEX_INCR
+    | T_INTERN | T_LAYOUT | T_LEFT_SHIFT | T_LINEAR | T_LITTLE_ENDIAN | T_LOC_MEASUREMENT | T_LONG | T_MAP
+    | T_MAP_LIST | T_MATRIX_DIM | T_MAX_GRAD | T_MAX_REFRESH | T_MEASUREMENT | T_MEMORY_LAYOUT | T_MEMORY_SEGMENT
+    | T_MOD_COMMON | T_MOD_PAR | T_MODULE | T_MON_DECREASE | T_MON_INCREASE | T_MONOTONOUS | T_MONOTONY | T_MSB_FIRST
+    | T_MSB_LAST | T_MSB_FIRST_MSW_LAST | T_MSB_LAST_MSW_FIRST | T_NO_AXIS_PTS_X | T_NO_AXIS_PTS_Y | T_NO_AXIS_PTS_Z
+    | T_NO_AXIS_PTS_4 | T_NO_AXIS_PTS_5 | T_NO_CALIBRATION | T_NO_OF_INTERFACES | T_NO_RESCALE_X | T_NO_RESCALE_Y
+    | T_NO_RESCALE_Z | T_NO_RESCALE_4 | T_NO_RESCALE_5 | T_NOT_IN_MCD_SYSTEM | T_NOT_MON | T_NUMBER | T_NUMERIC
+    | T_OFFLINE_CALIBRATION | T_OFFLINE_DATA | T_OFFSET_X | T_OFFSET_Y | T_OFFSET_Z | T_OFFSET_4 | T_OFFSET_5
+    | T_OUT_MEASUREMENT | T_PBYTE | T_PHONE_NO | T_PHYS_UNIT | T_PLONG | T_PRG_CODE | T_PRG_DATA | T_PRG_RESERVED
+    | T_PROJECT | T_PROJECT_NO | T_PWORD | T_RAM | T_RAT_FUNC | T_READ_ONLY | T_READ_WRITE | T_RECORD_LAYOUT
+    | T_REF_CHARACTERISTIC | T_REF_GROUP | T_REF_MEASUREMENT | T_REF_MEMORY_SEGMENT | T_REF_UNIT | T_REGISTER
+    | T_RES_AXIS | T_CURVE_AXIS | T_CURVE_AXIS_REF | T_RESERVED | T_RIGHT_SHIFT | T_RIP_ADDR_W | T_RIP_ADDR_X
+    | T_RIP_ADDR_Y | T_RIP_ADDR_Z | T_RIP_ADDR_4 | T_RIP_ADDR_5 | T_ROM | T_ROOT | T_ROW_DIR | T_S_REC_LAYOUT
+    | T_SBYTE | T_SERAM | T_SHIFT_OP_X | T_SHIFT_OP_Y | T_SHIFT_OP_Z | T_SHIFT_OP_4 | T_SHIFT_OP_5 | T_SI_EXPONENTS
+    | T_SIGN_EXTEND | T_SINT64 | T_SLONG | T_SRC_ADDR_X | T_SRC_ADDR_Y | T_SRC_ADDR_Z | T_SRC_ADDR_4 | T_SRC_ADDR_5
+    | T_STATIC_RECORD_LAYOUT | T_STATUS_STRING_REF | T_STD_AXIS | T_STEP_SIZE | T_STRICT_DECREASE | T_STRICT_INCREASE
+    | T_STRICT_MON | T_SUB_FUNCTION | T_SUB_GROUP | T_SUPPLIER | T_SWORD | T_SYMBOL_LINK | T_SYMBOL_TYPE_LINK
+    | T_SYSTEM_CONSTANT | T_TAB_INTP | T_TAB_NOINTP | T_TAB_VERB | T_UBYTE | T_UINT64 | T_ULONG | T_UNIT
+    | T_UNIT_CONVERSION | T_USER | T_USER_RIGHTS | T_UWORD | T_VAL_BLK | T_VALUE | T_VAR_ADDRESS
+    | T_VAR_CHARACTERISTIC | T_VAR_CRITERION | T_VAR_FORBIDDEN_COMB | T_VAR_MEASUREMENT | T_VAR_NAMING
+    | T_VAR_SELECTION_CHARACTERISTIC | T_VAR_SEPARATOR | T_VARIABLES | T_VARIANT_CODING | T_VERSION | T_VIRTUAL
+    | T_VIRTUAL_CHARACTERISTIC | T_WORD | T_AML_DEF | T_BLOCK | T_CHAR | T_DOUBLE | T_ENUM | T_FLOAT | T_INT
+    | T_STRUCT | T_TAGGED_STRUCT | T_UCHAR | T_UINT | T_UNION | T_ENCODING | T_UTF8 | T_UTF16 | T_UTF32 | T_PLONGLONG
+    | T_ADDRESS_TYPE | T_MODEL_LINK | T_NOT_IN_ECU | T_BLOB | T_TRANSFORMER | T_TRANSFORMER_IN_OBJECTS
+    | T_TRANSFORMER_OUT_OBJECTS | T_ON_CHANGE | T_ON_USER_REQUEST | T_TYPEDEF_AXIS | T_TYPEDEF_BLOB
+    | T_TYPEDEF_CHARACTERISTIC | T_TYPEDEF_MEASUREMENT | T_TYPEDEF_STRUCTURE | T_STRUCTURE_COMPONENT
+    | T_CONSISTENT_EXCHANGE | T_INSTANCE | T_OVERWRITE | T_LIMITS | T_CONVERSION | T_INPUT_QUANTITY | T_AML_INT64
+    | T_AML_UINT64 | T_STATIC_ADDRESS_OFFSETS
+    ;
+
 /* ---------------------------------------------------------------- skipped blocks */
 
 skipped_block
@@ -190,7 +248,7 @@ project
     ;
 
 project_begin
-    : T_BEGIN T_PROJECT T_SYMBOL string
+    : T_BEGIN T_PROJECT name string
         {
             if (AcceptFragmentsOnly) { ErrorMessage(Vector.MCD.ASAP2.Reader.Interface.ErrorCode.OnlyFragmentsAllowed, Resources.kStrOnlyFragmentsAccepted); }
             mDatabase.ProjectName = Text($3);
@@ -222,7 +280,7 @@ module
     ;
 
 module_begin
-    : T_BEGIN T_MODULE T_SYMBOL string          { mModule = CreateModule(Text($3), Text($4)); mCurrentItem = mModule; }
+    : T_BEGIN T_MODULE name string          { mModule = CreateModule(Text($3), Text($4)); mCurrentItem = mModule; }
     ;
 
 module_items
@@ -382,7 +440,7 @@ memory_segment
     ;
 
 memory_segment_begin
-    : T_BEGIN T_MEMORY_SEGMENT T_SYMBOL string program_type memory_type memory_location number number
+    : T_BEGIN T_MEMORY_SEGMENT name string program_type memory_type memory_location number number
       integer integer integer integer integer
         {
             mMemorySegment = DatabaseFactory.CreateMemorySegment(ObjectName($3, ObjectType.MemorySegment, Resources.kStrObjectTypeMemorySegment), false, mObjectModule);
@@ -489,7 +547,7 @@ measurement
     ;
 
 measurement_begin
-    : T_BEGIN T_MEASUREMENT T_SYMBOL string data_type T_SYMBOL T_LONG_VALUE number number number
+    : T_BEGIN T_MEASUREMENT name string data_type T_SYMBOL T_LONG_VALUE number number number
         {
             mMeasurement = DatabaseFactory.CreateMeasurement(ObjectName($3, ObjectType.Variable, Resources.kStrObjectTypeMeasurement), Text($4), Lexer.PartialDatabaseIndex, mObjectModule);
             BeginVariable(mMeasurement);
@@ -502,7 +560,7 @@ characteristic
     ;
 
 characteristic_begin
-    : T_BEGIN T_CHARACTERISTIC T_SYMBOL string characteristic_type number T_SYMBOL number T_SYMBOL number number
+    : T_BEGIN T_CHARACTERISTIC name string characteristic_type number T_SYMBOL number T_SYMBOL number number
         { BeginCharacteristic($3, $4, $5, $6, $7, $8, $9, $10, $11); }
     ;
 
@@ -515,7 +573,7 @@ axis_pts
     ;
 
 axis_pts_begin
-    : T_BEGIN T_AXIS_PTS T_SYMBOL string number T_SYMBOL T_SYMBOL number T_SYMBOL T_LONG_VALUE number number
+    : T_BEGIN T_AXIS_PTS name string number T_SYMBOL T_SYMBOL number T_SYMBOL T_LONG_VALUE number number
         {
             mAxisPts = DatabaseFactory.CreateAxisPts(ObjectName($3, ObjectType.Variable, Resources.kStrObjectTypeAxisPts), Text($4), Lexer.PartialDatabaseIndex, mObjectModule);
             BeginVariable(mAxisPts);
@@ -689,7 +747,7 @@ compu_method
     ;
 
 compu_method_begin
-    : T_BEGIN T_COMPU_METHOD T_SYMBOL string conversion_type string string   { BeginConversion($3, $4, $5, $6, $7); }
+    : T_BEGIN T_COMPU_METHOD name string conversion_type string string   { BeginConversion($3, $4, $5, $6, $7); }
     ;
 
 conversion_type
@@ -734,7 +792,7 @@ compu_tab
     ;
 
 compu_tab_begin
-    : T_BEGIN T_COMPU_TAB T_SYMBOL string conversion_type T_LONG_VALUE
+    : T_BEGIN T_COMPU_TAB name string conversion_type T_LONG_VALUE
         {
             mNumericTable = DatabaseFactory.CreateNumericTable(ObjectName($3, ObjectType.ConversionTable, Resources.kStrObjectTypeConversionTable), Text($4), Lexer.PartialDatabaseIndex, mObjectModule);
             mCurrentItem = mNumericTable;
@@ -764,7 +822,7 @@ compu_vtab
     ;
 
 compu_vtab_begin
-    : T_BEGIN T_COMPU_VTAB T_SYMBOL string conversion_type T_LONG_VALUE
+    : T_BEGIN T_COMPU_VTAB name string conversion_type T_LONG_VALUE
         {
             mVerbalTable = DatabaseFactory.CreateVerbalTable(ObjectName($3, ObjectType.ConversionTable, Resources.kStrObjectTypeConversionTable), Text($4), Lexer.PartialDatabaseIndex, mObjectModule);
             mCurrentItem = mVerbalTable;
@@ -792,7 +850,7 @@ compu_vtab_range
     ;
 
 compu_vtab_range_begin
-    : T_BEGIN T_COMPU_VTAB_RANGE T_SYMBOL string T_LONG_VALUE
+    : T_BEGIN T_COMPU_VTAB_RANGE name string T_LONG_VALUE
         {
             mVerbalRangeTable = DatabaseFactory.CreateVerbalRangeTable(ObjectName($3, ObjectType.ConversionTable, Resources.kStrObjectTypeConversionTable), Text($4), Lexer.PartialDatabaseIndex, mObjectModule);
             mCurrentItem = mVerbalRangeTable;
@@ -816,9 +874,9 @@ folder
     ;
 
 folder_begin
-    : T_BEGIN T_GROUP T_SYMBOL string           { mGroup = DatabaseFactory.CreateGroup(ObjectName($3, ObjectType.Group, Resources.kStrObjectTypeGroup), Text($4), Lexer.PartialDatabaseIndex, mObjectModule); mCurrentItem = mGroup; }
-    | T_BEGIN T_FUNCTION T_SYMBOL string        { mFunction = DatabaseFactory.CreateFunction(ObjectName($3, ObjectType.Function, Resources.kStrObjectTypeFunction), Text($4), Lexer.PartialDatabaseIndex, mObjectModule); mCurrentItem = mFunction; }
-    | T_BEGIN T_FRAME T_SYMBOL string T_LONG_VALUE number
+    : T_BEGIN T_GROUP name string           { mGroup = DatabaseFactory.CreateGroup(ObjectName($3, ObjectType.Group, Resources.kStrObjectTypeGroup), Text($4), Lexer.PartialDatabaseIndex, mObjectModule); mCurrentItem = mGroup; }
+    | T_BEGIN T_FUNCTION name string        { mFunction = DatabaseFactory.CreateFunction(ObjectName($3, ObjectType.Function, Resources.kStrObjectTypeFunction), Text($4), Lexer.PartialDatabaseIndex, mObjectModule); mCurrentItem = mFunction; }
+    | T_BEGIN T_FRAME name string T_LONG_VALUE number
         {
             mFrame = DatabaseFactory.CreateFrame(ObjectName($3, ObjectType.Frame, Resources.kStrObjectTypeFrame), Text($4), Lexer.PartialDatabaseIndex, mObjectModule);
             mCurrentItem = mFrame;
@@ -864,7 +922,7 @@ unit
     ;
 
 unit_begin
-    : T_BEGIN T_UNIT T_SYMBOL string string unit_type
+    : T_BEGIN T_UNIT name string string unit_type
         {
             if (((NodeTypeKeyword)$6).Token == Tokens.T_DERIVED) { mUnit = DatabaseFactory.CreateDerivedUnit(ObjectName($3, ObjectType.Unit, Resources.kStrObjectTypeUnit), Text($4), Lexer.PartialDatabaseIndex, mObjectModule); }
             else { mUnit = DatabaseFactory.CreateExtendedSiUnit(ObjectName($3, ObjectType.Unit, Resources.kStrObjectTypeUnit), Text($4), Lexer.PartialDatabaseIndex, mObjectModule); }
@@ -894,7 +952,7 @@ user_rights
     ;
 
 user_rights_begin
-    : T_BEGIN T_USER_RIGHTS T_SYMBOL            { mUserRights = DatabaseFactory.CreateUserRights(ObjectName($3, ObjectType.UserRights, Resources.kStrObjectTypeUserRights), Lexer.PartialDatabaseIndex, mObjectModule); mCurrentItem = mUserRights; }
+    : T_BEGIN T_USER_RIGHTS name            { mUserRights = DatabaseFactory.CreateUserRights(ObjectName($3, ObjectType.UserRights, Resources.kStrObjectTypeUserRights), Lexer.PartialDatabaseIndex, mObjectModule); mCurrentItem = mUserRights; }
     ;
 
 user_rights_items
@@ -944,7 +1002,7 @@ variant_coding_item
     ;
 
 var_criterion_begin
-    : T_BEGIN T_VAR_CRITERION T_SYMBOL string
+    : T_BEGIN T_VAR_CRITERION name string
         { mVariantCriterion = DatabaseFactory.CreateVariantCriterion(ObjectName($3, ObjectType.VariantCriterion, Resources.kStrObjectTypeCriterion), Text($4), Lexer.PartialDatabaseIndex, mObjectModule); mCurrentItem = mVariantCriterion; }
     ;
 
@@ -967,7 +1025,7 @@ typedef
     ;
 
 typedef_begin
-    : T_BEGIN T_TYPEDEF_MEASUREMENT T_SYMBOL string data_type T_SYMBOL T_LONG_VALUE number number number
+    : T_BEGIN T_TYPEDEF_MEASUREMENT name string data_type T_SYMBOL T_LONG_VALUE number number number
         {
             CheckVersion($2, 170);
             mMeasurementTypedef = DatabaseFactory.CreateMeasurementTypedef(ObjectName($3, ObjectType.Typedef, Resources.kStrObjectTypeTypedef), Text($4), Lexer.PartialDatabaseIndex, mObjectModule);
@@ -975,9 +1033,9 @@ typedef_begin
             SetMeasurementType(mMeasurementTypedef, $5, $6, $7, $8, $9, $10);
             $$ = $2;
         }
-    | T_BEGIN T_TYPEDEF_CHARACTERISTIC T_SYMBOL string characteristic_type T_SYMBOL number T_SYMBOL number number
+    | T_BEGIN T_TYPEDEF_CHARACTERISTIC name string characteristic_type T_SYMBOL number T_SYMBOL number number
         { CheckVersion($2, 170); BeginCharacteristicTypedef($3, $4, $5, $6, $7, $8, $9, $10); $$ = $2; }
-    | T_BEGIN T_TYPEDEF_AXIS T_SYMBOL string T_SYMBOL T_SYMBOL number T_SYMBOL T_LONG_VALUE number number
+    | T_BEGIN T_TYPEDEF_AXIS name string T_SYMBOL T_SYMBOL number T_SYMBOL T_LONG_VALUE number number
         {
             CheckVersion($2, 170);
             mAxisPtsTypedef = DatabaseFactory.CreateAxisPtsTypedef(ObjectName($3, ObjectType.Typedef, Resources.kStrObjectTypeTypedef), Text($4), Lexer.PartialDatabaseIndex, mObjectModule);
@@ -992,7 +1050,7 @@ typedef_structure
     ;
 
 typedef_structure_begin
-    : T_BEGIN T_TYPEDEF_BLOB T_SYMBOL string number
+    : T_BEGIN T_TYPEDEF_BLOB name string number
         {
             CheckVersion($2, 170);
             mBlobTypedef = DatabaseFactory.CreateBlobTypedef(ObjectName($3, ObjectType.Typedef, Resources.kStrObjectTypeTypedef), Text($4), Lexer.PartialDatabaseIndex, mObjectModule);
@@ -1000,7 +1058,7 @@ typedef_structure_begin
             mBlobTypedef.Size = UInt32($5);
             $$ = $2;
         }
-    | T_BEGIN T_TYPEDEF_STRUCTURE T_SYMBOL string number
+    | T_BEGIN T_TYPEDEF_STRUCTURE name string number
         {
             CheckVersion($2, 170);
             mStructureTypedef = DatabaseFactory.CreateStructureTypedef(ObjectName($3, ObjectType.Typedef, Resources.kStrObjectTypeTypedef), Text($4), Lexer.PartialDatabaseIndex, mObjectModule);
@@ -1040,7 +1098,7 @@ instance
     ;
 
 instance_begin
-    : T_BEGIN T_INSTANCE T_SYMBOL string T_SYMBOL number
+    : T_BEGIN T_INSTANCE name string T_SYMBOL number
         {
             CheckVersion($2, 170);
             mInstance = DatabaseFactory.CreateInstance(ObjectName($3, ObjectType.Variable, Resources.kStrObjectTypeInstance), Text($4), Lexer.PartialDatabaseIndex, mObjectModule);
@@ -1074,7 +1132,7 @@ blob
     ;
 
 blob_begin
-    : T_BEGIN T_BLOB T_SYMBOL string number number
+    : T_BEGIN T_BLOB name string number number
         {
             CheckVersion($2, 170);
             mBlob = DatabaseFactory.CreateBlob(ObjectName($3, ObjectType.Variable, Resources.kStrObjectBlob), Text($4), Lexer.PartialDatabaseIndex, mObjectModule);
@@ -1089,7 +1147,7 @@ transformer
     ;
 
 transformer_begin
-    : T_BEGIN T_TRANSFORMER T_SYMBOL string string string T_LONG_VALUE transformer_trigger T_SYMBOL
+    : T_BEGIN T_TRANSFORMER name string string string T_LONG_VALUE transformer_trigger T_SYMBOL
         {
             CheckVersion($2, 170);
             mTransformer = DatabaseFactory.CreateTransformer(ObjectName($3, ObjectType.Transformer, Resources.kStrObjectTypeTransformer), Lexer.PartialDatabaseIndex, mObjectModule);
@@ -1128,7 +1186,7 @@ record_layout
     ;
 
 record_layout_begin
-    : T_BEGIN T_RECORD_LAYOUT T_SYMBOL
+    : T_BEGIN T_RECORD_LAYOUT name
         {
             mRecordLayout = DatabaseFactory.CreateRecordLayout(ObjectName($3, ObjectType.RecordLayout, Resources.kStrObjectTypeRecordLayout), string.Empty, Lexer.PartialDatabaseIndex, mObjectModule);
             mCurrentItem = mRecordLayout;

@@ -215,6 +215,22 @@ namespace Vector.MCD.ASAP2.Reader.Internal
             return node;
         }
 
+        /// <summary>
+        /// A keyword where the name of a new object is expected: a warning with AllowKeywordsAsSymbol, else an error.
+        /// </summary>
+        private NodeType KeywordAsSymbol(NodeType keyword)
+        {
+            if (AllowKeywordsAsSymbol)
+            {
+                WarningMessage(ErrorCode.KeywordAsSymbol, Resources.kStrKeywordAsSymbol, Text(keyword));
+            }
+            else
+            {
+                ErrorMessage(ErrorCode.KeywordAsSymbol, Resources.kStrKeywordAsSymbol, Text(keyword));
+            }
+            return new NodeTypeString(Text(keyword));
+        }
+
         private static NodeTypeIdentList AddIdentifier(NodeTypeIdentList list, NodeType identifier)
         {
             list = list ?? new NodeTypeIdentList();

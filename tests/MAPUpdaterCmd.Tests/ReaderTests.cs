@@ -339,6 +339,15 @@ namespace MAPUpdaterCmd.Tests
         }
 
         [Fact]
+        public void AMapNeedsTwoAxisDescriptions()
+        {
+            var handler = new CollectingInformation();
+            Read("/begin PROJECT P \"\" /begin MODULE M \"\"\n/begin CHARACTERISTIC Map1 \"\" MAP 0x20 RL 0 NO_COMPU_METHOD 0 10\n"
+                + "/begin AXIS_DESCR STD_AXIS NO_INPUT_QUANTITY NO_COMPU_METHOD 8 0 10 /end AXIS_DESCR /end CHARACTERISTIC\n/end MODULE /end PROJECT\n", handler, out bool result);
+            Assert.Matches(@"\.a2l \(3\): The CHARACTERISTIC 'Map1' has 1 axis descriptions; 2 are expected\.", handler.Messages.Single(m => m.ErrorType == ErrorType.Error).Message);
+        }
+
+        [Fact]
         public void ASyntaxErrorIsReportedWithItsLine()
         {
             var handler = new CollectingInformation();

@@ -556,7 +556,7 @@ measurement_begin
     ;
 
 characteristic
-    : characteristic_begin variable_items end_block     { CheckEnd("CHARACTERISTIC", $3); }
+    : characteristic_begin variable_items end_block     { CheckEnd("CHARACTERISTIC", $3); CheckAxisCount(); }
     ;
 
 characteristic_begin
@@ -1021,7 +1021,7 @@ var_address
 
 /* The optional parameters of a TYPEDEF_MEASUREMENT, TYPEDEF_CHARACTERISTIC or TYPEDEF_AXIS are those of its object. */
 typedef
-    : typedef_begin variable_items end_block    { CheckEnd(Text($1), $3); }
+    : typedef_begin variable_items end_block    { CheckEnd(Text($1), $3); CheckAxisCount(); }
     ;
 
 typedef_begin

@@ -16,6 +16,7 @@ namespace Vector.MCD.ASAP2.Reader.Internal
         private IDataValueTypedef mTypedefTarget;
         private NodeType mCurrentCount;
         private IModule mObjectModule;
+        private int mAxisCount;
         private readonly Dictionary<string, IAmlDefinition> mAmlTypes = new Dictionary<string, IAmlDefinition>();
 
         /// <summary>
@@ -644,6 +645,7 @@ namespace Vector.MCD.ASAP2.Reader.Internal
                 default: mCharacteristic = DatabaseFactory.CreateParameter(characteristicName, Text(comment), index, module); break;
             }
             BeginVariable(mCharacteristic);
+            mAxisCount = AxisCount(type);
             mCharacteristic.Address = UInt32(address);
             SetCalibrationType((ICalibrationTypedef)mCharacteristic.Typedef, layout, maxDiff, conversion, lowerLimit, upperLimit);
         }
@@ -665,7 +667,36 @@ namespace Vector.MCD.ASAP2.Reader.Internal
                 default: mCharacteristicTypedef = DatabaseFactory.CreateParameterTypedef(typedefName, Text(comment), index, module); break;
             }
             BeginTypedef(mCharacteristicTypedef);
+            mAxisCount = AxisCount(type);
             SetCalibrationType(mCharacteristicTypedef, layout, maxDiff, conversion, lowerLimit, upperLimit);
+        }
+
+        /// <summary>
+        /// The number of axis descriptions that a CURVE, MAP, CUBOID, CUBE_4 or CUBE_5 needs.
+        /// </summary>
+        private static int AxisCount(NodeType type)
+        {
+            switch (((NodeTypeKeyword)type).Token)
+            {
+                case Tokens.T_CURVE: return 1;
+                case Tokens.T_MAP: return 2;
+                case Tokens.T_CUBOID: return 3;
+                case Tokens.T_CUBE_4: return 4;
+                case Tokens.T_CUBE_5: return 5;
+                default: return 0;
+            }
+        }
+
+        private void CheckAxisCount()
+        {
+            if (mTypedefTarget is ILookupTableTypedef table)
+            {
+                int count = System.Linq.Enumerable.Count(table.Axes);
+                if (count != mAxisCount)
+                {
+                    ErrorMessage(ErrorCode.WrongAxisCount, Resources.kStrInvalidAxisCount, mObjectTypeName, mObjectName, count, mAxisCount);
+                }
+            }
         }
 
         private void BeginAxisDescription(NodeType axisType, NodeType inputQuantity, NodeType conversion, NodeType maxAxisPoints, NodeType lowerLimit, NodeType upperLimit)

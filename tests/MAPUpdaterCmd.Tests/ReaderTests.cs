@@ -339,6 +339,31 @@ namespace MAPUpdaterCmd.Tests
         }
 
         [Fact]
+        public void AnUnknownKeywordAnInvalidValueOrASpecialFormatIsAnErrorUnlessAllowed()
+        {
+            const string text = "/begin PROJECT P \"\" /begin MODULE M \"\"\n/begin MEASUREMENT Speed \"\" UWORD NO_COMPU_METHOD 1 0 0 10\n"
+                + "VENDOR_FLAG 3 \"x\" /begin VENDOR_BLOCK 1 /begin X /end X /end VENDOR_BLOCK ECU_ADDRESS 0x20 MATRIX_DIM 0 1 1 FORMAT \"%d\" /end MEASUREMENT\n"
+                + "/begin RECORD_LAYOUT RL FIX_NO_AXIS_PTS_X 0 NO_RESCALE_Y 2 UBYTE /end RECORD_LAYOUT\n/end MODULE /end PROJECT\n";
+            var handler = new CollectingInformation();
+            Read(text, handler, out bool result, reader => reader.AllowSpecialFormatSyntax = false);
+            Assert.False(result);
+            Assert.Matches(@"\.a2l \(3\): The keyword 'VENDOR_FLAG' is not allowed here\.", handler.Messages.Single(m => m.ErrorType == ErrorType.Error).Message);
+
+            handler = new CollectingInformation();
+            IModule module = Read(text, handler, out result, reader => { reader.AllowInvalidKeywords = true; reader.AllowSpecialFormatSyntax = false; }).Modules.Single();
+            Assert.Equal(0x20u, module.FindMeasurement("Speed").Address);
+            Assert.Equal(new[] { "Invalid dimension value at 'Speed'.", "Invalid value '%d'.", "Invalid fix number of axis points at 'RL': FIX_NO_AXIS_PTS_X.", "Rescale points are only allowed for the X axis." },
+                handler.Messages.Where(m => m.ErrorType == ErrorType.Error).Select(m => m.Message.Substring(m.Message.IndexOf("): ") + 3)));
+            Assert.Equal(new[] { "The keyword 'VENDOR_FLAG' is not allowed here.", "The keyword 'VENDOR_BLOCK' is not allowed here." },
+                handler.Messages.Where(m => m.ErrorType == ErrorType.Warning).Select(m => m.Message.Substring(m.Message.IndexOf("): ") + 3)));
+
+            handler = new CollectingInformation();
+            Read(text, handler, out result, reader => { reader.AllowInvalidKeywords = true; reader.AllowInvalidParameterValues = true; });
+            Assert.Equal(new[] { "Rescale points are only allowed for the X axis." }, handler.Messages.Where(m => m.ErrorType == ErrorType.Error).Select(m => m.Message.Substring(m.Message.IndexOf("): ") + 3)));
+            Assert.Equal(4, handler.Messages.Count(m => m.ErrorType == ErrorType.Warning));
+        }
+
+        [Fact]
         public void AMapNeedsTwoAxisDescriptions()
         {
             var handler = new CollectingInformation();

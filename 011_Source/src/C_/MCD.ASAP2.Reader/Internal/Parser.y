@@ -241,6 +241,12 @@ skipped_keyword
     : T_MEMORY_LAYOUT
     ;
 
+/* A keyword that ASAP2 does not know, with its parameters or its block: skipped with AllowInvalidKeywords, else an error. */
+invalid_keyword
+    : T_SYMBOL                                  { SkipInvalidKeyword($1, false); }
+    | T_BEGIN T_SYMBOL                          { SkipInvalidKeyword($2, true); }
+    ;
+
 /* ---------------------------------------------------------------- PROJECT, HEADER, MODULE */
 
 project
@@ -311,6 +317,7 @@ module_item
     | instance
     | blob
     | transformer
+    | invalid_keyword
     ;
 
 /* ---------------------------------------------------------------- A2ML */
@@ -433,6 +440,7 @@ mod_par_item
     | memory_segment
     | calibration_method
     | skipped_block
+    | invalid_keyword
     ;
 
 memory_segment
@@ -529,6 +537,7 @@ mod_common_item
     | T_DATA_SIZE T_LONG_VALUE                  { mModule.DataSize = UInt16($2); }
     | T_DEPOSIT deposit                         { mModule.Deposit = ToDeposit($2); }
     | T_S_REC_LAYOUT T_SYMBOL
+    | invalid_keyword
     ;
 
 alignment
@@ -626,7 +635,7 @@ variable_item
     | T_FIX_AXIS_PAR number number T_LONG_VALUE { SetFixAxis(true, Double($2), System.Math.Pow(2, Double($3)), Int32($4)); }
     | T_FIX_AXIS_PAR_DIST number number T_LONG_VALUE    { SetFixAxis(true, Double($2), Double($3), Int32($4)); }
     | fix_axis_par_list
-    | T_FORMAT string                           { Typedef().HasFormat = true; Typedef().Format = Text($2); }
+    | T_FORMAT string                           { Typedef().HasFormat = true; Typedef().Format = Format($2); }
     | function_list
     | T_GUARD_RAILS                             { SetGuardRails(); }
     | T_BEGIN T_IF_DATA                         { ReadIfData(Variable().IfDataObjects); }
@@ -647,6 +656,7 @@ variable_item
     | T_SYMBOL_LINK string integer              { Variable().SymbolName = Text($2); Variable().SymbolOffset = Int32($3); }
     | virtual
     | virtual_characteristic
+    | invalid_keyword
     ;
 
 dimensions
@@ -777,6 +787,7 @@ compu_method_item
             if ($4 != null) { formula.HasInverseFormula = true; formula.InverseFormula = Text($4); }
             CheckEnd("FORMULA", $5);
         }
+    | invalid_keyword
     ;
 
 formula_inverse
@@ -1120,7 +1131,7 @@ overwrite_items
     : /* empty */
     | overwrite_items T_CONVERSION T_SYMBOL     { mOverwrite.ConversionName = Reference($3, "NO_COMPU_METHOD"); }
     | overwrite_items T_EXTENDED_LIMITS number number   { mOverwrite.ExtendedMin = Double($3); mOverwrite.ExtendedMax = Double($4); }
-    | overwrite_items T_FORMAT string           { mOverwrite.Format = Text($3); }
+    | overwrite_items T_FORMAT string           { mOverwrite.Format = Format($3); }
     | overwrite_items T_INPUT_QUANTITY T_SYMBOL { mOverwrite.InputQuantityName = Reference($3, "NO_INPUT_QUANTITY"); }
     | overwrite_items T_LIMITS number number    { mOverwrite.MinValue = Double($3); mOverwrite.MaxValue = Double($4); }
     | overwrite_items T_MONOTONY monotony       { mOverwrite.Monotony = ToMonotony($3); }
@@ -1209,6 +1220,18 @@ record_layout_item
     | alignment
     | T_STATIC_RECORD_LAYOUT                    { mRecordLayout.StaticRecordLayout = true; }
     | T_STATIC_ADDRESS_OFFSETS                  { mRecordLayout.StaticAddressOffsets = true; }
+    | rescale_keyword T_LONG_VALUE data_type T_LONG_VALUE index_order address_type
+        { ErrorMessage(Vector.MCD.ASAP2.Reader.Interface.ErrorCode.AttributeNotAllowed, Resources.kStrRescalePointsOnlyForX); }
+    | no_rescale_keyword T_LONG_VALUE data_type { ErrorMessage(Vector.MCD.ASAP2.Reader.Interface.ErrorCode.AttributeNotAllowed, Resources.kStrRescalePointsOnlyForX); }
+    | invalid_keyword
+    ;
+
+rescale_keyword
+    : T_AXIS_RESCALE_Y | T_AXIS_RESCALE_Z | T_AXIS_RESCALE_4 | T_AXIS_RESCALE_5
+    ;
+
+no_rescale_keyword
+    : T_NO_RESCALE_Y | T_NO_RESCALE_Z | T_NO_RESCALE_4 | T_NO_RESCALE_5
     ;
 
 axis_points_keyword

@@ -221,15 +221,71 @@ namespace Vector.MCD.ASAP2.Reader.Internal
         /// </summary>
         private NodeType KeywordAsSymbol(NodeType keyword)
         {
-            if (AllowKeywordsAsSymbol)
+            ToleranceMessage(AllowKeywordsAsSymbol, ErrorCode.KeywordAsSymbol, Resources.kStrKeywordAsSymbol, Text(keyword));
+            return new NodeTypeString(Text(keyword));
+        }
+
+        /// <summary>
+        /// Reports what a tolerance option allows: a warning when it is set, else an error.
+        /// </summary>
+        private void ToleranceMessage(bool allowed, ErrorCode errorCode, string format, params object[] args)
+        {
+            if (allowed)
             {
-                WarningMessage(ErrorCode.KeywordAsSymbol, Resources.kStrKeywordAsSymbol, Text(keyword));
+                WarningMessage(errorCode, format, args);
             }
             else
             {
-                ErrorMessage(ErrorCode.KeywordAsSymbol, Resources.kStrKeywordAsSymbol, Text(keyword));
+                ErrorMessage(errorCode, format, args);
             }
-            return new NodeTypeString(Text(keyword));
+        }
+
+        /// <summary>
+        /// Skips a keyword that ASAP2 does not know, with its block or the values that follow it, when
+        /// AllowInvalidKeywords is set; else reports it and stops reading.
+        /// </summary>
+        private void SkipInvalidKeyword(NodeType keyword, bool block)
+        {
+            ToleranceMessage(AllowInvalidKeywords, ErrorCode.AttributeNotAllowed, Resources.kStrUsageOfKeywordNotAllowed, Text(keyword));
+            if (!AllowInvalidKeywords)
+            {
+                YYAbort();
+            }
+            if (block)
+            {
+                SkipBlock(keyword);
+                return;
+            }
+            int token = Scanner.yylex();
+            while (token == (int)Tokens.T_LONG_VALUE || token == (int)Tokens.T_DOUBLE_VALUE || token == (int)Tokens.T_STRING || token == (int)Tokens.T_SYMBOL)
+            {
+                token = Scanner.yylex();
+            }
+            UngetTokens.Push(new NodeTypeTokenPair((Tokens)token, Scanner.yylval));
+        }
+
+        /// <summary>
+        /// A parameter value that ASAP2 does not allow: kept with AllowInvalidParameterValue, which makes the error a warning.
+        /// </summary>
+        private void InvalidParameterValue(bool invalid, string format, params object[] args)
+        {
+            if (invalid)
+            {
+                ToleranceMessage(AllowInvalidParameterValue, ErrorCode.InvalidParameterValue, format, args);
+            }
+        }
+
+        /// <summary>
+        /// The text of a FORMAT, "%Length.Layout"; another form is accepted when AllowSpecialFormatSyntax is set.
+        /// </summary>
+        private string Format(NodeType format)
+        {
+            string text = Text(format);
+            if (!AllowSpecialFormatSyntax && !System.Text.RegularExpressions.Regex.IsMatch(text, @"^\s*%\d+\.\d+\s*$"))
+            {
+                ErrorMessage(ErrorCode.InvalidValue, Resources.kStrInvalidValue, text);
+            }
+            return text;
         }
 
         private static NodeTypeIdentList AddIdentifier(NodeTypeIdentList list, NodeType identifier)
@@ -611,6 +667,7 @@ namespace Vector.MCD.ASAP2.Reader.Internal
             mAxisPtsTypedef = typedef;
             typedef.InputQuantityName = Reference(inputQuantity, "NO_INPUT_QUANTITY");
             typedef.MaxDimension = UInt16(maxAxisPoints);
+            InvalidParameterValue(typedef.MaxDimension == 0, Resources.kStrInvalidMaxDimensionAtChar, mCurrentItem.Name);
             SetCalibrationType(typedef, layout, maxDiff, conversion, lowerLimit, upperLimit);
         }
 
@@ -712,6 +769,7 @@ namespace Vector.MCD.ASAP2.Reader.Internal
             mAxisDescription = table.CreateAxisDescription(ToAxisType(axisType), axisNames[System.Math.Min(count, axisNames.Length - 1)]);
             mAxisDescription.InputQuantityName = Reference(inputQuantity, "NO_INPUT_QUANTITY");
             mAxisDescription.MaxDimension = UInt16(maxAxisPoints);
+            InvalidParameterValue(mAxisDescription.MaxDimension == 0, Resources.kStrInvalidMaxDimensionAtAxis, mCurrentItem.Name);
             SetLimits(mAxisDescription, conversion, lowerLimit, upperLimit);
         }
 
@@ -725,6 +783,8 @@ namespace Vector.MCD.ASAP2.Reader.Internal
 
         private void SetFixAxis(bool equidistant, double offset, double distance, int number)
         {
+            InvalidParameterValue(distance == 0, Resources.kStrInvalidDistanceValue, mCurrentItem.Name);
+            InvalidParameterValue(number <= 0, Resources.kStrInvalidFixNumberAxisPoints1, mCurrentItem.Name);
             if (mAxisDescription is IFixAxis axis)
             {
                 axis.Equidistant = equidistant;
@@ -779,6 +839,7 @@ namespace Vector.MCD.ASAP2.Reader.Internal
 
         private void AddDimension(NodeType dimension)
         {
+            InvalidParameterValue(UInt16(dimension) == 0, Resources.kStrInvalidDimensionValue, mStructureComponent?.Name ?? mCurrentItem.Name);
             MultiDimensionalArray()?.AddDimension(UInt16(dimension));
         }
 
@@ -855,7 +916,7 @@ namespace Vector.MCD.ASAP2.Reader.Internal
                     break;
             }
             mCurrentItem = mConversionMethod;
-            mConversionMethod.Format = Text(format);
+            mConversionMethod.Format = Format(format);
             mConversionMethod.Unit = Text(unit);
         }
 
@@ -893,6 +954,7 @@ namespace Vector.MCD.ASAP2.Reader.Internal
         private void SetFixNumberOfAxisPoints(NodeType keyword, NodeType number)
         {
             ushort count = UInt16(number);
+            InvalidParameterValue(count == 0, Resources.kStrInvalidFixNumberAxisPoints2, mRecordLayout.Name, Text(keyword));
             switch (((NodeTypeKeyword)keyword).Token)
             {
                 case Tokens.T_FIX_NO_AXIS_PTS_X: mRecordLayout.HasFixNumberOfXAxisPoints = true; mRecordLayout.FixNumberOfXAxisPoints = count; break;

@@ -491,7 +491,10 @@ calibration_method
 
 calibration_method_begin
     : T_BEGIN T_CALIBRATION_METHOD string number
-        { mCalibrationMethod = DatabaseFactory.CreateCalibrationMethod(Text($3), UInt32($4), mModule); }
+        {
+            if (System.Linq.Enumerable.Any(mModule.CalibrationMethods, method => method.Name == Text($3))) { WarningMessage(Vector.MCD.ASAP2.Reader.Interface.ErrorCode.MultipleCalibrationMethod, Resources.kStrMultipleCalibrationMethod, Text($3)); }
+            mCalibrationMethod = DatabaseFactory.CreateCalibrationMethod(Text($3), UInt32($4), mModule);
+        }
     ;
 
 calibration_handles
@@ -552,7 +555,7 @@ alignment_keyword
 /* ---------------------------------------------------------------- MEASUREMENT, CHARACTERISTIC, AXIS_PTS */
 
 measurement
-    : measurement_begin variable_items end_block        { CheckEnd("MEASUREMENT", $3); }
+    : measurement_begin variable_items end_block        { CheckEnd("MEASUREMENT", $3); CheckDimensions(); }
     ;
 
 measurement_begin
@@ -565,7 +568,7 @@ measurement_begin
     ;
 
 characteristic
-    : characteristic_begin variable_items end_block     { CheckEnd("CHARACTERISTIC", $3); CheckAxisCount(); }
+    : characteristic_begin variable_items end_block     { CheckEnd("CHARACTERISTIC", $3); CheckAxisCount(); CheckDimensions(); }
     ;
 
 characteristic_begin
@@ -612,48 +615,48 @@ variable_items
     ;
 
 variable_item
-    : T_ADDRESS_TYPE address_type               { SetAddressType(ToAddressType($2)); }
+    : T_ADDRESS_TYPE address_type               { Once($1); SetAddressType(ToAddressType($2)); }
     | annotation
-    | T_ARRAY_SIZE T_LONG_VALUE                 { AddDimension($2); }
-    | T_AXIS_PTS_REF T_SYMBOL                   { SetAxisReference($2); }
+    | T_ARRAY_SIZE T_LONG_VALUE                 { Once($1); AddDimension($2); }
+    | T_AXIS_PTS_REF T_SYMBOL                   { Once($1); SetAxisReference($2); }
     | axis_descr
     | bit_operation
-    | T_BIT_MASK T_LONG_VALUE                   { Typedef().BitMask = UInt64($2); }
-    | T_BYTE_ORDER byte_order                   { Typedef().LocalByteOrder = ToByteOrder($2); }
-    | T_CALIBRATION_ACCESS calibration_access   { SetAccess(ToCalibrationAccess($2)); }
-    | T_COMPARISON_QUANTITY T_SYMBOL            { ((ICurve)mCurrentItem).ComparisonQuantityName = Text($2); }
-    | T_CURVE_AXIS_REF T_SYMBOL                 { SetAxisReference($2); }
+    | T_BIT_MASK T_LONG_VALUE                   { Once($1); Typedef().BitMask = UInt64($2); }
+    | T_BYTE_ORDER byte_order                   { Once($1); Typedef().LocalByteOrder = ToByteOrder($2); }
+    | T_CALIBRATION_ACCESS calibration_access   { Once($1); SetAccess(ToCalibrationAccess($2)); }
+    | T_COMPARISON_QUANTITY T_SYMBOL            { Once($1); ((ICurve)mCurrentItem).ComparisonQuantityName = Text($2); }
+    | T_CURVE_AXIS_REF T_SYMBOL                 { Once($1); SetAxisReference($2); }
     | dependent_characteristic
-    | T_DEPOSIT deposit                         { ((IAxisProperties)Typedef()).Deposit = ToDeposit($2); }
-    | T_DISCRETE                                { if (mTypedefTarget is IMeasurementTypedef m) { m.Discrete = true; } else { ((ICharacteristicTypedef)mTypedefTarget).Discrete = true; } }
-    | T_DISPLAY_IDENTIFIER T_SYMBOL             { Variable().DisplayIdentifier = Text($2); }
-    | T_ECU_ADDRESS number                      { Variable().Address = UInt32($2); }
-    | T_ECU_ADDRESS_EXTENSION integer           { Variable().HasAddressExtension = true; Variable().AddressExtension = Int16($2); }
-    | T_ENCODING encoding                       { ((IAsciiTypedef)mTypedefTarget).Encoding = ToEncoding($2); }
-    | T_ERROR_MASK T_LONG_VALUE                 { ((IMeasurementTypedef)mTypedefTarget).ErrorMask = UInt64($2); }
-    | T_EXTENDED_LIMITS number number           { var t = (ICalibrationTypedef)Typedef(); t.HasExtendedLimits = true; t.ExtendedMin = Double($2); t.ExtendedMax = Double($3); }
-    | T_FIX_AXIS_PAR number number T_LONG_VALUE { SetFixAxis(true, Double($2), System.Math.Pow(2, Double($3)), Int32($4)); }
-    | T_FIX_AXIS_PAR_DIST number number T_LONG_VALUE    { SetFixAxis(true, Double($2), Double($3), Int32($4)); }
+    | T_DEPOSIT deposit                         { Once($1); ((IAxisProperties)Typedef()).Deposit = ToDeposit($2); }
+    | T_DISCRETE                                { Once($1); if (mTypedefTarget is IMeasurementTypedef m) { m.Discrete = true; } else { ((ICharacteristicTypedef)mTypedefTarget).Discrete = true; } }
+    | T_DISPLAY_IDENTIFIER T_SYMBOL             { Once($1); Variable().DisplayIdentifier = Text($2); }
+    | T_ECU_ADDRESS number                      { Once($1); Variable().Address = UInt32($2); }
+    | T_ECU_ADDRESS_EXTENSION integer           { Once($1); Variable().HasAddressExtension = true; Variable().AddressExtension = Int16($2); }
+    | T_ENCODING encoding                       { Once($1); ((IAsciiTypedef)mTypedefTarget).Encoding = ToEncoding($2); }
+    | T_ERROR_MASK T_LONG_VALUE                 { Once($1); ((IMeasurementTypedef)mTypedefTarget).ErrorMask = UInt64($2); }
+    | T_EXTENDED_LIMITS number number           { Once($1); var t = (ICalibrationTypedef)Typedef(); t.HasExtendedLimits = true; t.ExtendedMin = Double($2); t.ExtendedMax = Double($3); }
+    | T_FIX_AXIS_PAR number number T_LONG_VALUE { Once($1); SetFixAxis(true, Double($2), System.Math.Pow(2, Double($3)), Int32($4)); }
+    | T_FIX_AXIS_PAR_DIST number number T_LONG_VALUE    { Once($1); SetFixAxis(true, Double($2), Double($3), Int32($4)); }
     | fix_axis_par_list
-    | T_FORMAT string                           { Typedef().HasFormat = true; Typedef().Format = Format($2); }
+    | T_FORMAT string                           { Once($1); Typedef().HasFormat = true; Typedef().Format = Format($2); }
     | function_list
-    | T_GUARD_RAILS                             { SetGuardRails(); }
+    | T_GUARD_RAILS                             { Once($1); SetGuardRails(); }
     | T_BEGIN T_IF_DATA                         { ReadIfData(Variable().IfDataObjects); }
-    | T_LAYOUT index_mode                       { SetIndexMode(ToIndexMode($2)); }
+    | T_LAYOUT index_mode                       { Once($1); SetIndexMode(ToIndexMode($2)); }
     | map_list
-    | T_MATRIX_DIM dimensions
-    | T_MAX_GRAD number                         { mAxisDescription.HasMaxGrad = true; mAxisDescription.MaxGrad = Double($2); }
-    | T_MAX_REFRESH T_LONG_VALUE T_LONG_VALUE   { Variable().HasMaxRefresh = true; Variable().MaxRefreshCse = UInt16($2); Variable().MaxRefreshRate = UInt32($3); }
-    | T_MODEL_LINK string                       { Variable().ModelLink = Text($2); }
-    | T_MONOTONY monotony                       { ((IAxisProperties)Typedef()).Monotony = ToMonotony($2); }
-    | T_NUMBER T_LONG_VALUE                     { if (mTypedefTarget is IAsciiTypedef a) { a.Length = UInt16($2); } else { AddDimension($2); } }
-    | T_PHYS_UNIT string                        { Typedef().HasPhysUnit = true; Typedef().PhysUnit = Text($2); }
-    | T_READ_ONLY                               { SetAccess(CalibrationAccess.ReadOnly); }
-    | T_READ_WRITE                              { if (mCurrentItem is IInstance instance) { instance.ReadWrite = true; } else { mMeasurement.Writable = true; } }
+    | T_MATRIX_DIM dimensions                   { Once($1); }
+    | T_MAX_GRAD number                         { Once($1); mAxisDescription.HasMaxGrad = true; mAxisDescription.MaxGrad = Double($2); }
+    | T_MAX_REFRESH T_LONG_VALUE T_LONG_VALUE   { Once($1); Variable().HasMaxRefresh = true; Variable().MaxRefreshCse = UInt16($2); Variable().MaxRefreshRate = UInt32($3); }
+    | T_MODEL_LINK string                       { Once($1); Variable().ModelLink = Text($2); }
+    | T_MONOTONY monotony                       { Once($1); ((IAxisProperties)Typedef()).Monotony = ToMonotony($2); }
+    | T_NUMBER T_LONG_VALUE                     { Once($1); if (mTypedefTarget is IAsciiTypedef a) { a.Length = UInt16($2); } else { AddDimension($2); } }
+    | T_PHYS_UNIT string                        { Once($1); Typedef().HasPhysUnit = true; Typedef().PhysUnit = Text($2); }
+    | T_READ_ONLY                               { Once($1); SetAccess(CalibrationAccess.ReadOnly); }
+    | T_READ_WRITE                              { Once($1); if (mCurrentItem is IInstance instance) { instance.ReadWrite = true; } else { mMeasurement.Writable = true; } }
     | overwrite
-    | T_REF_MEMORY_SEGMENT T_SYMBOL             { Variable().MemorySegmentName = Text($2); }
-    | T_STEP_SIZE number                        { var t = (ICalibrationTypedef)Typedef(); t.HasStepSize = true; t.StepSize = Double($2); }
-    | T_SYMBOL_LINK string integer              { Variable().SymbolName = Text($2); Variable().SymbolOffset = Int32($3); }
+    | T_REF_MEMORY_SEGMENT T_SYMBOL             { Once($1); Variable().MemorySegmentName = Text($2); }
+    | T_STEP_SIZE number                        { Once($1); var t = (ICalibrationTypedef)Typedef(); t.HasStepSize = true; t.StepSize = Double($2); }
+    | T_SYMBOL_LINK string integer              { Once($1); Variable().SymbolName = Text($2); Variable().SymbolOffset = Int32($3); }
     | virtual
     | virtual_characteristic
     | invalid_keyword
@@ -681,6 +684,9 @@ annotation_items
 
 annotation_text
     : /* empty */
+        {
+            if (System.Linq.Enumerable.Any(mAnnotation.TextLines)) { WarningMessage(Vector.MCD.ASAP2.Reader.Interface.ErrorCode.MultipleUseOfKeyword, Resources.kStrMultipleAnnotationText); }
+        }
     | annotation_text string                    { mAnnotation.AddText(Text($2)); }
     ;
 
@@ -799,7 +805,11 @@ formula_inverse
 
 compu_tab
     : compu_tab_begin value_pairs compu_tab_items end_block
-        { CheckCount(mNumericTable, mCurrentCount, System.Linq.Enumerable.Count(mNumericTable.Values), Resources.kStrInvalidNumberOvValuePairs); CheckEnd("COMPU_TAB", $4); }
+        {
+            CheckCount(mNumericTable, mCurrentCount, System.Linq.Enumerable.Count(mNumericTable.Values), Resources.kStrInvalidNumberOvValuePairs);
+            if (mNumericTable.HasDefaultValue && mNumericTable.HasDefaultNumeric) { WarningMessage(Vector.MCD.ASAP2.Reader.Interface.ErrorCode.AmbiguousInformation, Resources.kStrAmbiguousDefaultValue, mNumericTable.Name); }
+            CheckEnd("COMPU_TAB", $4);
+        }
     ;
 
 compu_tab_begin
@@ -1019,8 +1029,8 @@ var_criterion_begin
 
 var_criterion_items
     : /* empty */
-    | var_criterion_items T_VAR_MEASUREMENT T_SYMBOL                { mVariantCriterion.SelectorName = Text($3); mVariantCriterion.SelectorType = ReferenceType.RefMeasurement; }
-    | var_criterion_items T_VAR_SELECTION_CHARACTERISTIC T_SYMBOL   { mVariantCriterion.SelectorName = Text($3); mVariantCriterion.SelectorType = ReferenceType.RefCharacteristic; }
+    | var_criterion_items T_VAR_MEASUREMENT T_SYMBOL                { SetSelector($3, ReferenceType.RefMeasurement); }
+    | var_criterion_items T_VAR_SELECTION_CHARACTERISTIC T_SYMBOL   { SetSelector($3, ReferenceType.RefCharacteristic); }
     ;
 
 var_address
@@ -1124,7 +1134,11 @@ overwrite
     ;
 
 overwrite_begin
-    : T_BEGIN T_OVERWRITE T_SYMBOL T_LONG_VALUE { mOverwrite = mInstance.CreateOverwrite(Text($3), (byte)UInt16($4)); }
+    : T_BEGIN T_OVERWRITE T_SYMBOL T_LONG_VALUE
+        {
+            if (System.Linq.Enumerable.Any(mInstance.Overwrites, item => item.Name == Text($3) && item.AxisNumber == UInt16($4))) { WarningMessage(Vector.MCD.ASAP2.Reader.Interface.ErrorCode.MultipleUseOfKeyword, Resources.kStrMultipleUseOverwrite); }
+            mOverwrite = mInstance.CreateOverwrite(Text($3), (byte)UInt16($4));
+        }
     ;
 
 overwrite_items

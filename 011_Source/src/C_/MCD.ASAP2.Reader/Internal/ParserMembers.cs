@@ -641,6 +641,7 @@ namespace Vector.MCD.ASAP2.Reader.Internal
             mCurrentItem = variable;
             mTypedefTarget = variable.Typedef as IDataValueTypedef;
             mAxisDescription = null;
+            mOptionalKeywords.Clear();
         }
 
         /// <summary>
@@ -651,6 +652,46 @@ namespace Vector.MCD.ASAP2.Reader.Internal
             mCurrentItem = typedef;
             mTypedefTarget = typedef as IDataValueTypedef;
             mAxisDescription = null;
+            mOptionalKeywords.Clear();
+        }
+
+        /// <summary>
+        /// Reports an optional keyword that an object, or its AXIS_DESCR, holds more than once.
+        /// </summary>
+        private void Once(NodeType keyword)
+        {
+            if (!(mAxisDescription != null ? mOptionalSubKeywords : mOptionalKeywords).Add(Text(keyword)))
+            {
+                WarningMessage(ErrorCode.MultipleUseOfKeyword, Resources.kStrMultipleUse, Text(keyword), mCurrentItem.Name);
+            }
+        }
+
+        /// <summary>
+        /// Reports a MEASUREMENT with ARRAY_SIZE and MATRIX_DIM, or a CHARACTERISTIC with NUMBER and MATRIX_DIM.
+        /// </summary>
+        private void CheckDimensions()
+        {
+            if (mOptionalKeywords.Contains("MATRIX_DIM") && mOptionalKeywords.Contains("ARRAY_SIZE"))
+            {
+                WarningMessage(ErrorCode.AmbiguousInformation, Resources.kStrAmbiguousDimensionAtMeas, mCurrentItem.Name);
+            }
+            else if (mOptionalKeywords.Contains("MATRIX_DIM") && mOptionalKeywords.Contains("NUMBER") && !(mTypedefTarget is IAsciiTypedef))
+            {
+                WarningMessage(ErrorCode.AmbiguousInformation, Resources.kStrAmbiguousDimensionInfo, Resources.kStrObjectTypeCharacteristic, mCurrentItem.Name);
+            }
+        }
+
+        /// <summary>
+        /// The selector of a VAR_CRITERION, of which it holds only one.
+        /// </summary>
+        private void SetSelector(NodeType name, ReferenceType type)
+        {
+            if (!string.IsNullOrEmpty(mVariantCriterion.SelectorName))
+            {
+                WarningMessage(ErrorCode.AmbiguousInformation, Resources.kStrAmbiguousSelector, mVariantCriterion.Name);
+            }
+            mVariantCriterion.SelectorName = Text(name);
+            mVariantCriterion.SelectorType = type;
         }
 
         private void SetMeasurementType(IMeasurementTypedef typedef, NodeType dataType, NodeType conversion, NodeType resolution, NodeType accuracy, NodeType lowerLimit, NodeType upperLimit)
@@ -766,6 +807,7 @@ namespace Vector.MCD.ASAP2.Reader.Internal
             }
             string[] axisNames = { "X", "Y", "Z", "4", "5" };
             int count = System.Linq.Enumerable.Count(table.Axes);
+            mOptionalSubKeywords.Clear();
             mAxisDescription = table.CreateAxisDescription(ToAxisType(axisType), axisNames[System.Math.Min(count, axisNames.Length - 1)]);
             mAxisDescription.InputQuantityName = Reference(inputQuantity, "NO_INPUT_QUANTITY");
             mAxisDescription.MaxDimension = UInt16(maxAxisPoints);

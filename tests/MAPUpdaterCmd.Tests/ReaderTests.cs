@@ -284,16 +284,19 @@ namespace MAPUpdaterCmd.Tests
         }
 
         [Fact]
-        public void AKeywordOfANewerVersionOrAsANameIsAnErrorUnlessAllowed()
+        public void AKeywordOfANewerVersionOrAsANameIsAnErrorUnlessAllowedAndADeprecatedOneIsAWarning()
         {
             const string text = "ASAP2_VERSION 1 61\n/begin PROJECT P \"\" /begin MODULE M \"\"\n/begin BLOB Image \"\" 0x2000 0x100 /end BLOB\n"
-                + "/begin MEASUREMENT VERSION \"\" UWORD NO_COMPU_METHOD 1 0 0 10 /end MEASUREMENT\n/end MODULE /end PROJECT\n";
+                + "/begin MEASUREMENT VERSION \"\" UWORD NO_COMPU_METHOD 1 0 0 10 ARRAY_SIZE 2 /end MEASUREMENT\n"
+                + "/begin GROUP G \"\" /begin REF_MEASUREMENT VERSION /end REF_MEASUREMENT /end GROUP\n/end MODULE /end PROJECT\n";
             var handler = new CollectingInformation();
             Read(text, handler, out bool result);
             var errors = handler.Messages.Where(m => m.ErrorType == ErrorType.Error).Select(m => m.Message).ToList();
-            Assert.Equal(2, errors.Count);
+            Assert.Equal(3, errors.Count);
             Assert.Matches(@"\.a2l \(3\): The keyword 'BLOB' is not allowed in ASAP2 version 1\.61\.", errors[0]);
             Assert.Matches(@"\.a2l \(4\): The keyword 'VERSION' is used as a name\.", errors[1]);
+            Assert.Matches(@"\.a2l \(5\): The keyword 'VERSION' is used as a name\.", errors[2]);
+            Assert.Matches(@"\.a2l \(4\): The keyword 'ARRAY_SIZE' is deprecated; use 'MATRIX_DIM' instead\.", handler.Messages.Single(m => m.ErrorType == ErrorType.Warning).Message);
 
             handler = new CollectingInformation();
             IDatabase database = Read(text, handler, out result, reader =>
@@ -367,7 +370,7 @@ namespace MAPUpdaterCmd.Tests
         public void AKeywordGivenTwiceOrAmbiguousInformationIsAWarning()
         {
             var handler = new CollectingInformation();
-            Read("/begin PROJECT P \"\" /begin MODULE M \"\"\n"
+            Read("ASAP2_VERSION 1 51 /begin PROJECT P \"\" /begin MODULE M \"\"\n"
                 + "/begin MOD_PAR \"\" /begin CALIBRATION_METHOD \"C\" 1 /end CALIBRATION_METHOD /begin CALIBRATION_METHOD \"C\" 2 /end CALIBRATION_METHOD /end MOD_PAR\n"
                 + "/begin MEASUREMENT Speed \"\" UWORD NO_COMPU_METHOD 1 0 0 10 ECU_ADDRESS 0x20 ECU_ADDRESS 0x30 ARRAY_SIZE 4 MATRIX_DIM 4 1 1 /end MEASUREMENT\n"
                 + "/begin CHARACTERISTIC Block \"\" VAL_BLK 0x20 RL 0 NO_COMPU_METHOD 0 10 NUMBER 4 MATRIX_DIM 4 1 1\n"

@@ -109,6 +109,12 @@ identifiers
     | identifiers T_SYMBOL      { $$ = AddIdentifier((NodeTypeIdentList)$1, $2); }
     ;
 
+/* The names of a list that ends with /end: a keyword among them is taken as a name with AllowKeywordsAsSymbol. */
+names
+    : /* empty */               { $$ = new NodeTypeIdentList(); }
+    | names name                { $$ = AddIdentifier((NodeTypeIdentList)$1, $2); }
+    ;
+
 numbers
     : number                    { $$ = AddValue(null, $1); }
     | numbers number            { $$ = AddValue((NodeTypeIntList)$1, $2); }
@@ -539,7 +545,7 @@ mod_common_item
     | T_BYTE_ORDER byte_order                   { mModule.ByteOrder = ToByteOrder($2); }
     | T_DATA_SIZE T_LONG_VALUE                  { mModule.DataSize = UInt16($2); }
     | T_DEPOSIT deposit                         { mModule.Deposit = ToDeposit($2); }
-    | T_S_REC_LAYOUT T_SYMBOL
+    | T_S_REC_LAYOUT T_SYMBOL                   { Deprecated($1, 160, null); }
     | invalid_keyword
     ;
 
@@ -617,7 +623,7 @@ variable_items
 variable_item
     : T_ADDRESS_TYPE address_type               { Once($1); SetAddressType(ToAddressType($2)); }
     | annotation
-    | T_ARRAY_SIZE T_LONG_VALUE                 { Once($1); AddDimension($2); }
+    | T_ARRAY_SIZE T_LONG_VALUE                 { Once($1); Deprecated($1, 160, "MATRIX_DIM"); AddDimension($2); }
     | T_AXIS_PTS_REF T_SYMBOL                   { Once($1); SetAxisReference($2); }
     | axis_descr
     | bit_operation
@@ -703,7 +709,7 @@ bit_operation_items
     ;
 
 dependent_characteristic
-    : T_BEGIN T_DEPENDENT_CHARACTERISTIC string identifiers end_block
+    : T_BEGIN T_DEPENDENT_CHARACTERISTIC string names end_block
         {
             mCharacteristic.SetDependent(true);
             mCharacteristic.DependentFormula = Text($3);
@@ -713,7 +719,7 @@ dependent_characteristic
     ;
 
 virtual_characteristic
-    : T_BEGIN T_VIRTUAL_CHARACTERISTIC string identifiers end_block
+    : T_BEGIN T_VIRTUAL_CHARACTERISTIC string names end_block
         {
             mCharacteristic.SetVirtual(true);
             mCharacteristic.VirtualFormula = Text($3);
@@ -723,7 +729,7 @@ virtual_characteristic
     ;
 
 virtual
-    : T_BEGIN T_VIRTUAL identifiers end_block
+    : T_BEGIN T_VIRTUAL names end_block
         {
             mMeasurement.SetVirtual(true);
             foreach (string name in ((NodeTypeIdentList)$3).Identifiers) { mMeasurement.AddVirtualInput(name); }
@@ -732,7 +738,7 @@ virtual
     ;
 
 function_list
-    : T_BEGIN T_FUNCTION_LIST identifiers end_block
+    : T_BEGIN T_FUNCTION_LIST names end_block
         {
             foreach (string name in ((NodeTypeIdentList)$3).Identifiers) { Variable().AddFolderReference(name, ReferenceType.SubFunction); }
             CheckEnd("FUNCTION_LIST", $4);
@@ -740,7 +746,7 @@ function_list
     ;
 
 map_list
-    : T_BEGIN T_MAP_LIST identifiers end_block
+    : T_BEGIN T_MAP_LIST names end_block
         {
             foreach (string name in ((NodeTypeIdentList)$3).Identifiers) { ((ICuboid)mCurrentItem).AddMapReference(name); }
             CheckEnd("MAP_LIST", $4);
@@ -914,7 +920,7 @@ folder_items
 folder_item
     : T_ROOT                                    { ((IGroup)mCurrentItem).IsRoot = true; }
     | annotation
-    | T_BEGIN folder_list_keyword identifiers end_block { AddFolderReferences($2, (NodeTypeIdentList)$3); CheckEnd(Text($2), $4); }
+    | T_BEGIN folder_list_keyword names end_block { AddFolderReferences($2, (NodeTypeIdentList)$3); CheckEnd(Text($2), $4); }
     | T_FRAME_MEASUREMENT identifiers           { AddFolderReferences($1, (NodeTypeIdentList)$2); }
     | T_FUNCTION_VERSION string                 { ((IFunction)mCurrentItem).Version = Text($2); }
     | T_BEGIN T_AR_COMPONENT string component_prototype end_block
@@ -979,7 +985,7 @@ user_rights_begin
 user_rights_items
     : /* empty */
     | user_rights_items T_READ_ONLY             { mUserRights.ReadOnly = true; }
-    | user_rights_items T_BEGIN T_REF_GROUP identifiers end_block
+    | user_rights_items T_BEGIN T_REF_GROUP names end_block
         {
             foreach (string name in ((NodeTypeIdentList)$4).Identifiers) { mUserRights.AddGroupRef(name); }
             CheckEnd("REF_GROUP", $5);
@@ -1006,14 +1012,14 @@ variant_coding_item
             foreach (string name in ((NodeTypeIdentList)$2).Identifiers) { mVariantCriterion.AddVariant(name, mVariantCriterion.VariantCount); }
             CheckEnd("VAR_CRITERION", $4);
         }
-    | T_BEGIN T_VAR_FORBIDDEN_COMB identifiers end_block
+    | T_BEGIN T_VAR_FORBIDDEN_COMB names end_block
         {
             mForbiddenComb = DatabaseFactory.CreateForbiddenCombination(Module());
             var names = System.Linq.Enumerable.ToList(((NodeTypeIdentList)$3).Identifiers);
             for (int i = 0; i + 1 < names.Count; i += 2) { mForbiddenComb.AddCombination(names[i], names[i + 1]); }
             CheckEnd("VAR_FORBIDDEN_COMB", $4);
         }
-    | T_BEGIN T_VAR_CHARACTERISTIC T_SYMBOL identifiers var_address end_block
+    | T_BEGIN T_VAR_CHARACTERISTIC T_SYMBOL names var_address end_block
         {
             IVariantCharacteristic characteristic = DatabaseFactory.CreateVariantCharacteristic(Text($3), Module());
             foreach (string name in ((NodeTypeIdentList)$4).Identifiers) { characteristic.AddCriterionReference(name); }
@@ -1192,12 +1198,12 @@ transformer_trigger
 
 transformer_items
     : /* empty */
-    | transformer_items T_BEGIN T_TRANSFORMER_IN_OBJECTS identifiers end_block
+    | transformer_items T_BEGIN T_TRANSFORMER_IN_OBJECTS names end_block
         {
             foreach (string name in ((NodeTypeIdentList)$4).Identifiers) { mTransformer.AddInputVariable(name); }
             CheckEnd("TRANSFORMER_IN_OBJECTS", $5);
         }
-    | transformer_items T_BEGIN T_TRANSFORMER_OUT_OBJECTS identifiers end_block
+    | transformer_items T_BEGIN T_TRANSFORMER_OUT_OBJECTS names end_block
         {
             foreach (string name in ((NodeTypeIdentList)$4).Identifiers) { mTransformer.AddOutputVariable(name); }
             CheckEnd("TRANSFORMER_OUT_OBJECTS", $5);

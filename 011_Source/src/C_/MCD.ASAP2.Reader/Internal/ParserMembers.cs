@@ -623,6 +623,21 @@ namespace Vector.MCD.ASAP2.Reader.Internal
             }
         }
 
+        /// <summary>
+        /// Reports a keyword that the file's ASAP2 version deprecates, with the keyword to use instead if there is one.
+        /// </summary>
+        private void Deprecated(NodeType keyword, ushort version, string replacement)
+        {
+            if (ASAP2Version >= version && replacement == null)
+            {
+                WarningMessage(ErrorCode.DeprecatedKeyword, Resources.kStrDeprecatedKeyword1, Text(keyword));
+            }
+            else if (ASAP2Version >= version)
+            {
+                WarningMessage(ErrorCode.DeprecatedKeyword, Resources.kStrDeprecatedKeyword2, Text(keyword), replacement);
+            }
+        }
+
         private IVariable Variable()
         {
             return mCurrentItem as IVariable;

@@ -392,6 +392,15 @@ namespace MAPUpdaterCmd.Tests
         }
 
         [Fact]
+        public void TheDemoVersionReadsOnlyTheFirstFiftyVariables()
+        {
+            string text = string.Concat(Enumerable.Range(1, 51).Select(i => $"/begin MEASUREMENT M{i} \"\" UBYTE NO_COMPU_METHOD 0 0 0 255 /end MEASUREMENT\n"));
+            IModule module = Read(text, new CollectingInformation(), out bool result, reader => reader.DemoVersion = true).Modules.Single();
+            Assert.Equal(50, module.Variables.Count());
+            Assert.Null(module.FindMeasurement("M51"));
+        }
+
+        [Fact]
         public void AMapNeedsTwoAxisDescriptions()
         {
             var handler = new CollectingInformation();

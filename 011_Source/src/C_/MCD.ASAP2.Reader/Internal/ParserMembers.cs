@@ -574,7 +574,7 @@ namespace Vector.MCD.ASAP2.Reader.Internal
         /// <summary>
         /// The name of a new object of the module. When the module already holds an object of that kind and name, the
         /// later definition gets a unique name with AvoidDuplicateNames, else it is read but not added to the module:
-        /// mObjectModule, the module to create it in, is then null.
+        /// mObjectModule, the module to create it in, is then null. So is an object beyond the demo version's limit.
         /// </summary>
         private string ObjectName(NodeType name, ObjectType objectType, string objectTypeName)
         {
@@ -582,6 +582,11 @@ namespace Vector.MCD.ASAP2.Reader.Internal
             mObjectType = objectType;
             mObjectTypeName = objectTypeName;
             mObjectModule = Module();
+            if (mIsDemoVersion && DemoLimitReached(objectType))
+            {
+                mObjectModule = null;
+                return mObjectName;
+            }
             if (mObjectModule.ObjectNameExists(mObjectName, objectType, null))
             {
                 if (AvoidDuplicateNames)
@@ -592,6 +597,24 @@ namespace Vector.MCD.ASAP2.Reader.Internal
                 mObjectModule = null;
             }
             return mObjectName;
+        }
+
+        /// <summary>
+        /// The demo version reads only the first fifty variables, typedefs, conversion methods, conversion tables and
+        /// record layouts, as its writer writes only the first fifty variables and typedefs.
+        /// </summary>
+        private bool DemoLimitReached(ObjectType objectType)
+        {
+            const ushort limit = 50;
+            switch (objectType)
+            {
+                case ObjectType.Variable: return ++mGlobalVariableCount > limit;
+                case ObjectType.Typedef: return ++mGlobalTypedefCount > limit;
+                case ObjectType.ConversionMethod: return ++mGlobalConversionCount > limit;
+                case ObjectType.ConversionTable: return ++mGlobalTableCount > limit;
+                case ObjectType.RecordLayout: return ++mGlobalLayoutCount > limit;
+                default: return false;
+            }
         }
 
         private void SetVersion(NodeType version, NodeType upgrade)

@@ -367,7 +367,7 @@ namespace MAPUpdaterCmd.Tests
         }
 
         [Fact]
-        public void AKeywordGivenTwiceOrAmbiguousInformationIsAWarning()
+        public void AKeywordGivenTwiceOrMissingOrAmbiguousInformationIsAWarning()
         {
             var handler = new CollectingInformation();
             Read("ASAP2_VERSION 1 51 /begin PROJECT P \"\" /begin MODULE M \"\"\n"
@@ -376,7 +376,7 @@ namespace MAPUpdaterCmd.Tests
                 + "/begin CHARACTERISTIC Block \"\" VAL_BLK 0x20 RL 0 NO_COMPU_METHOD 0 10 NUMBER 4 MATRIX_DIM 4 1 1\n"
                 + "/begin ANNOTATION /begin ANNOTATION_TEXT \"a\" /end ANNOTATION_TEXT /begin ANNOTATION_TEXT \"b\" /end ANNOTATION_TEXT /end ANNOTATION /end CHARACTERISTIC\n"
                 + "/begin CHARACTERISTIC Curve \"\" CURVE 0x20 RL 0 NO_COMPU_METHOD 0 10 FORMAT \"%4.1\"\n"
-                + "/begin AXIS_DESCR STD_AXIS NO_INPUT_QUANTITY NO_COMPU_METHOD 8 0 10 FORMAT \"%4.1\" /end AXIS_DESCR /end CHARACTERISTIC\n"
+                + "/begin AXIS_DESCR COM_AXIS NO_INPUT_QUANTITY NO_COMPU_METHOD 8 0 10 FORMAT \"%4.1\" /end AXIS_DESCR /end CHARACTERISTIC\n"
                 + "/begin COMPU_TAB T \"\" TAB_NOINTP 1 0 1 DEFAULT_VALUE \"x\" DEFAULT_VALUE_NUMERIC 0 /end COMPU_TAB\n"
                 + "/begin VARIANT_CODING /begin VAR_CRITERION V \"\" A B VAR_MEASUREMENT Speed VAR_SELECTION_CHARACTERISTIC Block /end VAR_CRITERION /end VARIANT_CODING\n"
                 + "/end MODULE /end PROJECT\n", handler, out bool result);
@@ -385,7 +385,7 @@ namespace MAPUpdaterCmd.Tests
                 {
                     "The calibration method 'C' is defined more than once.", "The keyword 'ECU_ADDRESS' is used more than once in 'Speed'.",
                     "The MEASUREMENT 'Speed' has both ARRAY_SIZE and MATRIX_DIM.", "ANNOTATION_TEXT is given more than once.",
-                    "The CHARACTERISTIC 'Block' has ambiguous dimension information.", "The table 'T' has both DEFAULT_VALUE and DEFAULT_VALUE_NUMERIC.",
+                    "The CHARACTERISTIC 'Block' has ambiguous dimension information.", "The optional keyword 'AXIS_PTS_REF' is missing.", "The table 'T' has both DEFAULT_VALUE and DEFAULT_VALUE_NUMERIC.",
                     "The variant criterion 'V' has more than one selector."
                 },
                 handler.Messages.Where(m => m.ErrorType == ErrorType.Warning).Select(m => m.Message.Substring(m.Message.IndexOf("): ") + 3)));

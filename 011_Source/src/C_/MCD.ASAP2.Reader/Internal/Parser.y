@@ -601,7 +601,7 @@ axis_pts_begin
     ;
 
 axis_descr
-    : axis_descr_begin variable_items end_block { CheckEnd("AXIS_DESCR", $3); mAxisDescription = null; }
+    : axis_descr_begin variable_items end_block { CheckEnd("AXIS_DESCR", $3); CheckAxisKeywords(); mAxisDescription = null; }
     ;
 
 axis_descr_begin
@@ -754,7 +754,7 @@ map_list
     ;
 
 fix_axis_par_list
-    : T_BEGIN T_FIX_AXIS_PAR_LIST fix_axis_points end_block     { ((IFixAxis)mAxisDescription).Equidistant = false; CheckEnd("FIX_AXIS_PAR_LIST", $4); }
+    : T_BEGIN T_FIX_AXIS_PAR_LIST fix_axis_points end_block     { Once($2); ((IFixAxis)mAxisDescription).Equidistant = false; CheckEnd("FIX_AXIS_PAR_LIST", $4); }
     ;
 
 fix_axis_points

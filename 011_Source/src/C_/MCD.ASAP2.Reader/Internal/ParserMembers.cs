@@ -853,6 +853,31 @@ namespace Vector.MCD.ASAP2.Reader.Internal
             SetLimits(mAxisDescription, conversion, lowerLimit, upperLimit);
         }
 
+        /// <summary>
+        /// Reports an AXIS_DESCR without the keyword that its axis type needs: AXIS_PTS_REF, CURVE_AXIS_REF or a FIX_AXIS_PAR.
+        /// </summary>
+        private void CheckAxisKeywords()
+        {
+            string keyword = null;
+            switch (mAxisDescription.AxisType)
+            {
+                case AxisType.CommonAxis:
+                case AxisType.RescaleAxis:
+                    keyword = mOptionalSubKeywords.Contains("AXIS_PTS_REF") ? null : "AXIS_PTS_REF";
+                    break;
+                case AxisType.CurveAxis:
+                    keyword = mOptionalSubKeywords.Contains("CURVE_AXIS_REF") ? null : "CURVE_AXIS_REF";
+                    break;
+                case AxisType.FixAxis:
+                    keyword = mOptionalSubKeywords.Overlaps(new[] { "FIX_AXIS_PAR", "FIX_AXIS_PAR_DIST", "FIX_AXIS_PAR_LIST" }) ? null : "FIX_AXIS_PAR";
+                    break;
+            }
+            if (keyword != null)
+            {
+                WarningMessage(ErrorCode.MissingSpecificAttribute, Resources.kStrMissingOptionalKeyword, keyword);
+            }
+        }
+
         private void SetAxisReference(NodeType name)
         {
             if (mAxisDescription is IRefAxis axis)

@@ -651,11 +651,15 @@ namespace Vector.MCD.ASAP2.Reader.Internal
         /// </summary>
         private void Deprecated(NodeType keyword, ushort version, string replacement)
         {
-            if (ASAP2Version >= version && replacement == null)
+            if (ASAP2Version < version)
+            {
+                return;
+            }
+            if (replacement == null)
             {
                 WarningMessage(ErrorCode.DeprecatedKeyword, Resources.kStrDeprecatedKeyword1, Text(keyword));
             }
-            else if (ASAP2Version >= version)
+            else
             {
                 WarningMessage(ErrorCode.DeprecatedKeyword, Resources.kStrDeprecatedKeyword2, Text(keyword), replacement);
             }

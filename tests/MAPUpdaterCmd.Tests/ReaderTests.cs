@@ -145,8 +145,10 @@ namespace MAPUpdaterCmd.Tests
     /begin MEASUREMENT Speed """" UWORD CM 1 0 0 8000 ECU_ADDRESS 0x10 /end MEASUREMENT
     /begin MEASUREMENT Mode """" UBYTE CM_CAR 1 0 0 3 ECU_ADDRESS 0x12 /end MEASUREMENT
     /begin CHARACTERISTIC Gain """" VALUE 0x20 RL 0 CM 0 10
+      COMPARISON_QUANTITY Speed
       /begin ANNOTATION ANNOTATION_LABEL ""label"" /begin ANNOTATION_TEXT ""line"" /end ANNOTATION_TEXT /end ANNOTATION
     /end CHARACTERISTIC
+    /begin CHARACTERISTIC Offset """" VALUE 0x30 RL 0 CM 0 10 /end CHARACTERISTIC
     /begin COMPU_METHOD CM """" IDENTICAL ""%6.2"" ""km/h"" REF_UNIT kmh /end COMPU_METHOD
     /begin COMPU_METHOD CM_CAR """" TAB_VERB ""%4.0"" """" COMPU_TAB_REF VT_CAR /end COMPU_METHOD
     /begin COMPU_VTAB VT_CAR """" TAB_VERB 2 0 ""Sedan"" 1 ""Coupe"" /end COMPU_VTAB
@@ -167,7 +169,7 @@ namespace MAPUpdaterCmd.Tests
     /end FUNCTION
     /begin FUNCTION Helper """" /end FUNCTION
     /begin FRAME Fr ""frame"" 3 2 FRAME_MEASUREMENT Speed /end FRAME
-    /begin UNIT kmh ""speed"" ""km/h"" DERIVED REF_UNIT ms UNIT_CONVERSION 3.5 0 /end UNIT
+    /begin UNIT kmh ""speed"" ""km/h"" DERIVED REF_UNIT ms UNIT_CONVERSION 3.5 0 SI_EXPONENTS 1 0 -1 0 0 0 0 /end UNIT
     /begin UNIT ms """" ""m/s"" EXTENDED_SI SI_EXPONENTS 1 0 -1 0 0 0 0 /end UNIT
     /begin USER_RIGHTS Calibrator READ_ONLY /begin REF_GROUP Engine /end REF_GROUP /end USER_RIGHTS
     /begin VARIANT_CODING
@@ -175,6 +177,7 @@ namespace MAPUpdaterCmd.Tests
       /begin VAR_CRITERION Car ""car"" Sedan Coupe VAR_MEASUREMENT Mode /end VAR_CRITERION
       /begin VAR_FORBIDDEN_COMB Car Coupe /end VAR_FORBIDDEN_COMB
       /begin VAR_CHARACTERISTIC Gain Car /begin VAR_ADDRESS 0x20 0x40 /end VAR_ADDRESS /end VAR_CHARACTERISTIC
+      /begin VAR_CHARACTERISTIC Offset Car /end VAR_CHARACTERISTIC
     /end VARIANT_CODING
   /end MODULE
 /end PROJECT
@@ -194,6 +197,11 @@ namespace MAPUpdaterCmd.Tests
             Assert.Matches(@"VAR_SEPARATOR "".""\s+/begin VAR_CRITERION\s+Car ""car""\s+Sedan Coupe\s+VAR_MEASUREMENT Mode", text);
             Assert.Matches(@"/begin VAR_FORBIDDEN_COMB\s+Car Coupe", text);
             Assert.Matches(@"/begin VAR_CHARACTERISTIC\s+Gain\s+Car\s+/begin VAR_ADDRESS\s+0x20 0x40", text);
+
+            // the written file, with its empty VAR_ADDRESS, reads back to the same text
+            IDatabase again = Read(text, handler, out result);
+            Assert.True(result, string.Join("\n", handler.Messages));
+            Assert.Equal(text, WriterTests.Write(again, handler));
         }
 
         [Fact]

@@ -630,17 +630,17 @@ variable_item
     | T_BIT_MASK T_LONG_VALUE                   { Once($1); Typedef().BitMask = UInt64($2); }
     | T_BYTE_ORDER byte_order                   { Once($1); Typedef().LocalByteOrder = ToByteOrder($2); }
     | T_CALIBRATION_ACCESS calibration_access   { Once($1); SetAccess(ToCalibrationAccess($2)); }
-    | T_COMPARISON_QUANTITY T_SYMBOL            { Once($1); ((ICurve)mCurrentItem).ComparisonQuantityName = Text($2); }
+    | T_COMPARISON_QUANTITY T_SYMBOL            { Once($1); if (mCurrentItem is ICurve curve) { curve.ComparisonQuantityName = Text($2); } }
     | T_CURVE_AXIS_REF T_SYMBOL                 { Once($1); SetAxisReference($2); }
     | dependent_characteristic
-    | T_DEPOSIT deposit                         { Once($1); ((IAxisProperties)Typedef()).Deposit = ToDeposit($2); }
-    | T_DISCRETE                                { Once($1); if (mTypedefTarget is IMeasurementTypedef m) { m.Discrete = true; } else { ((ICharacteristicTypedef)mTypedefTarget).Discrete = true; } }
+    | T_DEPOSIT deposit                         { Once($1); if (Typedef() is IAxisProperties a) { a.Deposit = ToDeposit($2); } }
+    | T_DISCRETE                                { Once($1); if (mTypedefTarget is IMeasurementTypedef m) { m.Discrete = true; } else if (mTypedefTarget is ICharacteristicTypedef c) { c.Discrete = true; } }
     | T_DISPLAY_IDENTIFIER T_SYMBOL             { Once($1); Variable().DisplayIdentifier = Text($2); }
     | T_ECU_ADDRESS number                      { Once($1); Variable().Address = UInt32($2); }
     | T_ECU_ADDRESS_EXTENSION integer           { Once($1); Variable().HasAddressExtension = true; Variable().AddressExtension = Int16($2); }
-    | T_ENCODING encoding                       { Once($1); ((IAsciiTypedef)mTypedefTarget).Encoding = ToEncoding($2); }
-    | T_ERROR_MASK T_LONG_VALUE                 { Once($1); ((IMeasurementTypedef)mTypedefTarget).ErrorMask = UInt64($2); }
-    | T_EXTENDED_LIMITS number number           { Once($1); var t = (ICalibrationTypedef)Typedef(); t.HasExtendedLimits = true; t.ExtendedMin = Double($2); t.ExtendedMax = Double($3); }
+    | T_ENCODING encoding                       { Once($1); if (mTypedefTarget is IAsciiTypedef a) { a.Encoding = ToEncoding($2); } }
+    | T_ERROR_MASK T_LONG_VALUE                 { Once($1); if (mTypedefTarget is IMeasurementTypedef m) { m.ErrorMask = UInt64($2); } }
+    | T_EXTENDED_LIMITS number number           { Once($1); if (Typedef() is ICalibrationTypedef t) { t.HasExtendedLimits = true; t.ExtendedMin = Double($2); t.ExtendedMax = Double($3); } }
     | T_FIX_AXIS_PAR number number T_LONG_VALUE { Once($1); SetFixAxis(true, Double($2), System.Math.Pow(2, Double($3)), Int32($4)); }
     | T_FIX_AXIS_PAR_DIST number number T_LONG_VALUE    { Once($1); SetFixAxis(true, Double($2), Double($3), Int32($4)); }
     | fix_axis_par_list
@@ -654,14 +654,14 @@ variable_item
     | T_MAX_GRAD number                         { Once($1); mAxisDescription.HasMaxGrad = true; mAxisDescription.MaxGrad = Double($2); }
     | T_MAX_REFRESH T_LONG_VALUE T_LONG_VALUE   { Once($1); Variable().HasMaxRefresh = true; Variable().MaxRefreshCse = UInt16($2); Variable().MaxRefreshRate = UInt32($3); }
     | T_MODEL_LINK string                       { Once($1); Variable().ModelLink = Text($2); }
-    | T_MONOTONY monotony                       { Once($1); ((IAxisProperties)Typedef()).Monotony = ToMonotony($2); }
+    | T_MONOTONY monotony                       { Once($1); if (Typedef() is IAxisProperties a) { a.Monotony = ToMonotony($2); } }
     | T_NUMBER T_LONG_VALUE                     { Once($1); if (mTypedefTarget is IAsciiTypedef a) { a.Length = UInt16($2); } else { AddDimension($2); } }
     | T_PHYS_UNIT string                        { Once($1); Typedef().HasPhysUnit = true; Typedef().PhysUnit = Text($2); }
     | T_READ_ONLY                               { Once($1); SetAccess(CalibrationAccess.ReadOnly); }
     | T_READ_WRITE                              { Once($1); if (mCurrentItem is IInstance instance) { instance.ReadWrite = true; } else { mMeasurement.Writable = true; } }
     | overwrite
     | T_REF_MEMORY_SEGMENT T_SYMBOL             { Once($1); Variable().MemorySegmentName = Text($2); }
-    | T_STEP_SIZE number                        { Once($1); var t = (ICalibrationTypedef)Typedef(); t.HasStepSize = true; t.StepSize = Double($2); }
+    | T_STEP_SIZE number                        { Once($1); if (Typedef() is ICalibrationTypedef t) { t.HasStepSize = true; t.StepSize = Double($2); } }
     | T_SYMBOL_LINK string integer              { Once($1); Variable().SymbolName = Text($2); Variable().SymbolOffset = Int32($3); }
     | virtual
     | virtual_characteristic
@@ -748,18 +748,18 @@ function_list
 map_list
     : T_BEGIN T_MAP_LIST names end_block
         {
-            foreach (string name in ((NodeTypeIdentList)$3).Identifiers) { ((ICuboid)mCurrentItem).AddMapReference(name); }
+            foreach (string name in ((NodeTypeIdentList)$3).Identifiers) { (mCurrentItem as ICuboid)?.AddMapReference(name); }
             CheckEnd("MAP_LIST", $4);
         }
     ;
 
 fix_axis_par_list
-    : T_BEGIN T_FIX_AXIS_PAR_LIST fix_axis_points end_block     { Once($2); ((IFixAxis)mAxisDescription).Equidistant = false; CheckEnd("FIX_AXIS_PAR_LIST", $4); }
+    : T_BEGIN T_FIX_AXIS_PAR_LIST fix_axis_points end_block     { Once($2); if (mAxisDescription is IFixAxis axis) { axis.Equidistant = false; } CheckEnd("FIX_AXIS_PAR_LIST", $4); }
     ;
 
 fix_axis_points
     : /* empty */
-    | fix_axis_points number                    { ((IFixAxis)mAxisDescription).AddFixAxisPoint(Double($2)); }
+    | fix_axis_points number                    { (mAxisDescription as IFixAxis)?.AddFixAxisPoint(Double($2)); }
     ;
 
 /* ---------------------------------------------------------------- COMPU_METHOD */
@@ -784,19 +784,23 @@ compu_method_items
 compu_method_item
     : T_COEFFS number number number number number number
         {
-            var rational = (IRationalConversion)mConversionMethod;
-            rational.A = Double($2); rational.B = Double($3); rational.C = Double($4);
-            rational.D = Double($5); rational.E = Double($6); rational.F = Double($7);
+            if (mConversionMethod is IRationalConversion rational)
+            {
+                rational.A = Double($2); rational.B = Double($3); rational.C = Double($4);
+                rational.D = Double($5); rational.E = Double($6); rational.F = Double($7);
+            }
         }
-    | T_COEFFS_LINEAR number number             { var linear = (ILinearConversion)mConversionMethod; linear.Factor = Double($2); linear.Offset = Double($3); }
+    | T_COEFFS_LINEAR number number             { if (mConversionMethod is ILinearConversion linear) { linear.Factor = Double($2); linear.Offset = Double($3); } }
     | T_COMPU_TAB_REF T_SYMBOL                  { SetTableReference($2); }
     | T_REF_UNIT T_SYMBOL                       { mConversionMethod.RefUnitName = Text($2); }
     | T_STATUS_STRING_REF T_SYMBOL              { mConversionMethod.StatusTableName = Text($2); }
     | T_BEGIN T_FORMULA string formula_inverse end_block
         {
-            var formula = (IFormulaConversion)mConversionMethod;
-            formula.Formula = Text($3);
-            if ($4 != null) { formula.HasInverseFormula = true; formula.InverseFormula = Text($4); }
+            if (mConversionMethod is IFormulaConversion formula)
+            {
+                formula.Formula = Text($3);
+                if ($4 != null) { formula.HasInverseFormula = true; formula.InverseFormula = Text($4); }
+            }
             CheckEnd("FORMULA", $5);
         }
     | invalid_keyword
@@ -918,15 +922,18 @@ folder_items
     ;
 
 folder_item
-    : T_ROOT                                    { ((IGroup)mCurrentItem).IsRoot = true; }
+    : T_ROOT                                    { if (mCurrentItem is IGroup group) { group.IsRoot = true; } }
     | annotation
     | T_BEGIN folder_list_keyword names end_block { AddFolderReferences($2, (NodeTypeIdentList)$3); CheckEnd(Text($2), $4); }
     | T_FRAME_MEASUREMENT identifiers           { AddFolderReferences($1, (NodeTypeIdentList)$2); }
-    | T_FUNCTION_VERSION string                 { ((IFunction)mCurrentItem).Version = Text($2); }
+    | T_FUNCTION_VERSION string                 { if (mCurrentItem is IFunction function) { function.Version = Text($2); } }
     | T_BEGIN T_AR_COMPONENT string component_prototype end_block
         {
-            ((IFunction)mCurrentItem).ComponentType = Text($3);
-            ((IFunction)mCurrentItem).ComponentProtoType = $4 != null ? Text($4) : null;
+            if (mCurrentItem is IFunction function)
+            {
+                function.ComponentType = Text($3);
+                function.ComponentProtoType = $4 != null ? Text($4) : null;
+            }
             CheckEnd("AR_COMPONENT", $5);
         }
     | T_BEGIN T_IF_DATA                         { ReadIfData(((IFolder)mCurrentItem).IfDataObjects); }
@@ -964,13 +971,15 @@ unit_type
 
 unit_items
     : /* empty */
-    | unit_items T_REF_UNIT T_SYMBOL            { ((IDerivedUnit)mUnit).RefUnitName = Text($3); }
-    | unit_items T_UNIT_CONVERSION number number    { ((IDerivedUnit)mUnit).Gradient = Double($3); ((IDerivedUnit)mUnit).Offset = Double($4); }
+    | unit_items T_REF_UNIT T_SYMBOL            { if (mUnit is IDerivedUnit derived) { derived.RefUnitName = Text($3); } }
+    | unit_items T_UNIT_CONVERSION number number    { if (mUnit is IDerivedUnit derived) { derived.Gradient = Double($3); derived.Offset = Double($4); } }
     | unit_items T_SI_EXPONENTS integer integer integer integer integer integer integer
         {
-            var si = (IExtendedSiUnit)mUnit;
-            si.Length = Int16($3); si.Mass = Int16($4); si.Time = Int16($5); si.ElectricCurrent = Int16($6);
-            si.Temperature = Int16($7); si.AmountOfSubstance = Int16($8); si.LuminousIntensity = Int16($9);
+            if (mUnit is IExtendedSiUnit si)
+            {
+                si.Length = Int16($3); si.Mass = Int16($4); si.Time = Int16($5); si.ElectricCurrent = Int16($6);
+                si.Temperature = Int16($7); si.AmountOfSubstance = Int16($8); si.LuminousIntensity = Int16($9);
+            }
         }
     ;
 
@@ -1041,6 +1050,7 @@ var_criterion_items
 
 var_address
     : /* empty */                               { $$ = null; }
+    | T_BEGIN T_VAR_ADDRESS end_block           { CheckEnd("VAR_ADDRESS", $3); $$ = null; }
     | T_BEGIN T_VAR_ADDRESS numbers end_block   { CheckEnd("VAR_ADDRESS", $4); $$ = $3; }
     ;
 

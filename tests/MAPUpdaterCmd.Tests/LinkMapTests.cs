@@ -48,12 +48,15 @@ namespace MAPUpdaterCmd.Tests
             "  SEGMENTS IN THE MODULE\n" +
             "  ======================\n" +
             "DATA16_Z\n" +
-            "  Relative segment, address: 0200 - 0205 (0x6 bytes), align: 1\n" +
+            "  Relative segment, address: 0200 - 0207 (0x8 bytes), align: 1\n" +
             "  Segment part 2.             Intra module refs:   main\n" +
             "           ENTRY                   ADDRESS         REF BY\n" +
             "           =====                   =======         ======\n" +
-            "           EngineSpeed             0200\n" +
+            "           EngineSpeed             0200            main (main)\n" +
+            "                                                   ctrl_step (ctrl)\n" +
             "           Gain                    0202\n" +
+            "           Ctrl_StateTableWithAVeryLongNameIndeed\n" +
+            "                                   0206\n" +
             "-------------------------------------------------------------------------\n" +
             "CODE\n" +
             "  Relative segment, address: F800 - F80F (0x10 bytes), align: 1\n" +
@@ -126,6 +129,9 @@ namespace MAPUpdaterCmd.Tests
             IEntry gain = map.GetEntryByName("Gain", ArrayIndexForm.PdbFormat1);
             Assert.Equal(0x202UL, gain.Address);
             Assert.Equal(4UL, gain.Type.Size);
+            IEntry table = map.GetEntryByName("Ctrl_StateTableWithAVeryLongNameIndeed", ArrayIndexForm.PdbFormat1);
+            Assert.Equal(0x206UL, table.Address);
+            Assert.Equal(2UL, table.Type.Size);
             Assert.Null(map.GetEntryByName("main", ArrayIndexForm.PdbFormat1));
         }
 

@@ -126,7 +126,8 @@ internal class VIARReader : VFormatReader
 	/// <summary>
 	/// Reads an XLINK ENTRY / ADDRESS list of a segment part up to its end. The part's line
 	/// "Relative segment, address: first - last" above the list bounds the last entry's size; the symbols
-	/// of code segments are left out.
+	/// of code segments are left out. An entry's further REF BY lines are passed over, and a name too long for
+	/// the ENTRY column has its address on the next line.
 	/// </summary>
 	/// <returns>the index of the last line read</returns>
 	private int ReadXlinkEntryList(VMapFile mapFile, string[] lines, int index)
@@ -151,10 +152,33 @@ internal class VIARReader : VFormatReader
 
 		var names = new List<string>();
 		var addresses = new List<uint>();
+		int entryColumn = lines[index - 2].IndexOf("ENTRY", StringComparison.Ordinal);
+		string pendingName = null;
 		for (; index < lines.Length; index++)
 		{
 			string[] tokens = lines[index].Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
-			if (tokens.Length < 2 || !TryParseHex(tokens[1], out uint address))
+			int column = lines[index].Length - lines[index].TrimStart().Length;
+			if (tokens.Length == 0 || column < entryColumn || tokens[0].StartsWith("-", StringComparison.Ordinal) || tokens[0].StartsWith("*", StringComparison.Ordinal))
+			{
+				break;
+			}
+			if (column > entryColumn)
+			{
+				// the address of a name too long for the ENTRY column, or a further REF BY line
+				if (pendingName != null && TryParseHex(tokens[0], out uint pendingAddress))
+				{
+					names.Add(pendingName);
+					addresses.Add(pendingAddress);
+				}
+				pendingName = null;
+				continue;
+			}
+			if (tokens.Length == 1)
+			{
+				pendingName = tokens[0];
+				continue;
+			}
+			if (!TryParseHex(tokens[1], out uint address))
 			{
 				break;
 			}

@@ -52,7 +52,7 @@ namespace Vector.MCD.ASAP2.Updater.Internal
             IMapSymbolProvider mapSymbol = mMapFile.FindMapSymbol(symbolName);
             if (mapSymbol is not { AddressValid: true })
             {
-                var message = string.Format(CultureInfo.CurrentCulture, Resources.kStrMapSymbolNotFound3, symbolName, variable.Name);
+                var message = string.Format(CultureInfo.CurrentCulture, Resources.kStrMapSymbolNotFound3, symbolName);
                 mNotificationHandler.ErrorMessage(ErrorType.Warning, ErrorCode.MapSymbolNotFound, variable, message);
                 if (mSettings.UpdateAdressToZero && variable.Address != 0)
                 {

@@ -267,7 +267,11 @@ namespace Vector.MCD.ASAP2Updater
         /// <param name="dataEntry">data entry object from the symbol</param>
         internal static DataType GetDataTypeFromMapEntryType(IEntryType entryType, IDataEntry dataEntry)
         {
-            IEntryType type = GetRefType(entryType);
+            IEntryType type = entryType;
+            while (!(type is IPointerEntryType) && GetRefTypeInternal(type, out IEntryType tempType))
+            {
+                type = tempType;
+            }
 
             if (type is IEnumTable enumTable)
             {

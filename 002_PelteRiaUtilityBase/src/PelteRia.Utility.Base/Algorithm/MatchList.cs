@@ -117,7 +117,8 @@ namespace PelteRia.Utility.Base.Algorithm
             var valuesOldRight = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
             foreach (var pair in rightValues)
             {
-                valuesOldRight.Add(pair, pair);
+                if (!valuesOldRight.ContainsKey(pair))
+                    valuesOldRight.Add(pair, pair);
             }
             var mappingCurrent = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
             IListMapping mappingIst = GetCurrentMapping(true);

@@ -259,7 +259,8 @@ internal class Updater : IUpdater
 
                 if (identifierString.Length > 0 && identifierValid)
                 {
-                    UpdateEpkIdentifier(database, identifierString);
+                    module.EpkString = identifierString;
+                    mNotificationHandler.AddModifiedItem(module, ItemModificationType.Edit);
                 }
             }
         }

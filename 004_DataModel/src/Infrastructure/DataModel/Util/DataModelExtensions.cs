@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Vector.MCD.LinkMap.DataModel.Symbols;
 
 namespace Vector.MCD.LinkMap.DataModel.Util
@@ -60,7 +61,9 @@ namespace Vector.MCD.LinkMap.DataModel.Util
             uint[] arrDimensionSizes)
         {
             if (x.Scope.UniqueId == objIdOfParentScope && x.Type.UniqueId == objIdEntryType &&
-                x.ArrDimensionSizes == arrDimensionSizes)
+                (x.ArrDimensionSizes == arrDimensionSizes ||
+                 (x.ArrDimensionSizes != null && arrDimensionSizes != null &&
+                  x.ArrDimensionSizes.SequenceEqual(arrDimensionSizes))))
                 return true;
             return false;
         }

@@ -71,6 +71,7 @@ namespace Vector.MCD.LinkMap.DataModel.Symbols
             this.FunctionType = functionType;
             this.UniqueId = uniqueId;
             this.ParentScope = parentScope;
+            this.Scope = parentScope;
             this.Size = 0;
             this.CompileUnit = compileUnit;
             this.Anonymous = anonymous;

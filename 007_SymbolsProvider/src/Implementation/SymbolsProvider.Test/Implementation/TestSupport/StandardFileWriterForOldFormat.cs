@@ -43,7 +43,7 @@ namespace Vector.MCD.LinkMap.SymbolsProvider.TestSupport
                         var bitfieldDataEntry = entry.DataEntry as IBitfieldDataEntry;
                         if (bitfieldDataEntry != null)
                         {
-                            var tTag = IsSignedBaseType(type) ? "UBIT" : "BIT";
+                            var tTag = IsSignedBaseType(type) ? "BIT" : "UBIT";
                             sw.WriteLine("{0} {1:X8}h {2}{3} {4}", name, addr, tTag, bitfieldDataEntry.BitSize, bitfieldDataEntry.BitOffset);
                             continue;
                         }
@@ -209,19 +209,19 @@ namespace Vector.MCD.LinkMap.SymbolsProvider.TestSupport
                     case BasicTypes.BtInt32:
                         return true;
                     case BasicTypes.BtInt64:
-                        return false;
+                        return true;
                     case BasicTypes.BtLong:
                         return true;
                     case BasicTypes.BtUByte:
-                        return true;
+                        return false;
                     case BasicTypes.BtUShort:
                         return false;
                     case BasicTypes.BtUInt32:
-                        return true;
+                        return false;
                     case BasicTypes.BtUInt64:
                         return false;
                     case BasicTypes.BtULong:
-                        return true;
+                        return false;
                     case BasicTypes.BtFloat32:
                         return true;
                     case BasicTypes.BtDouble:
@@ -235,7 +235,7 @@ namespace Vector.MCD.LinkMap.SymbolsProvider.TestSupport
                     case BasicTypes.BtWChar:
                         return false;
                     case BasicTypes.BtUChar:
-                        return true;
+                        return false;
                     default:
                         return false;
                 }

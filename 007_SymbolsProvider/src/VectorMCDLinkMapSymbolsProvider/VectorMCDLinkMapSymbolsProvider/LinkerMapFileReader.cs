@@ -247,7 +247,7 @@ namespace Vector.MCD.LinkMap.SymbolsProvider
 
 		private string GetIniFilePath()
 		{
-			if (UserDefinedIniFilePath != null)
+			if (!string.IsNullOrEmpty(UserDefinedIniFilePath))
 				return UserDefinedIniFilePath;
 
 			string folderPath = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);

@@ -102,6 +102,7 @@ namespace Vector.MCD.LinkMap.SymbolsProvider
 				case MapFormatNumber.COFF_DWARF:
 				case MapFormatNumber.EXE_DWARF:
 				case MapFormatNumber.ELF_DWARF_Ext:
+				case MapFormatNumber.COFF_DWARF_Ext:
 				case MapFormatNumber.EXE_DWARF_Ext:
 					return "ELF";
 
@@ -121,6 +122,7 @@ namespace Vector.MCD.LinkMap.SymbolsProvider
 					return "GREENHILL";
 
 				case MapFormatNumber.Microsoft_pdb:
+				case MapFormatNumber.Microsoft_pdb_Ext:
 					return "PDB";
 			}
 

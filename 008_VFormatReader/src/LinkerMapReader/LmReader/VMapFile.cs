@@ -373,7 +373,7 @@ namespace Vector.MCD.LinkMapReader
         {
             VMapEntry entry = new VMapEntry(this);
             entry.CopyAllMembers(refEntry.pOrig);
-            entry.Address = refEntry.pOrig != null ? refEntry.pOrig.Address : refEntry.address;
+            entry.Address = refEntry.address;
             return entry;
         }
 

@@ -131,7 +131,7 @@ internal unsafe partial class Module1
         || gyg((bq*)ptr) is null)
             return default;
         string n = new string(kwx((ATL.cd*)name));
-        return gyf((bq*)*(long*)wrapper).CreateFunction(n, objIdFunctionType, objIdParentScope != 0);
+        return gyf((bq*)*(long*)wrapper).CreateFunction(n, objIdFunctionType, objIdParentScope, false);
     }
     internal static ulong gxu(VCLIFactoryWrapper* wrapper, ATL.bk* name, ulong objIdFunctionType, ulong objIdParentScope, ulong objIdCompileUnit)
     {

@@ -87,7 +87,7 @@ namespace PelteRia.Utility.FormulaParser.Internal
                     case OperatorType.BoolCast:
                         {
                             MultiDimValue value = stack.Peek();
-                            value.Values[0] = (int) AssertScalarValue(value, "bool");
+                            value.Values[0] = AssertScalarValue(value, "bool").Equals(0) ? 0 : 1;
                             break;
                         }
 

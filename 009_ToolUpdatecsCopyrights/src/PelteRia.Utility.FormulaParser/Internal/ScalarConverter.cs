@@ -60,7 +60,7 @@ namespace PelteRia.Utility.FormulaParser.Internal
                     case OperatorType.BoolCast:
                     {
                         double result1 = operationResultStack.Pop();
-                        operationResultStack.Push((int) result1);
+                        operationResultStack.Push(result1.Equals(0) ? 0 : 1);
                     }
                         break;
 

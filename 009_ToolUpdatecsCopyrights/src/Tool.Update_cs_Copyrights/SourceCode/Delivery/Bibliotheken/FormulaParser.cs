@@ -613,6 +613,8 @@ namespace PelteRia.Utility.FormulaParser.Internal
                 {
                     case OperatorType.Param:
                     case OperatorType.ParamAsLong:
+                    case OperatorType.ParamHex:
+                    case OperatorType.SignalTime:
                         if (operator2.SignalIndex > num)
                         {
                             num = operator2.SignalIndex;

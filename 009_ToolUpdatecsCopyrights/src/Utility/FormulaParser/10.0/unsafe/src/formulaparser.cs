@@ -794,7 +794,8 @@ namespace PelteRia.Utility.FormulaParser.Internal
                     }
                     catch (System.Exception)
                     {
-                        return (int)Tokens.error;
+                        this.yylval = new NodeTypeString(symbol);
+                        return (int)Tokens.T_SYMBOL;
                     }
                     if (index <= 1)
                     {

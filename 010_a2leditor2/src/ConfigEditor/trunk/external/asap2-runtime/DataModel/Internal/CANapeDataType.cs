@@ -167,9 +167,13 @@ namespace Vector.MCD.ASAP2.DataModel.Internal
 
                         break;
                     case 'F': // FLOAT16_IEEE, FLOAT32_IEEE, FLOAT64_IEEE
-                        if (dataTypeString.Equals("FLOAT16"))
+                        if (dataTypeString.StartsWith("FLOAT16", StringComparison.Ordinal))
                         {
                             EnumDataType = EnumDataType.kDclassFloat16;
+                        }
+                        else if (dataTypeString.StartsWith("FLOAT64", StringComparison.Ordinal))
+                        {
+                            EnumDataType = EnumDataType.kDclassDouble;
                         }
                         else
                         {

@@ -319,7 +319,7 @@ namespace Vector.MCD.ASAP2.DataModel.Internal
           mCurrentPrefix = currentPrefix;
         }
       }
-      if (!validPrefixForComposite && !String.IsNullOrEmpty(tag))
+      if (!validPrefixForComposite && !String.IsNullOrEmpty(tag) && !(ifDataObject is IfDataTaggedUnion))
       {
         //Rollback added "\n" (and all spaces added with it).
         mString.Remove(mString.Length - 1, 1);

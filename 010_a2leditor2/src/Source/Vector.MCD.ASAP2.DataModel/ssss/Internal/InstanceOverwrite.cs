@@ -71,6 +71,7 @@ namespace Vector.MCD.ASAP2.DataModel.Internal
             set
             {
                 mRefConversion.Item = value;
+                HasConversion = true;
                 if (value == null)
                 {
                     mRefConversion.Name = string.Empty;

@@ -90,8 +90,7 @@ namespace Vector.MCD.ASAP2.DataModel.Internal
         {
             get
             {
-                return ((AccessType == CalibrationAccess.ReadOnly) ||
-                     (AccessType == CalibrationAccess.Full));
+                return (AccessType == CalibrationAccess.Full);
             }
         }               
         #endregion

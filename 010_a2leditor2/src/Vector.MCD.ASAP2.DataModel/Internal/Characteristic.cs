@@ -121,8 +121,7 @@ namespace Vector.MCD.ASAP2.DataModel.Internal
         {
             get
             {
-                return ((Access == CalibrationAccess.ReadOnly) ||
-                     (Access == CalibrationAccess.Full));
+                return (Access == CalibrationAccess.Full);
             }
         }
         #endregion

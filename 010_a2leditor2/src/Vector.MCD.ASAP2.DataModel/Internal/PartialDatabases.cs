@@ -36,8 +36,9 @@ namespace Vector.MCD.ASAP2.DataModel.Internal
         {
             IPartialDatabase database = new PartialDatabase(fullPath, originalFilename);
 
+            UInt16 index = mPartialDatabases.Count == 0 ? (UInt16)0 : (UInt16)(mPartialDatabases.Max(item => (int)item.Index) + 1);
             mPartialDatabases.Add(database);
-            database.Index = (UInt16)(mPartialDatabases.Count - 1);
+            database.Index = index;
 
             return database;
         }

@@ -307,6 +307,12 @@ namespace Vector.MCD.ASAP2.DataModel.Internal
         /// <returns>true if variable is found</returns>
         public bool ContainsVariable(IVariable variable, bool searchRecursive)
         {
+            return ContainsVariable(variable, searchRecursive, new HashSet<IFolder>());
+        }
+
+        private bool ContainsVariable(IVariable variable, bool searchRecursive, HashSet<IFolder> alreadyCheckedFolders)
+        {
+            alreadyCheckedFolders.Add(this);
             foreach (var references in mVariables.Values)
             {
                 foreach (var reference in references)
@@ -323,9 +329,9 @@ namespace Vector.MCD.ASAP2.DataModel.Internal
                 foreach (var subGroup in mSubFolders)
                 {
                     Folder subFolder = subGroup.Item as Folder;
-                    if (subFolder != null)
+                    if ((subFolder != null) && !alreadyCheckedFolders.Contains(subFolder))
                     {
-                        if (subFolder.ContainsVariable(variable, true))
+                        if (subFolder.ContainsVariable(variable, true, alreadyCheckedFolders))
                         {
                             return true;
                         }
@@ -345,7 +351,7 @@ namespace Vector.MCD.ASAP2.DataModel.Internal
         {
             if (variable != null)
             {
-                NamedReference reference = new NamedReference(variable.Name, refType);
+                NamedReference reference = new NamedReference(variable.Name, refType) {Item = variable};
                 List<NamedReference> variables;
                 mVariables.TryGetValue(variable.Name, out variables);
                 if (variables == null)
@@ -354,6 +360,7 @@ namespace Vector.MCD.ASAP2.DataModel.Internal
                     mVariables.Add(variable.Name, variables);
                 }
                 variables.Add(reference);
+                variable.AddToFolder(this, refType);
             }
         }
 

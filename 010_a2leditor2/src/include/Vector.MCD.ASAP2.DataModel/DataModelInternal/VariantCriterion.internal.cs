@@ -92,6 +92,7 @@ namespace Vector.MCD.ASAP2.DataModel.Internal
       Comment = source.Comment;
 
       mSelector.Name = source.mSelector.Name;
+      mSelector.ReferenceType = source.mSelector.ReferenceType;
       mSelector.Item = source.mSelector.Item;
 
       mVariants.Clear ();

@@ -35,7 +35,7 @@ namespace MAPUpdaterCmd.Tests
       ALIGNMENT_BYTE 1
       ALIGNMENT_WORD 2
     /end MOD_COMMON
-    /begin MEASUREMENT EngineSpeed ""speed"" UWORD CM_RPM 1 0.5 0 8000
+    /begin MEASUREMENT EngineSpeed ""speed"" UWORD CM_RPM 1 0.5 0 0xFFFF
       ECU_ADDRESS 0x1000
       SYMBOL_LINK ""EngineSpeed"" 0
       DISPLAY_IDENTIFIER Speed
@@ -122,7 +122,7 @@ namespace MAPUpdaterCmd.Tests
             Assert.Matches(@"MEMORY_SEGMENT\s+Ram ""ram"" DATA RAM INTERN 0x20000000 0x1000 -1 -1 -1 -1 -1", text);
             Assert.Matches(@"/begin CALIBRATION_HANDLE\s+0x10 0x20\s+CALIBRATION_HANDLE_TEXT ""page""", text);
             Assert.Contains("BYTE_ORDER MSB_FIRST", text);
-            Assert.Matches(@"/begin MEASUREMENT EngineSpeed ""speed""\s+UWORD CM_RPM 1 0.5 0 8000[\s\S]*BIT_MASK 0xFFF[\s\S]*DISPLAY_IDENTIFIER Speed[\s\S]*ECU_ADDRESS 0x1000[\s\S]*SYMBOL_LINK ""EngineSpeed"" 0", text);
+            Assert.Matches(@"/begin MEASUREMENT EngineSpeed ""speed""\s+UWORD CM_RPM 1 0.5 0 65535[\s\S]*BIT_MASK 0xFFF[\s\S]*DISPLAY_IDENTIFIER Speed[\s\S]*ECU_ADDRESS 0x1000[\s\S]*SYMBOL_LINK ""EngineSpeed"" 0", text);
             Assert.Matches(@"/begin CHARACTERISTIC Gain ""gain""\s+VALUE 0x2000 RL_WORD 0 CM_RPM -10 10.5[\s\S]*FORMAT ""%5.2""", text);
             Assert.Matches(@"/begin AXIS_DESCR\s+COM_AXIS EngineSpeed CM_RPM 8 0 8000\s+AXIS_PTS_REF SpeedAxis", text);
             Assert.Matches(@"/begin AXIS_PTS SpeedAxis ""axis""\s+0x3000 EngineSpeed RL_AXIS 0 CM_RPM 8 0 8000", text);

@@ -103,7 +103,7 @@ namespace Vector.MCD.ASAP2.Reader.Internal
         {
             try
             {
-                return (double)(HexString!=null ? BigInteger.Parse(HexString, System.Globalization.NumberStyles.HexNumber) : BigValue);
+                return (double)(HexString!=null ? BigInteger.Parse("0" + HexString, System.Globalization.NumberStyles.HexNumber) : BigValue);
             }
             catch (System.Exception)
             {

@@ -1464,7 +1464,8 @@ namespace Vector.MCD.ASAP2.Reader.Internal
                                 token = GetNextOptimizedToken();
                                 tokenType = (token != null) ? token.TokenType : IfDataTokenType.TypeNone;
                             }
-                        } while (tokenType == storedTokenType);
+                        } while ((tokenType == storedTokenType) ||
+                                 (tokenType == IfDataTokenType.TypeInt && storedTokenType == IfDataTokenType.TypeDouble));
 
                         // Only a token read ahead is put back
                         if (amlDefinition.Repeatable && !amlDefinition.HasTag)

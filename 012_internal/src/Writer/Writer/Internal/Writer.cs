@@ -629,9 +629,12 @@ namespace Vector.MCD.ASAP2.Writer.Internal
 			{
 				// something non-user made went wrong, notify user
 				mNotificationHandler.ErrorMessage(ErrorCode.InternalError, null, "internal error", ex);
+				throw;
 			}
-
-			ClosePartialDatabaseFiles();
+			finally
+			{
+				ClosePartialDatabaseFiles();
+			}
 		}
 		#endregion Private Methods
 	}

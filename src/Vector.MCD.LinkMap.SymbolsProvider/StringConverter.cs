@@ -13,7 +13,7 @@ namespace Vector.MCD.LinkMap.SymbolsProvider
         /// </summary>
         public static string Normalize(string fullName, ArrayIndexForm originalIndexForm)
         {
-            string string0 = fullName;
+            string normalizedName = fullName;
 
             RegexOptions options = RegexOptions.None;
             Regex regex;
@@ -30,28 +30,28 @@ namespace Vector.MCD.LinkMap.SymbolsProvider
                 case ArrayIndexForm.OmfFormat5:
                 case ArrayIndexForm.IEEEFormat0:
                     regex = new Regex(@"^.*(\._[0-9]+_)+([\.\[].*)?$", options);
-                    while (regex.IsMatch(string0))
+                    while (regex.IsMatch(normalizedName))
                     {
-                        Group group = regex.Match(string0).Groups[1];
+                        Group group = regex.Match(normalizedName).Groups[1];
                         UInt32 number = UInt32.Parse(group.Value.Substring(2, group.Value.Length - 3));
-                        string0 = string0.Substring(0, group.Index) + "[" +  number + "]" + string0.Substring(group.Index + group.Length);
+                        normalizedName = normalizedName.Substring(0, group.Index) + "[" +  number + "]" + normalizedName.Substring(group.Index + group.Length);
                     }
                     break;
 
                 case ArrayIndexForm.ElfFormat2:
                     regex = new Regex(@"^.+\._([0-9]+_)+([\.\[].+)?$", options);
-                    while (regex.IsMatch(string0))
+                    while (regex.IsMatch(normalizedName))
                     {
-                        Group group = regex.Match(string0).Groups[1];
+                        Group group = regex.Match(normalizedName).Groups[1];
                         UInt32 number = UInt32.Parse(group.Value.Substring(0, group.Value.Length - 1));
-                        string0 = string0.Substring(0, group.Index) + "[" +  number + "]" + string0.Substring(group.Index + group.Length);
+                        normalizedName = normalizedName.Substring(0, group.Index) + "[" +  number + "]" + normalizedName.Substring(group.Index + group.Length);
                     }
 
                     regex = new Regex(@"^.+\._(\[[0-9]+\])([\.\[].+)?$", options);
-                    while (regex.IsMatch(string0))
+                    while (regex.IsMatch(normalizedName))
                     {
-                        Group group = regex.Match(string0).Groups[1];
-                        string0 = string0.Substring(0, group.Index - 2) + string0.Substring(group.Index);
+                        Group group = regex.Match(normalizedName).Groups[1];
+                        normalizedName = normalizedName.Substring(0, group.Index - 2) + normalizedName.Substring(group.Index);
                     }
                     break;
 
@@ -59,11 +59,11 @@ namespace Vector.MCD.LinkMap.SymbolsProvider
                 case ArrayIndexForm.OmfFormat2:
                 case ArrayIndexForm.OmfFormat3:
                     regex = new Regex(@"^.*(_[0-9]+_)+([\.\[].*)?$", options);
-                    while (regex.IsMatch(string0))
+                    while (regex.IsMatch(normalizedName))
                     {
-                        Group group = regex.Match(string0).Groups[1];
+                        Group group = regex.Match(normalizedName).Groups[1];
                         UInt32 number = UInt32.Parse(group.Value.Substring(1, group.Value.Length - 2));
-                        string0 = string0.Substring(0, group.Index) + "[" +  number + "]" + string0.Substring(group.Index + group.Length);
+                        normalizedName = normalizedName.Substring(0, group.Index) + "[" +  number + "]" + normalizedName.Substring(group.Index + group.Length);
                     }
                     break;
 
@@ -71,28 +71,28 @@ namespace Vector.MCD.LinkMap.SymbolsProvider
                 case ArrayIndexForm.ElfFormat5:
                 case ArrayIndexForm.CoffFormat0:
                     regex = new Regex(@"^.*(\._[0-9]+_)+([\.\[].*)?$", options);
-                    while (regex.IsMatch(string0))
+                    while (regex.IsMatch(normalizedName))
                     {
-                        Group group = regex.Match(string0).Groups[1];
+                        Group group = regex.Match(normalizedName).Groups[1];
                         UInt32 number = UInt32.Parse(group.Value.Substring(2, group.Value.Length - 3));
-                        string0 = string0.Substring(0, group.Index) + "[" +  number + "]" + string0.Substring(group.Index + group.Length);
+                        normalizedName = normalizedName.Substring(0, group.Index) + "[" +  number + "]" + normalizedName.Substring(group.Index + group.Length);
                     }
                     break;
 
                 case ArrayIndexForm.ElfFormat6:
                     regex = new Regex(@"^.+_([0-9]+_)+([\.\[].+)?$", options);
-                    while (regex.IsMatch(string0))
+                    while (regex.IsMatch(normalizedName))
                     {
-                        Group group = regex.Match(string0).Groups[1];
+                        Group group = regex.Match(normalizedName).Groups[1];
                         UInt32 number = UInt32.Parse(group.Value.Substring(0, group.Value.Length - 1));
-                        string0 = string0.Substring(0, group.Index) + "[" +  number + "]" + string0.Substring(group.Index + group.Length);
+                        normalizedName = normalizedName.Substring(0, group.Index) + "[" +  number + "]" + normalizedName.Substring(group.Index + group.Length);
                     }
 
                     regex = new Regex(@"^.+_(\[[0-9]+\])([\.\[].+)?$", options);
-                    while (regex.IsMatch(string0))
+                    while (regex.IsMatch(normalizedName))
                     {
-                        Group group = regex.Match(string0).Groups[1];
-                        string0 = string0.Substring(0, group.Index - 1) + string0.Substring(group.Index);
+                        Group group = regex.Match(normalizedName).Groups[1];
+                        normalizedName = normalizedName.Substring(0, group.Index - 1) + normalizedName.Substring(group.Index);
                     }
                     break;
 
@@ -100,57 +100,57 @@ namespace Vector.MCD.LinkMap.SymbolsProvider
                 case ArrayIndexForm.UbrofFormat2:
                 case ArrayIndexForm.UbrofFormat3:
                     regex = new Regex(@"(_[0-9]+_)(?=\.|\[|\Z)", options);
-                    while (regex.IsMatch(string0))
+                    while (regex.IsMatch(normalizedName))
                     {
-                        Group group = regex.Match(string0).Groups[1];
+                        Group group = regex.Match(normalizedName).Groups[1];
                         UInt32 number = UInt32.Parse(group.Value.Substring(1, group.Value.Length - 2));
-                        string0 = string0.Substring(0, group.Index) + "[" +  number + "]" + string0.Substring(group.Index + group.Length);
+                        normalizedName = normalizedName.Substring(0, group.Index) + "[" +  number + "]" + normalizedName.Substring(group.Index + group.Length);
                     }
                     break;
 
                 case ArrayIndexForm.ElfFormat8:
                     regex = new Regex(@"^.*[^\.](\.[0-9]+)", options);
-                    while (regex.IsMatch(string0))
+                    while (regex.IsMatch(normalizedName))
                     {
-                        Group group = regex.Match(string0).Groups[1];
+                        Group group = regex.Match(normalizedName).Groups[1];
                         UInt32 number = UInt32.Parse(group.Value.Substring(1, group.Value.Length - 1));
-                        string0 = string0.Substring(0, group.Index) + "[" +  number + "]" + string0.Substring(group.Index + group.Length);
+                        normalizedName = normalizedName.Substring(0, group.Index) + "[" +  number + "]" + normalizedName.Substring(group.Index + group.Length);
                     }
                     break;
 
                 case ArrayIndexForm.PdbFormatMinus:
                     regex = new Regex(@"(\[0[0-9]+\])", options);
-                    while (regex.IsMatch(string0))
+                    while (regex.IsMatch(normalizedName))
                     {
-                        Group group = regex.Match(string0).Groups[1];
+                        Group group = regex.Match(normalizedName).Groups[1];
                         UInt32 number = UInt32.Parse(group.Value.Substring(2, group.Value.Length - 3));
-                        string0 = string0.Substring(0, group.Index) + "[" +  number + "]" + string0.Substring(group.Index + group.Length);
+                        normalizedName = normalizedName.Substring(0, group.Index) + "[" +  number + "]" + normalizedName.Substring(group.Index + group.Length);
                     }
                     break;
 
                 case ArrayIndexForm.PdbFormat2:
                 case ArrayIndexForm.PdbFormat3:
                     regex = new Regex(@"^.*(_[0-9]+_\.)", options);
-                    while (regex.IsMatch(string0))
+                    while (regex.IsMatch(normalizedName))
                     {
-                        Group group = regex.Match(string0).Groups[1];
+                        Group group = regex.Match(normalizedName).Groups[1];
                         UInt32 number = UInt32.Parse(group.Value.Substring(1, group.Value.Length - 3));
-                        string0 = string0.Substring(0, group.Index) + "[" +  number + "]" + string0.Substring(group.Index + group.Length);
+                        normalizedName = normalizedName.Substring(0, group.Index) + "[" +  number + "]" + normalizedName.Substring(group.Index + group.Length);
                     }
                     break;
 
                 case ArrayIndexForm.PdbFormat4:
                     regex = new Regex(@"^.*(\._[0-9]+_\.)+([\.\[].*)?$", options);
-                    while (regex.IsMatch(string0))
+                    while (regex.IsMatch(normalizedName))
                     {
-                        Group group = regex.Match(string0).Groups[1];
+                        Group group = regex.Match(normalizedName).Groups[1];
                         UInt32 number = UInt32.Parse(group.Value.Substring(2, group.Value.Length - 4));
-                        string0 = string0.Substring(0, group.Index) + "[" + number + "]" + string0.Substring(group.Index + group.Length);
+                        normalizedName = normalizedName.Substring(0, group.Index) + "[" + number + "]" + normalizedName.Substring(group.Index + group.Length);
                     }
                     break;
             }
 
-            return string0;
+            return normalizedName;
         }
     }
 }

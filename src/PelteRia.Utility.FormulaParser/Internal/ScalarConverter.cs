@@ -59,8 +59,8 @@ namespace PelteRia.Utility.FormulaParser.Internal
 
                     case OperatorType.BoolCast:
                     {
-                        double result1 = operationResultStack.Pop();
-                        operationResultStack.Push(result1.Equals(0) ? 0 : 1);
+                        double operand = operationResultStack.Pop();
+                        operationResultStack.Push(operand.Equals(0) ? 0 : 1);
                     }
                         break;
 
@@ -241,16 +241,16 @@ namespace PelteRia.Utility.FormulaParser.Internal
                         break;
                     case OperatorType.And:
                     {
-                        bool arga2 = !(operationResultStack.Pop().Equals(0));
-                        bool arga1 = !(operationResultStack.Pop().Equals(0));
-                        operationResultStack.Push((arga2 && arga1) ? 1 : 0);
+                        bool right = !(operationResultStack.Pop().Equals(0));
+                        bool left = !(operationResultStack.Pop().Equals(0));
+                        operationResultStack.Push((right && left) ? 1 : 0);
                         break;
                     }
                     case OperatorType.Or:
                     {
-                        bool arga2 = !(operationResultStack.Pop().Equals(0));
-                        bool arga1 = !(operationResultStack.Pop().Equals(0));
-                        operationResultStack.Push((arga2 | arga1) ? 1 : 0);
+                        bool right = !(operationResultStack.Pop().Equals(0));
+                        bool left = !(operationResultStack.Pop().Equals(0));
+                        operationResultStack.Push((right | left) ? 1 : 0);
                         break;
                     }
                     case OperatorType.Not:
@@ -261,23 +261,23 @@ namespace PelteRia.Utility.FormulaParser.Internal
                     }
                     case OperatorType.BitAnd:
                     {
-                        int arga2 = (int) operationResultStack.Pop();
-                        int arga1 = (int) operationResultStack.Pop();
-                        operationResultStack.Push(arga1 & arga2);
+                        int right = (int) operationResultStack.Pop();
+                        int left = (int) operationResultStack.Pop();
+                        operationResultStack.Push(left & right);
                         break;
                     }
                     case OperatorType.BitOr:
                     {
-                        int arga2 = (int) operationResultStack.Pop();
-                        int arga1 = (int) operationResultStack.Pop();
-                        operationResultStack.Push(arga1 | arga2);
+                        int right = (int) operationResultStack.Pop();
+                        int left = (int) operationResultStack.Pop();
+                        operationResultStack.Push(left | right);
                         break;
                     }
                     case OperatorType.BitXor:
                     {
-                        int arga2 = (int) operationResultStack.Pop();
-                        int arga1 = (int) operationResultStack.Pop();
-                        operationResultStack.Push(arga1 ^ arga2);
+                        int right = (int) operationResultStack.Pop();
+                        int left = (int) operationResultStack.Pop();
+                        operationResultStack.Push(left ^ right);
                         break;
                     }
                     case OperatorType.BitNot:

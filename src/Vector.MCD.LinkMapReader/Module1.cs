@@ -8,217 +8,217 @@ using Vector.MCD.LinkMapReader;
 
 internal unsafe partial class Module1
 {
-    internal static ulong gxh(VCLIFactoryWrapper* wrapper, ATL.bk* memberName, ulong objIdOfMemberType, ulong objIdOfParentClass, uint byteOffset, short addressExtension, [MarshalAs(UnmanagedType.U1)] bool addressExtensionIsValid)
+    internal static ulong CreateMemberDataId(VCLIFactoryWrapper* wrapper, ATL.bk* memberName, ulong objIdOfMemberType, ulong objIdOfParentClass, uint byteOffset, short addressExtension, [MarshalAs(UnmanagedType.U1)] bool addressExtensionIsValid)
     {
         ulong ptr = (ulong)*(long*)wrapper;
         if(ptr == 0
-        || gyg((bq*)ptr) is null)
+        || GetFactoryIfValid((bq*)ptr) is null)
             return default;
         string n = new string(kwx((ATL.cd*)memberName));
-        return gyf((bq*)*(long*)wrapper).CreateMemberData(n, objIdOfMemberType, objIdOfParentClass, byteOffset, addressExtension, addressExtensionIsValid);
+        return GetFactoryFromHandle((bq*)*(long*)wrapper).CreateMemberData(n, objIdOfMemberType, objIdOfParentClass, byteOffset, addressExtension, addressExtensionIsValid);
     }
-    internal static ulong gxi(VCLIFactoryWrapper* wrapper, ATL.bk* memberName, ulong objIdOfMemberType, ulong objIdOfParentClass, ulong address, [MarshalAs(UnmanagedType.U1)] bool addressIsValid, short addressExtension, [MarshalAs(UnmanagedType.U1)] bool addressExtensionIsValid)
+    internal static ulong CreateMemberStaticDataId(VCLIFactoryWrapper* wrapper, ATL.bk* memberName, ulong objIdOfMemberType, ulong objIdOfParentClass, ulong address, [MarshalAs(UnmanagedType.U1)] bool addressIsValid, short addressExtension, [MarshalAs(UnmanagedType.U1)] bool addressExtensionIsValid)
     {
         ulong ptr = (ulong)*(long*)wrapper;
         if(ptr == 0
-        || gyg((bq*)ptr) is null)
+        || GetFactoryIfValid((bq*)ptr) is null)
             return default;
         string n = new string(kwx((ATL.cd*)memberName));
-        return gyf((bq*)*(long*)wrapper).CreateMemberStaticData(n, objIdOfMemberType, objIdOfParentClass, address, addressIsValid, addressExtension, addressExtensionIsValid);
+        return GetFactoryFromHandle((bq*)*(long*)wrapper).CreateMemberStaticData(n, objIdOfMemberType, objIdOfParentClass, address, addressIsValid, addressExtension, addressExtensionIsValid);
     }
-    internal static ulong gxj(VCLIFactoryWrapper* wrapper, ATL.bk* memberName, ulong objIdOfMemberType, ulong objIdOfParentUnion, uint byteOffset, short addressExtension, [MarshalAs(UnmanagedType.U1)] bool addressExtensionIsValid)
+    internal static ulong CreateUnionMemberDataId(VCLIFactoryWrapper* wrapper, ATL.bk* memberName, ulong objIdOfMemberType, ulong objIdOfParentUnion, uint byteOffset, short addressExtension, [MarshalAs(UnmanagedType.U1)] bool addressExtensionIsValid)
     {
         ulong ptr = (ulong)*(long*)wrapper;
         if(ptr == 0
-        || gyg((bq*)ptr) is null)
+        || GetFactoryIfValid((bq*)ptr) is null)
             return default;
         string n = new string(kwx((ATL.cd*)memberName));
-        return gyf((bq*)*(long*)wrapper).CreateUnionMemberData(n, objIdOfMemberType, objIdOfParentUnion, byteOffset, addressExtension, addressExtensionIsValid);
+        return GetFactoryFromHandle((bq*)*(long*)wrapper).CreateUnionMemberData(n, objIdOfMemberType, objIdOfParentUnion, byteOffset, addressExtension, addressExtensionIsValid);
     }
-    internal static ulong gxk(VCLIFactoryWrapper* wrapper, ATL.bk* memberName, ulong objIdOfBitfieldType, ulong ObjectIdOfParentUdt, uint byteOffset, uint bitOffset, uint bitSize, short addressExtension, [MarshalAs(UnmanagedType.U1)] bool addressExtensionIsValid)
+    internal static ulong CreateBitfieldInUdtId(VCLIFactoryWrapper* wrapper, ATL.bk* memberName, ulong objIdOfBitfieldType, ulong ObjectIdOfParentUdt, uint byteOffset, uint bitOffset, uint bitSize, short addressExtension, [MarshalAs(UnmanagedType.U1)] bool addressExtensionIsValid)
     {
         ulong ptr = (ulong)*(long*)wrapper;
         if(ptr == 0
-        || gyg((bq*)ptr) is null)
+        || GetFactoryIfValid((bq*)ptr) is null)
             return default;
         string n = new string(kwx((ATL.cd*)memberName));
-        return gyf((bq*)*(long*)wrapper).CreateBitfieldInUdt(n, objIdOfBitfieldType, ObjectIdOfParentUdt, byteOffset, bitOffset, bitSize, addressExtension, addressExtensionIsValid);
+        return GetFactoryFromHandle((bq*)*(long*)wrapper).CreateBitfieldInUdt(n, objIdOfBitfieldType, ObjectIdOfParentUdt, byteOffset, bitOffset, bitSize, addressExtension, addressExtensionIsValid);
     }
-    internal static ulong gxm(VCLIFactoryWrapper* wrapper, ulong objIdOfReferencedType, ulong ptrSize, ulong objIdParentScope)
+    internal static ulong CreatePointerEntryTypeId(VCLIFactoryWrapper* wrapper, ulong objIdOfReferencedType, ulong ptrSize, ulong objIdParentScope)
     {
         ulong ptr = (ulong)*(long*)wrapper;
         if(ptr == 0
-        || gyg((bq*)ptr) is null)
+        || GetFactoryIfValid((bq*)ptr) is null)
             return default;
-        return gyf((bq*)*(long*)wrapper).CreatePointerEntryType(objIdOfReferencedType, ptrSize, objIdParentScope);
+        return GetFactoryFromHandle((bq*)*(long*)wrapper).CreatePointerEntryType(objIdOfReferencedType, ptrSize, objIdParentScope);
     }
-    internal static ulong gxn(VCLIFactoryWrapper* wrapper, ATL.bk* tableName, ulong objIdOfScopeParent)
+    internal static ulong GetEnumTableId(VCLIFactoryWrapper* wrapper, ATL.bk* tableName, ulong objIdOfScopeParent)
     {
         ulong ptr = (ulong)*(long*)wrapper;
         if(ptr == 0
-        || gyg((bq*)ptr) is null)
+        || GetFactoryIfValid((bq*)ptr) is null)
             return default;
         string n = new string(kwx((ATL.cd*)tableName));
-        return gyf((bq*)*(long*)wrapper).GetEnumTable(n, objIdOfScopeParent);
+        return GetFactoryFromHandle((bq*)*(long*)wrapper).GetEnumTable(n, objIdOfScopeParent);
     }
-    internal static ulong gxo(VCLIFactoryWrapper* wrapper, ATL.bk* tableName, ulong objIdOfUnderlyingType, ulong objIdOfScopeParent, [MarshalAs(UnmanagedType.U1)] bool anonymous)
+    internal static ulong CreateEnumTableId(VCLIFactoryWrapper* wrapper, ATL.bk* tableName, ulong objIdOfUnderlyingType, ulong objIdOfScopeParent, [MarshalAs(UnmanagedType.U1)] bool anonymous)
     {
         ulong ptr = (ulong)*(long*)wrapper;
         if(ptr == 0
-        || gyg((bq*)ptr) is null)
+        || GetFactoryIfValid((bq*)ptr) is null)
             return default;
         string n = new string(kwx((ATL.cd*)tableName));
-        return gyf((bq*)*(long*)wrapper).CreateEnumTable(n, objIdOfUnderlyingType, objIdOfScopeParent, anonymous);
+        return GetFactoryFromHandle((bq*)*(long*)wrapper).CreateEnumTable(n, objIdOfUnderlyingType, objIdOfScopeParent, anonymous);
     }
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static bool gxp(VCLIFactoryWrapper* wrapper, ulong objIdOfEnumTable, int enumValue, ATL.bk* enumText)
+    internal static bool AddEnumDescriptionToEnumTable(VCLIFactoryWrapper* wrapper, ulong objIdOfEnumTable, int enumValue, ATL.bk* enumText)
     {
         ulong ptr = (ulong)*(long*)wrapper;
         if(ptr == 0
-        || gyg((bq*)ptr) is null)
+        || GetFactoryIfValid((bq*)ptr) is null)
             return false;
         string n = new string(kwx((ATL.cd*)enumText));
-        return gyf((bq*)*(long*)wrapper).AddEnumDescriptionToEnumTable(objIdOfEnumTable, enumValue, n);
+        return GetFactoryFromHandle((bq*)*(long*)wrapper).AddEnumDescriptionToEnumTable(objIdOfEnumTable, enumValue, n);
     }
-    internal static ulong gxq(VCLIFactoryWrapper* wrapper, ATL.bk* symName, ulong objIdOfScopeParent)
+    internal static ulong GetGlobalDataId(VCLIFactoryWrapper* wrapper, ATL.bk* symName, ulong objIdOfScopeParent)
     {
         ulong ptr = (ulong)*(long*)wrapper;
         if(ptr == 0
-        || gyg((bq*)ptr) is null)
+        || GetFactoryIfValid((bq*)ptr) is null)
             return default;
         string n = new string(kwx((ATL.cd*)symName));
-        return gyf((bq*)*(long*)wrapper).GetGlobalData(n, objIdOfScopeParent);
+        return GetFactoryFromHandle((bq*)*(long*)wrapper).GetGlobalData(n, objIdOfScopeParent);
     }
-    internal static ulong gxq(VCLIFactoryWrapper* wrapper, ATL.bk* symName)
+    internal static ulong GetGlobalDataId(VCLIFactoryWrapper* wrapper, ATL.bk* symName)
     {
         ulong ptr = (ulong)*(long*)wrapper;
         if(ptr == 0
-        || gyg((bq*)ptr) is null)
+        || GetFactoryIfValid((bq*)ptr) is null)
             return default;
         string n = new string(kwx((ATL.cd*)symName));
-        return gyf((bq*)*(long*)wrapper).GetGlobalData(n);
+        return GetFactoryFromHandle((bq*)*(long*)wrapper).GetGlobalData(n);
     }
-    internal static ulong gxr(VCLIFactoryWrapper* wrapper, ulong address)
+    internal static ulong GetGlobalDataByAddressId(VCLIFactoryWrapper* wrapper, ulong address)
     {
         ulong ptr = (ulong)*(long*)wrapper;
         if(ptr == 0
-        || gyg((bq*)ptr) is null)
+        || GetFactoryIfValid((bq*)ptr) is null)
             return default;
-        return gyf((bq*)*(long*)wrapper).GetGlobalDataByAddress(address);
+        return GetFactoryFromHandle((bq*)*(long*)wrapper).GetGlobalDataByAddress(address);
     }
-    internal static ulong gxs(VCLIFactoryWrapper* wrapper, ATL.bk* symName, ulong objIdOfSymType, ulong objIdOfScopeParent, ulong address, [MarshalAs(UnmanagedType.U1)] bool addressIsValid, short addressExtension, [MarshalAs(UnmanagedType.U1)] bool addressExtensionIsValid)
+    internal static ulong CreateGlobalDataId(VCLIFactoryWrapper* wrapper, ATL.bk* symName, ulong objIdOfSymType, ulong objIdOfScopeParent, ulong address, [MarshalAs(UnmanagedType.U1)] bool addressIsValid, short addressExtension, [MarshalAs(UnmanagedType.U1)] bool addressExtensionIsValid)
     {
         ulong ptr = (ulong)*(long*)wrapper;
         if(ptr == 0
-        || gyg((bq*)ptr) is null)
+        || GetFactoryIfValid((bq*)ptr) is null)
             return default;
         string n = new string(kwx((ATL.cd*)symName));
-        return gyf((bq*)*(long*)wrapper).CreateGlobalData(n, objIdOfSymType, address, objIdOfScopeParent, addressIsValid, addressExtension, addressExtensionIsValid);
+        return GetFactoryFromHandle((bq*)*(long*)wrapper).CreateGlobalData(n, objIdOfSymType, address, objIdOfScopeParent, addressIsValid, addressExtension, addressExtensionIsValid);
     }
-    internal static ulong gxt(VCLIFactoryWrapper* wrapper, ATL.bk* name, ulong functionType, ulong objIdParentScope)
+    internal static ulong GetFunctionId(VCLIFactoryWrapper* wrapper, ATL.bk* name, ulong functionType, ulong objIdParentScope)
     {
         ulong ptr = (ulong)*(long*)wrapper;
         if(ptr == 0
-        || gyg((bq*)ptr) is null)
+        || GetFactoryIfValid((bq*)ptr) is null)
             return default;
         string n = new string(kwx((ATL.cd*)name));
-        return gyf((bq*)*(long*)wrapper).GetFunction(n, functionType, objIdParentScope);
+        return GetFactoryFromHandle((bq*)*(long*)wrapper).GetFunction(n, functionType, objIdParentScope);
     }
-    internal static ulong gxu(VCLIFactoryWrapper* wrapper, ATL.bk* name, ulong objIdFunctionType, ulong objIdParentScope)
+    internal static ulong CreateFunctionId(VCLIFactoryWrapper* wrapper, ATL.bk* name, ulong objIdFunctionType, ulong objIdParentScope)
     {
         ulong ptr = (ulong)*(long*)wrapper;
         if(ptr == 0
-        || gyg((bq*)ptr) is null)
+        || GetFactoryIfValid((bq*)ptr) is null)
             return default;
         string n = new string(kwx((ATL.cd*)name));
-        return gyf((bq*)*(long*)wrapper).CreateFunction(n, objIdFunctionType, objIdParentScope, false);
+        return GetFactoryFromHandle((bq*)*(long*)wrapper).CreateFunction(n, objIdFunctionType, objIdParentScope, false);
     }
-    internal static ulong gxu(VCLIFactoryWrapper* wrapper, ATL.bk* name, ulong objIdFunctionType, ulong objIdParentScope, ulong objIdCompileUnit)
+    internal static ulong CreateFunctionId(VCLIFactoryWrapper* wrapper, ATL.bk* name, ulong objIdFunctionType, ulong objIdParentScope, ulong objIdCompileUnit)
     {
         ulong ptr = (ulong)*(long*)wrapper;
         if(ptr == 0
-        || gyg((bq*)ptr) is null)
+        || GetFactoryIfValid((bq*)ptr) is null)
             return default;
         string n = new string(kwx((ATL.cd*)name));
-        return gyf((bq*)*(long*)wrapper).CreateFunction(n, objIdFunctionType, objIdParentScope, objIdCompileUnit, false);
+        return GetFactoryFromHandle((bq*)*(long*)wrapper).CreateFunction(n, objIdFunctionType, objIdParentScope, objIdCompileUnit, false);
     }
-    internal static ulong gxx(VCLIFactoryWrapper* wrapper, ATL.bk* aliasName, ulong objIdParentScope)
+    internal static ulong GetTypedefEntryTypeId(VCLIFactoryWrapper* wrapper, ATL.bk* aliasName, ulong objIdParentScope)
     {
         ulong ptr = (ulong)*(long*)wrapper;
         if(ptr == 0
-        || gyg((bq*)ptr) is null)
+        || GetFactoryIfValid((bq*)ptr) is null)
             return default;
         string n = new string(kwx((ATL.cd*)aliasName));
-        return gyf((bq*)*(long*)wrapper).GetTypedefEntryType(n, objIdParentScope);
+        return GetFactoryFromHandle((bq*)*(long*)wrapper).GetTypedefEntryType(n, objIdParentScope);
     }
-    internal static ulong gxy(VCLIFactoryWrapper* wrapper, ATL.bk* aliasName, ulong objIdReferencedType, ulong objIdParentScope)
+    internal static ulong CreateTypedefEntryTypeId(VCLIFactoryWrapper* wrapper, ATL.bk* aliasName, ulong objIdReferencedType, ulong objIdParentScope)
     {
         ulong ptr = (ulong)*(long*)wrapper;
         if(ptr == 0
-        || gyg((bq*)ptr) is null)
+        || GetFactoryIfValid((bq*)ptr) is null)
             return default;
         string n = new string(kwx((ATL.cd*)aliasName));
-        return gyf((bq*)*(long*)wrapper).CreateTypedefEntryType(n, objIdReferencedType, objIdParentScope);
+        return GetFactoryFromHandle((bq*)*(long*)wrapper).CreateTypedefEntryType(n, objIdReferencedType, objIdParentScope);
     }
-    internal static ulong gxz(VCLIFactoryWrapper* wrapper, ulong objIdOfBaseType, int bitOffset, uint bitSize, ulong objIdParentScope)
+    internal static ulong GetOldBitfieldEntryTypeId(VCLIFactoryWrapper* wrapper, ulong objIdOfBaseType, int bitOffset, uint bitSize, ulong objIdParentScope)
     {
         ulong ptr = (ulong)*(long*)wrapper;
         if(ptr == 0
-        || gyg((bq*)ptr) is null)
+        || GetFactoryIfValid((bq*)ptr) is null)
             return default;
-        return gyf((bq*)*(long*)wrapper).GetOldBitfieldEntryType(objIdOfBaseType, bitOffset, (ulong)bitSize, objIdParentScope);
+        return GetFactoryFromHandle((bq*)*(long*)wrapper).GetOldBitfieldEntryType(objIdOfBaseType, bitOffset, (ulong)bitSize, objIdParentScope);
     }
-    internal static ulong gya(VCLIFactoryWrapper* wrapper, ulong objIdOfBaseType, int bitOffset, uint bitSize, ulong objIdParentScope)
+    internal static ulong CreateOldBitfieldEntryTypeId(VCLIFactoryWrapper* wrapper, ulong objIdOfBaseType, int bitOffset, uint bitSize, ulong objIdParentScope)
     {
         ulong ptr = (ulong)*(long*)wrapper;
         if(ptr == 0
-        || gyg((bq*)ptr) is null)
+        || GetFactoryIfValid((bq*)ptr) is null)
             return default;
-        return gyf((bq*)*(long*)wrapper).CreateOldBitfieldEntryType(objIdOfBaseType, bitOffset, (ulong)bitSize, objIdParentScope);
+        return GetFactoryFromHandle((bq*)*(long*)wrapper).CreateOldBitfieldEntryType(objIdOfBaseType, bitOffset, (ulong)bitSize, objIdParentScope);
     }
-    internal static ulong gyb(VCLIFactoryWrapper* wrapper, uint size, ulong objIdParentScope)
+    internal static ulong GetSectionEntryTypeId(VCLIFactoryWrapper* wrapper, uint size, ulong objIdParentScope)
     {
         ulong ptr = (ulong)*(long*)wrapper;
         if(ptr == 0
-        || gyg((bq*)ptr) is null)
+        || GetFactoryIfValid((bq*)ptr) is null)
             return default;
-        return gyf((bq*)*(long*)wrapper).GetSectionEntryType((ulong)size, objIdParentScope);
+        return GetFactoryFromHandle((bq*)*(long*)wrapper).GetSectionEntryType((ulong)size, objIdParentScope);
     }
-    internal static ulong gyc(VCLIFactoryWrapper* wrapper, uint size, ulong objIdParentScope)
+    internal static ulong CreateSectionEntryTypeId(VCLIFactoryWrapper* wrapper, uint size, ulong objIdParentScope)
     {
         ulong ptr = (ulong)*(long*)wrapper;
         if(ptr == 0
-        || gyg((bq*)ptr) is null)
+        || GetFactoryIfValid((bq*)ptr) is null)
             return default;
-        return gyf((bq*)*(long*)wrapper).CreateSectionEntryType((ulong)size, objIdParentScope);
+        return GetFactoryFromHandle((bq*)*(long*)wrapper).CreateSectionEntryType((ulong)size, objIdParentScope);
     }
-    internal static ulong gyd(VCLIFactoryWrapper* wrapper, ATL.bk* segmentName)
+    internal static ulong GetSegmentId(VCLIFactoryWrapper* wrapper, ATL.bk* segmentName)
     {
         ulong ptr = (ulong)*(long*)wrapper;
         if(ptr == 0
-        || gyg((bq*)ptr) is null)
-            return default;
-        string n = new string(kwx((ATL.cd*)segmentName));
-        return gyf((bq*)*(long*)wrapper).GetSegment(n);
-    }
-    internal static ulong gye(VCLIFactoryWrapper* wrapper, ATL.bk* segmentName, ulong address, ulong size)
-    {
-        ulong ptr = (ulong)*(long*)wrapper;
-        if(ptr == 0
-        || gyg((bq*)ptr) is null)
+        || GetFactoryIfValid((bq*)ptr) is null)
             return default;
         string n = new string(kwx((ATL.cd*)segmentName));
-        return gyf((bq*)*(long*)wrapper).CreateSegment(n, address, size);
+        return GetFactoryFromHandle((bq*)*(long*)wrapper).GetSegment(n);
+    }
+    internal static ulong CreateSegmentId(VCLIFactoryWrapper* wrapper, ATL.bk* segmentName, ulong address, ulong size)
+    {
+        ulong ptr = (ulong)*(long*)wrapper;
+        if(ptr == 0
+        || GetFactoryIfValid((bq*)ptr) is null)
+            return default;
+        string n = new string(kwx((ATL.cd*)segmentName));
+        return GetFactoryFromHandle((bq*)*(long*)wrapper).CreateSegment(n, address, size);
     }
     [SecuritySafeCritical]
-    internal static FactoryForCliClient gyf(bq* root)
+    internal static FactoryForCliClient GetFactoryFromHandle(bq* root)
     {
         nint ptrGCHandle = new IntPtr(*(long*)root);
         GCHandle gcHandle = (GCHandle)ptrGCHandle;
         return (FactoryForCliClient)gcHandle.Target;
     }
     [SecuritySafeCritical]
-    internal static FactoryForCliClient gyg(bq* root)
+    internal static FactoryForCliClient GetFactoryIfValid(bq* root)
     {
         nint ptrGCHandle = new IntPtr(*(long*)root);
         GCHandle gcHandle = (GCHandle)ptrGCHandle;
@@ -226,7 +226,7 @@ internal unsafe partial class Module1
     }
     [SecurityCritical]
     [DebuggerStepThrough]
-    internal static bq* gyh(bq* root, FactoryForCliClient t)
+    internal static bq* SetFactoryHandle(bq* root, FactoryForCliClient t)
     {
         nint ptrGCHandle = new IntPtr(*(long*)root);
         GCHandle gcHandle = (GCHandle)ptrGCHandle;
@@ -235,7 +235,7 @@ internal unsafe partial class Module1
     }
     [DebuggerStepThrough]
     [SecuritySafeCritical]
-    internal static bq* gyi(bq* root)
+    internal static bq* AllocFactoryHandle(bq* root)
     {
         IntPtr ptrGCHandle = (IntPtr)GCHandle.Alloc(null);
         *(void**)root = ptrGCHandle.ToPointer();

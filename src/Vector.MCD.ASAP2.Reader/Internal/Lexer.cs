@@ -1601,7 +1601,7 @@ namespace Vector.MCD.ASAP2.Reader.Internal
             }
             catch (Exception ex)
             {
-                EventMessage message = new EventMessage(ReaderFactory.ComponentId, 0x1e, ErrorType.Error, (INamedBaseItem)null, ex.Message);
+                EventMessage message = new EventMessage(ReaderFactory.ComponentId, (uint)ErrorCode.InternalError, ErrorType.Error, (INamedBaseItem)null, ex.Message);
                 message.Exception = ex;
                 this.mInformationCallback.OnMessage(message);
             }

@@ -78,7 +78,7 @@ namespace Vector.MCD.ASAP2.Reader.Internal
             {
                 string errorMessage = string.Format("{0} ({1}): ", FileName, LineNumber);
                 errorMessage += string.Format(Vector.MCD.ASAP2.Reader.Properties.Resources.kStrInvalidNegativeHexValue, HexString);
-                InformationHandler.OnMessage(new EventMessage(ReaderFactory.ComponentId, 25u, ErrorType.Error, null, errorMessage));
+                InformationHandler.OnMessage(new EventMessage(ReaderFactory.ComponentId, (uint)Vector.MCD.ASAP2.Reader.Interface.ErrorCode.InvalidValue, ErrorType.Error, null, errorMessage));
                 return new BigInteger(0);
             }
             return -BigValue;
@@ -220,7 +220,7 @@ namespace Vector.MCD.ASAP2.Reader.Internal
         {
             string errorMessage = string.Format("{0} ({1}): ", FileName, LineNumber);
             errorMessage += string.Format(Vector.MCD.ASAP2.Reader.Properties.Resources.kStrInvalidIntegerValue, GetString());
-            InformationHandler.OnMessage(new EventMessage(ReaderFactory.ComponentId, 25u, ErrorType.Error, null, errorMessage));
+            InformationHandler.OnMessage(new EventMessage(ReaderFactory.ComponentId, (uint)Vector.MCD.ASAP2.Reader.Interface.ErrorCode.InvalidValue, ErrorType.Error, null, errorMessage));
         }
     }
     internal class NodeTypeString : NodeType

@@ -263,23 +263,23 @@ namespace Vector.MCD.ASAP2.DataModel.Internal
 							continue;
 						}
 						dataTypeValid = (ushort)((IfDataValue)ifDataStruct.ElementAt(5)).Value != 0;
-						ushort num = (ushort)((IfDataValue)ifDataStruct.ElementAt(6)).Value;
-						ushort num2 = (ushort)((IfDataValue)ifDataStruct.ElementAt(7)).Value;
-						CANapeDataType cANapeDataType = new CANapeDataType((EnumDataType)num, 0);
-						baseDataType = cANapeDataType.GetBaseDatatyp(num2);
+						ushort dataType = (ushort)((IfDataValue)ifDataStruct.ElementAt(6)).Value;
+						ushort bitOffset = (ushort)((IfDataValue)ifDataStruct.ElementAt(7)).Value;
+						CANapeDataType canapeDataType = new CANapeDataType((EnumDataType)dataType, 0);
+						baseDataType = canapeDataType.GetBaseDatatyp(bitOffset);
 						bitMask = 0uL;
-						if (cANapeDataType.IsIntType)
+						if (canapeDataType.IsIntType)
 						{
-							bitMask = cANapeDataType.BitMask << num2;
+							bitMask = canapeDataType.BitMask << bitOffset;
 							if (dataValueTypedef != null)
 							{
 								ByteOrder resultingByteOrder = dataValueTypedef.ResultingByteOrder;
 								if (resultingByteOrder == ByteOrder.Motorola)
 								{
-									int realByteSizeFromInternal = cANapeDataType.GetRealByteSizeFromInternal(num2, resultingByteOrder);
-									int affectedBytes = cANapeDataType.GetAffectedBytes(num2, resultingByteOrder);
-									int num3 = realByteSizeFromInternal - affectedBytes;
-									bitMask <<= 8 * num3;
+									int realByteSizeFromInternal = canapeDataType.GetRealByteSizeFromInternal(bitOffset, resultingByteOrder);
+									int affectedBytes = canapeDataType.GetAffectedBytes(bitOffset, resultingByteOrder);
+									int unaffectedBytes = realByteSizeFromInternal - affectedBytes;
+									bitMask <<= 8 * unaffectedBytes;
 								}
 							}
 						}
@@ -312,10 +312,10 @@ namespace Vector.MCD.ASAP2.DataModel.Internal
 						{
 							continue;
 						}
-						CANapeDataType cANapeDataType = new CANapeDataType(baseDataType, bitMask, byteOrder);
+						CANapeDataType canapeDataType = new CANapeDataType(baseDataType, bitMask, byteOrder);
 						((IfDataValue)ifDataStruct.ElementAt(5)).Value = (ushort)(dataTypeValid ? 1 : 0);
-						((IfDataValue)ifDataStruct.ElementAt(6)).Value = (ushort)cANapeDataType.EnumDataType;
-						((IfDataValue)ifDataStruct.ElementAt(7)).Value = cANapeDataType.BitOffset;
+						((IfDataValue)ifDataStruct.ElementAt(6)).Value = (ushort)canapeDataType.EnumDataType;
+						((IfDataValue)ifDataStruct.ElementAt(7)).Value = canapeDataType.BitOffset;
 					}
 				}
 				catch (Exception ex)
@@ -569,37 +569,37 @@ namespace Vector.MCD.ASAP2.DataModel.Internal
 
 		public override ushort GetMinimalASAP2Version()
 		{
-			ushort num = base.GetMinimalASAP2Version();
-			num = Math.Max(num, mAnnotations.GetMinimalAsap2Version());
+			ushort minimalVersion = base.GetMinimalASAP2Version();
+			minimalVersion = Math.Max(minimalVersion, mAnnotations.GetMinimalAsap2Version());
 			if (Typedef != null)
 			{
-				num = Math.Max(num, Typedef.GetMinimalASAP2Version());
+				minimalVersion = Math.Max(minimalVersion, Typedef.GetMinimalASAP2Version());
 			}
-			if (num < 170 && !string.IsNullOrEmpty(ModelLink))
+			if (minimalVersion < 170 && !string.IsNullOrEmpty(ModelLink))
 			{
-				num = 170;
+				minimalVersion = 170;
 			}
-			if (num < 160 && HasSymbolName)
+			if (minimalVersion < 160 && HasSymbolName)
 			{
-				num = 160;
+				minimalVersion = 160;
 			}
-			if (num < 160 && DisplayIdentifier?.Length > 255)
+			if (minimalVersion < 160 && DisplayIdentifier?.Length > 255)
 			{
-				num = 160;
+				minimalVersion = 160;
 			}
-			if (num < 160 && MemorySegmentName?.Length > 255)
+			if (minimalVersion < 160 && MemorySegmentName?.Length > 255)
 			{
-				num = 160;
+				minimalVersion = 160;
 			}
-			if (num < 171 && SymbolName?.Length > 255)
+			if (minimalVersion < 171 && SymbolName?.Length > 255)
 			{
-				num = 171;
+				minimalVersion = 171;
 			}
-			if (num < 171 && ModelLink?.Length > 255)
+			if (minimalVersion < 171 && ModelLink?.Length > 255)
 			{
-				num = 171;
+				minimalVersion = 171;
 			}
-			return num;
+			return minimalVersion;
 		}
 
 		internal virtual bool IsDependentOnVariable(IVariable variable, HashSet<IVariable> alreadyCheckedVariables)

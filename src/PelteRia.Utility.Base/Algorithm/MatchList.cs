@@ -118,7 +118,9 @@ namespace PelteRia.Utility.Base.Algorithm
             foreach (var pair in rightValues)
             {
                 if (!valuesOldRight.ContainsKey(pair))
+                {
                     valuesOldRight.Add(pair, pair);
+                }
             }
             var mappingCurrent = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
             IListMapping mappingIst = GetCurrentMapping(true);

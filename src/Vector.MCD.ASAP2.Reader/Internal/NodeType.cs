@@ -10,6 +10,7 @@ using DataType = Vector.MCD.ASAP2.DataModel.Interface.DataType;
 using ByteOrder = Vector.MCD.ASAP2.DataModel.Interface.ByteOrder;
 using IndexOrder = Vector.MCD.ASAP2.DataModel.Interface.IndexMode;
 using Encoding = Vector.MCD.ASAP2.DataModel.Interface.Encoding;
+using ErrorCode = Vector.MCD.ASAP2.Reader.Interface.ErrorCode;
 
 namespace Vector.MCD.ASAP2.Reader.Internal
 {
@@ -78,7 +79,7 @@ namespace Vector.MCD.ASAP2.Reader.Internal
             {
                 string errorMessage = string.Format("{0} ({1}): ", FileName, LineNumber);
                 errorMessage += string.Format(Vector.MCD.ASAP2.Reader.Properties.Resources.kStrInvalidNegativeHexValue, HexString);
-                InformationHandler.OnMessage(new EventMessage(ReaderFactory.ComponentId, (uint)Vector.MCD.ASAP2.Reader.Interface.ErrorCode.InvalidValue, ErrorType.Error, null, errorMessage));
+                InformationHandler.OnMessage(new EventMessage(ReaderFactory.ComponentId, (uint)ErrorCode.InvalidValue, ErrorType.Error, null, errorMessage));
                 return new BigInteger(0);
             }
             return -BigValue;
@@ -220,7 +221,7 @@ namespace Vector.MCD.ASAP2.Reader.Internal
         {
             string errorMessage = string.Format("{0} ({1}): ", FileName, LineNumber);
             errorMessage += string.Format(Vector.MCD.ASAP2.Reader.Properties.Resources.kStrInvalidIntegerValue, GetString());
-            InformationHandler.OnMessage(new EventMessage(ReaderFactory.ComponentId, (uint)Vector.MCD.ASAP2.Reader.Interface.ErrorCode.InvalidValue, ErrorType.Error, null, errorMessage));
+            InformationHandler.OnMessage(new EventMessage(ReaderFactory.ComponentId, (uint)ErrorCode.InvalidValue, ErrorType.Error, null, errorMessage));
         }
     }
     internal class NodeTypeString : NodeType

@@ -8,6 +8,7 @@ using Vector.MCD.ASAP2.Reader.Interface;
 using Vector.MCD.ASAP2.Reader.Properties;
 
 using Encoding = System.Text.Encoding;
+using ErrorCode = Vector.MCD.ASAP2.Reader.Interface.ErrorCode;
 
 namespace Vector.MCD.ASAP2.Reader.Internal
 {
@@ -258,7 +259,7 @@ namespace Vector.MCD.ASAP2.Reader.Internal
         {
             if (AcceptFragmentsOnly && DefaultModule == null)
             {
-                InformationCallback.OnMessage(new EventMessage(ReaderFactory.ComponentId, (uint)Vector.MCD.ASAP2.Reader.Interface.ErrorCode.MissingDefaultModule, ErrorType.Error, null, Vector.MCD.ASAP2.Reader.Properties.Resources.kStrMissingDefaultModule));
+                InformationCallback.OnMessage(new EventMessage(ReaderFactory.ComponentId, (uint)ErrorCode.MissingDefaultModule, ErrorType.Error, null, Vector.MCD.ASAP2.Reader.Properties.Resources.kStrMissingDefaultModule));
                 return false;
             }
             using (ParserAndLexer parserAndLexer = new ParserAndLexer(database, DemoVersion, InformationCallback, ToleranceSettings, RemoveDuplicateIfDataCANapeExt, this))
@@ -304,7 +305,7 @@ namespace Vector.MCD.ASAP2.Reader.Internal
             version = 0;
             if (AcceptFragmentsOnly && DefaultModule == null)
             {
-                InformationCallback.OnMessage(new EventMessage(ReaderFactory.ComponentId, (uint)Vector.MCD.ASAP2.Reader.Interface.ErrorCode.MissingDefaultModule, ErrorType.Error, null, Vector.MCD.ASAP2.Reader.Properties.Resources.kStrMissingDefaultModule));
+                InformationCallback.OnMessage(new EventMessage(ReaderFactory.ComponentId, (uint)ErrorCode.MissingDefaultModule, ErrorType.Error, null, Vector.MCD.ASAP2.Reader.Properties.Resources.kStrMissingDefaultModule));
                 return false;
             }
 
@@ -324,7 +325,7 @@ namespace Vector.MCD.ASAP2.Reader.Internal
                     if (!parserAndLexer.Lexer.OpenFile(sourcePath))
                     {
                         string errorMsg = string.Format(Vector.MCD.ASAP2.Reader.Properties.Resources.kStrFileNotFound, sourcePath);
-                        InformationCallback.OnMessage(new EventMessage(ReaderFactory.ComponentId, (uint)Vector.MCD.ASAP2.Reader.Interface.ErrorCode.CannotOpenFile, ErrorType.Error, null, errorMsg));
+                        InformationCallback.OnMessage(new EventMessage(ReaderFactory.ComponentId, (uint)ErrorCode.CannotOpenFile, ErrorType.Error, null, errorMsg));
                         return false;
                     }
 
@@ -361,7 +362,7 @@ namespace Vector.MCD.ASAP2.Reader.Internal
             }
             catch (Exception ex)
             {
-                var ev = new EventMessage(ReaderFactory.ComponentId, (uint)Vector.MCD.ASAP2.Reader.Interface.ErrorCode.InternalError, ErrorType.Error, null, ex.Message);
+                var ev = new EventMessage(ReaderFactory.ComponentId, (uint)ErrorCode.InternalError, ErrorType.Error, null, ex.Message);
                 ev.Exception = ex;
                 InformationCallback.OnMessage(ev);
                 return false;

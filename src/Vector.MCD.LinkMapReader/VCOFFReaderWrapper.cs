@@ -20,6 +20,7 @@ internal class VCOFFReaderWrapper : VFormatReader
 		mSimpleArrayView = 0;
 		mCompatible_Mode = 0;
 		mConsiderMultiDimArray = 1;
+		mMaxArrayIndex = 16;
 	}
 
 	private void Cleanup()

@@ -76,7 +76,7 @@ namespace Vector.MCD.LinkMap.DataModel.Util
         public static bool Matches(this PointerEntryType x, UInt64 objIdParentScope, UInt64 objIdEntryType,
             UInt64 ptrSize)
         {
-            return x.Scope.UniqueId == objIdParentScope && x.UniqueId == objIdEntryType && x.Size == ptrSize;
+            return x.Scope.UniqueId == objIdParentScope && (x.Type?.UniqueId ?? 0) == objIdEntryType && x.Size == ptrSize;
         }
 
         public static bool Matches(this FunctionType x, UInt64 objIdOfReturnType, List<UInt64> objIdsOfParameterTypes,
